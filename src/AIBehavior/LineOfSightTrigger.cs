@@ -1,0 +1,21 @@
+using UnityEngine;
+
+
+namespace AIBehavior {
+    public class LineOfSightTrigger : BaseTrigger {
+        public LineOfSightTrigger() {
+        }
+
+        protected override void Init() {
+        }
+
+        protected override bool Evaluate(AIBehaviors fsm) {
+            // True when any player among the found transforms is within sight.
+            bool result = (fsm.GetClosestPlayerWithinSight(objectFinder.GetTransforms(), true) != null);
+
+            return result;
+        }
+
+
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class DamageProjectile : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DontDestroy : MonoBehaviour {
+	void Awake () 
+	{
+		// Keeps this object alive across scene loads.
+		DontDestroyOnLoad(this.gameObject);
+	}
+}
