@@ -1,0 +1,146 @@
+// Stand-in for UnityEngine.Matrix4x4 (Unity is not available here): only the members the game's scripts and the transform stand-ins use.
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+	[Serializable]
+	public struct Matrix4x4 : IEquatable<Matrix4x4>
+	{
+		public float m00, m10, m20, m30;
+		public float m01, m11, m21, m31;
+		public float m02, m12, m22, m32;
+		public float m03, m13, m23, m33;
+
+		// Column-major index, as in Unity.
+		public float this[int index]
+		{
+			get => index switch
+			{
+				0 => m00, 1 => m10, 2 => m20, 3 => m30,
+				4 => m01, 5 => m11, 6 => m21, 7 => m31,
+				8 => m02, 9 => m12, 10 => m22, 11 => m32,
+				12 => m03, 13 => m13, 14 => m23, 15 => m33,
+				_ => throw new IndexOutOfRangeException("Invalid matrix index!")
+			};
+			set
+			{
+				switch (index)
+				{
+					case 0: m00 = value; break; case 1: m10 = value; break; case 2: m20 = value; break; case 3: m30 = value; break;
+					case 4: m01 = value; break; case 5: m11 = value; break; case 6: m21 = value; break; case 7: m31 = value; break;
+					case 8: m02 = value; break; case 9: m12 = value; break; case 10: m22 = value; break; case 11: m32 = value; break;
+					case 12: m03 = value; break; case 13: m13 = value; break; case 14: m23 = value; break; case 15: m33 = value; break;
+					default: throw new IndexOutOfRangeException("Invalid matrix index!");
+				}
+			}
+		}
+
+		public float this[int row, int column]
+		{
+			get => this[row + column * 4];
+			set => this[row + column * 4] = value;
+		}
+
+		public static Matrix4x4 identity => new Matrix4x4 { m00 = 1f, m11 = 1f, m22 = 1f, m33 = 1f };
+
+		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
+		{
+			Vector3 r = q * new Vector3(s.x, 0f, 0f);
+			Vector3 u = q * new Vector3(0f, s.y, 0f);
+			Vector3 f = q * new Vector3(0f, 0f, s.z);
+			return new Matrix4x4
+			{
+				m00 = r.x, m10 = r.y, m20 = r.z,
+				m01 = u.x, m11 = u.y, m21 = u.z,
+				m02 = f.x, m12 = f.y, m22 = f.z,
+				m03 = pos.x, m13 = pos.y, m23 = pos.z, m33 = 1f
+			};
+		}
+
+		public Vector3 MultiplyPoint(Vector3 p)
+		{
+			float x = m00 * p.x + m01 * p.y + m02 * p.z + m03;
+			float y = m10 * p.x + m11 * p.y + m12 * p.z + m13;
+			float z = m20 * p.x + m21 * p.y + m22 * p.z + m23;
+			float w = 1f / (m30 * p.x + m31 * p.y + m32 * p.z + m33);
+			return new Vector3(x * w, y * w, z * w);
+		}
+
+		public Vector3 MultiplyPoint3x4(Vector3 p) => new Vector3(
+			m00 * p.x + m01 * p.y + m02 * p.z + m03,
+			m10 * p.x + m11 * p.y + m12 * p.z + m13,
+			m20 * p.x + m21 * p.y + m22 * p.z + m23);
+
+		public Vector3 MultiplyVector(Vector3 v) => new Vector3(
+			m00 * v.x + m01 * v.y + m02 * v.z,
+			m10 * v.x + m11 * v.y + m12 * v.z,
+			m20 * v.x + m21 * v.y + m22 * v.z);
+
+		public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
+		{
+			Matrix4x4 r = default;
+			for (int i = 0; i < 4; i++)
+				for (int j = 0; j < 4; j++)
+					r[i, j] = a[i, 0] * b[0, j] + a[i, 1] * b[1, j] + a[i, 2] * b[2, j] + a[i, 3] * b[3, j];
+			return r;
+		}
+
+		public static Vector4 operator *(Matrix4x4 m, Vector4 v) => new Vector4(
+			m.m00 * v.x + m.m01 * v.y + m.m02 * v.z + m.m03 * v.w,
+			m.m10 * v.x + m.m11 * v.y + m.m12 * v.z + m.m13 * v.w,
+			m.m20 * v.x + m.m21 * v.y + m.m22 * v.z + m.m23 * v.w,
+			m.m30 * v.x + m.m31 * v.y + m.m32 * v.z + m.m33 * v.w);
+
+		// General inverse by cofactors; a singular matrix gives the zero matrix, as in Unity.
+		public Matrix4x4 inverse
+		{
+			get
+			{
+				var m = new float[16];
+				for (int i = 0; i < 16; i++) m[i] = this[i];
+				var inv = new float[16];
+				inv[0] = m[5] * m[10] * m[15] - m[5] * m[11] * m[14] - m[9] * m[6] * m[15] + m[9] * m[7] * m[14] + m[13] * m[6] * m[11] - m[13] * m[7] * m[10];
+				inv[4] = -m[4] * m[10] * m[15] + m[4] * m[11] * m[14] + m[8] * m[6] * m[15] - m[8] * m[7] * m[14] - m[12] * m[6] * m[11] + m[12] * m[7] * m[10];
+				inv[8] = m[4] * m[9] * m[15] - m[4] * m[11] * m[13] - m[8] * m[5] * m[15] + m[8] * m[7] * m[13] + m[12] * m[5] * m[11] - m[12] * m[7] * m[9];
+				inv[12] = -m[4] * m[9] * m[14] + m[4] * m[10] * m[13] + m[8] * m[5] * m[14] - m[8] * m[6] * m[13] - m[12] * m[5] * m[10] + m[12] * m[6] * m[9];
+				inv[1] = -m[1] * m[10] * m[15] + m[1] * m[11] * m[14] + m[9] * m[2] * m[15] - m[9] * m[3] * m[14] - m[13] * m[2] * m[11] + m[13] * m[3] * m[10];
+				inv[5] = m[0] * m[10] * m[15] - m[0] * m[11] * m[14] - m[8] * m[2] * m[15] + m[8] * m[3] * m[14] + m[12] * m[2] * m[11] - m[12] * m[3] * m[10];
+				inv[9] = -m[0] * m[9] * m[15] + m[0] * m[11] * m[13] + m[8] * m[1] * m[15] - m[8] * m[3] * m[13] - m[12] * m[1] * m[11] + m[12] * m[3] * m[9];
+				inv[13] = m[0] * m[9] * m[14] - m[0] * m[10] * m[13] - m[8] * m[1] * m[14] + m[8] * m[2] * m[13] + m[12] * m[1] * m[10] - m[12] * m[2] * m[9];
+				inv[2] = m[1] * m[6] * m[15] - m[1] * m[7] * m[14] - m[5] * m[2] * m[15] + m[5] * m[3] * m[14] + m[13] * m[2] * m[7] - m[13] * m[3] * m[6];
+				inv[6] = -m[0] * m[6] * m[15] + m[0] * m[7] * m[14] + m[4] * m[2] * m[15] - m[4] * m[3] * m[14] - m[12] * m[2] * m[7] + m[12] * m[3] * m[6];
+				inv[10] = m[0] * m[5] * m[15] - m[0] * m[7] * m[13] - m[4] * m[1] * m[15] + m[4] * m[3] * m[13] + m[12] * m[1] * m[7] - m[12] * m[3] * m[5];
+				inv[14] = -m[0] * m[5] * m[14] + m[0] * m[6] * m[13] + m[4] * m[1] * m[14] - m[4] * m[2] * m[13] - m[12] * m[1] * m[6] + m[12] * m[2] * m[5];
+				inv[3] = -m[1] * m[6] * m[11] + m[1] * m[7] * m[10] + m[5] * m[2] * m[11] - m[5] * m[3] * m[10] - m[9] * m[2] * m[7] + m[9] * m[3] * m[6];
+				inv[7] = m[0] * m[6] * m[11] - m[0] * m[7] * m[10] - m[4] * m[2] * m[11] + m[4] * m[3] * m[10] + m[8] * m[2] * m[7] - m[8] * m[3] * m[6];
+				inv[11] = -m[0] * m[5] * m[11] + m[0] * m[7] * m[9] + m[4] * m[1] * m[11] - m[4] * m[3] * m[9] - m[8] * m[1] * m[7] + m[8] * m[3] * m[5];
+				inv[15] = m[0] * m[5] * m[10] - m[0] * m[6] * m[9] - m[4] * m[1] * m[10] + m[4] * m[2] * m[9] + m[8] * m[1] * m[6] - m[8] * m[2] * m[5];
+				float det = m[0] * inv[0] + m[1] * inv[4] + m[2] * inv[8] + m[3] * inv[12];
+				Matrix4x4 r = default;
+				if (det == 0f) return r;
+				for (int i = 0; i < 16; i++) r[i] = inv[i] / det;
+				return r;
+			}
+		}
+
+		public bool Equals(Matrix4x4 other)
+		{
+			for (int i = 0; i < 16; i++) if (!this[i].Equals(other[i])) return false;
+			return true;
+		}
+		public override bool Equals(object other) => other is Matrix4x4 m && Equals(m);
+		public override int GetHashCode()
+		{
+			int h = 0;
+			for (int i = 0; i < 16; i++) h = h * 31 + this[i].GetHashCode();
+			return h;
+		}
+		public static bool operator ==(Matrix4x4 a, Matrix4x4 b) => a.Equals(b);
+		public static bool operator !=(Matrix4x4 a, Matrix4x4 b) => !a.Equals(b);
+
+		public override string ToString() => string.Format(CultureInfo.InvariantCulture,
+			"{0:F5}\t{1:F5}\t{2:F5}\t{3:F5}\n{4:F5}\t{5:F5}\t{6:F5}\t{7:F5}\n{8:F5}\t{9:F5}\t{10:F5}\t{11:F5}\n{12:F5}\t{13:F5}\t{14:F5}\t{15:F5}\n",
+			m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33);
+	}
+}
