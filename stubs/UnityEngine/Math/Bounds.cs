@@ -25,6 +25,40 @@ namespace UnityEngine
 			return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
 		}
 
+		public bool Intersects(Bounds b)
+		{
+			return min.x <= b.max.x && max.x >= b.min.x && min.y <= b.max.y && max.y >= b.min.y && min.z <= b.max.z && max.z >= b.min.z;
+		}
+
+		public float SqrDistance(Vector3 point)
+		{
+			Vector3 lo = min, hi = max;
+			float dx = Math.Max(0f, Math.Max(lo.x - point.x, point.x - hi.x));
+			float dy = Math.Max(0f, Math.Max(lo.y - point.y, point.y - hi.y));
+			float dz = Math.Max(0f, Math.Max(lo.z - point.z, point.z - hi.z));
+			return dx * dx + dy * dy + dz * dz;
+		}
+
+		// Slab test: the distance along the ray to the box, 0 when the ray starts inside it.
+		public bool IntersectRay(Ray ray, out float distance)
+		{
+			float near = 0f, far = float.PositiveInfinity;
+			for (int i = 0; i < 3; i++)
+			{
+				float o = ray.origin[i], d = ray.direction[i], lo = min[i], hi = max[i];
+				if (Math.Abs(d) < 1e-8f)
+				{
+					if (o < lo || o > hi) { distance = 0f; return false; }
+					continue;
+				}
+				float t1 = (lo - o) / d, t2 = (hi - o) / d;
+				near = Math.Max(near, Math.Min(t1, t2));
+				far = Math.Min(far, Math.Max(t1, t2));
+			}
+			distance = near;
+			return near <= far;
+		}
+
 		public override string ToString() => "Center: " + center + ", Extents: " + extents;
 	}
 }

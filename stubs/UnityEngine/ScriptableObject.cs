@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine.ScriptableObject (Unity is not available here).
+using System;
+
+namespace UnityEngine
+{
+	public class ScriptableObject : Object
+	{
+		public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
+		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
+		internal ScriptableObject CloneAsset() { return (ScriptableObject)Engine.CopyAsset(this); }
+	}
+}
