@@ -11,13 +11,14 @@ public class TogglePlatformSpecific : MonoBehaviour {
     /// </summary>
     void Awake () {
 
-        if (disableForStandalone) {
+        bool mobile = Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer;
+        if (disableForStandalone && !mobile) {
             gameObject.SetActive (false);   
         }
         
-        if (disableForMobile)
+        if (disableForMobile && mobile)
         {
-            gameObject.SetActive(true);
+            gameObject.SetActive(false);
         }
     }
 }

@@ -112,8 +112,16 @@ namespace UnityEngine
 		}
 
 		// One physics step: trigger and collision messages for the colliders whose bounds meet.
+		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+
 		internal static void Simulate()
 		{
+			foreach (Rigidbody body in Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody>()))
+			{
+				if (body.isKinematic) continue;
+				if (body.useGravity) body.velocity += gravity * Time.deltaTime;
+				body.transform.position += body.velocity * Time.deltaTime;
+			}
 			Collider[] all = All(-1).ToArray();
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < all.Length; i++)
