@@ -156,7 +156,7 @@ public class ContainerItemCtrl : ItemCtrl {
 		// Assumes exactly three install slots and at least three sub containers on every gun.
 		for(int i=0; i<3; i++) {
 			// install slot
-			if(gun.installSlotTypeList[i] == Item.InstallSlotType.None) {
+			if(gun.installSlotTypeList[i] == Item.InstallType.None) {
 				this.partsList[i].enabled = false;
 			} else {
 				this.partsList[i].enabled = true;

@@ -56,7 +56,7 @@ public class GunHitFX : MonoBehaviour {
 		}
 
 	}
-	void OnDeSpawned()
+	void OnDespawned()
 	{
 		spriteRenderer.enabled = false;
 		if(spriteAnimator !=null)

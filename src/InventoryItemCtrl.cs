@@ -194,7 +194,7 @@ public class InventoryItemCtrl : ItemCtrl
         {
             // Slots of type Empty hide their frame, yet the effect icon sprite is still set from
             // the sub-container.
-            if (itemGun.installSlotTypeList[ix] == Item.InstallType.Empty)
+            if (itemGun.installSlotTypeList[ix] == Item.InstallType.None)
             {
                 partsList[ix].enabled = false;
             }

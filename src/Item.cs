@@ -96,7 +96,8 @@ public class Item : ScriptableObject
         Basic_material = 11,
         Parts = 12,
         UsableInstant = 13,
-        Log = 14
+        Log = 14,
+        ANY = 15
     }
 
     /**

@@ -166,7 +166,7 @@ public class ItemDetailCtrl : MonoBehaviour {
         // installSlotTypeList and itemContainerSub.
         for (int i = 0; i < 3; i++)
         {
-            if (weapon.installSlotTypeList[i] == Item_GunWeapon.InstallSlotType.None)
+            if (weapon.installSlotTypeList[i] == Item.InstallType.None)
             {
                 partsList[i].enabled = false;
             }

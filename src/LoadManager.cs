@@ -1,5 +1,4 @@
 using UnityEngine;
-using LoadingSystem;
 
 public class LoadManager : MonoBehaviour {
 

@@ -25,7 +25,7 @@ public class Player_Stats_Effect
     /// </summary>
     public void Handle_Effect_Init()
     {
-        if (effectType == Item.Effect.Thirsty)
+        if (effectType == Item.Effect.Thirst)
         {
             this.effectValue = (1f - (GameManager.playerInfo_Cache.stats.thirst / GameManager.playerInfo_Cache.stats.thirst_max)) * this.effectValue * GameManager.playerInfo_Cache.stats.thirst_max * 0.01f;
         }
@@ -59,7 +59,7 @@ public class Player_Stats_Effect
     /// </summary>
     public void Handle_Effect_Update()
     {
-        if (this.effectType == Item.Effect.Thirsty)
+        if (this.effectType == Item.Effect.Thirst)
         {
             GameManager.playerInfo_Cache.stats.thirst += Time.deltaTime * (this.effectValue / this.effectDuration);
             GameManager.playerInfo_Cache.stats.thirst = Mathf.Clamp(GameManager.playerInfo_Cache.stats.thirst, 0f, GameManager.playerInfo_Cache.stats.thirst_max);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LoadingSystem;
 /// <summary>
 /// All fields are serialized; the constructor and Awake both reset to the empty state.
 /// </summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.IO;
-using LoadingSystem;
 
 public static class SaveGameScreenShot
 {

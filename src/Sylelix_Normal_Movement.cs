@@ -2,7 +2,6 @@ using UnityEngine;
 using PathologicalGames;
 using DarkTonic.MasterAudio;
 using DG.Tweening;
-using Imagination.Generic;
 using Pathfinding;
 using Velvelin;
 

@@ -107,7 +107,7 @@ public class WeaponItemCtrl : ItemCtrl {
             // Exactly three part slots are assumed on both the gun and itemContainerSub; a slot
             // type of None hides its sprite.
             for( int i = 0; i < 3; ++i ) {
-                if( gunItem.installSlotTypeList[i] == Item.Effect.None ) {
+                if( gunItem.installSlotTypeList[i] == Item.InstallType.None ) {
                     partsList[i].enabled = false;
                 }
                 else {
