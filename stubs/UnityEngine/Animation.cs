@@ -74,6 +74,7 @@ namespace UnityEngine
 		public float startSpeed = 5f;
 		public float startLifetime = 5f;
 		public float playbackSpeed = 1f;
+		public float gravityModifier;
 		public bool loop = true;
 		public bool isPlaying { get; private set; }
 		public bool isStopped { get { return !isPlaying; } }

@@ -71,6 +71,7 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() { return transform.GetComponentInChildren<T>(); }
 		public Component GetComponentInChildren(Type type) { return transform.GetComponentInChildren(type); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return transform.GetComponentsInChildren<T>(includeInactive); }
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return transform.GetComponentsInChildren<Component>(includeInactive).Where(type.IsInstanceOfType).ToArray(); }
 		public T GetComponentInParent<T>() { return transform.GetComponentInParent<T>(); }
 		static bool Alive(Component c) { return !c.destroyed; }
 

@@ -12,6 +12,7 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public bool isTrigger;
+		public PhysicMaterial material = new PhysicMaterial();
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 		internal bool Active { get { return enabled && !destroyed && gameObject.activeInHierarchy; } }
@@ -46,6 +47,8 @@ namespace UnityEngine
 		public Mesh sharedMesh;
 		public override Bounds bounds { get { return new Bounds(transform.position, Scaled(sharedMesh != null ? sharedMesh.bounds.size : Vector3.one)); } }
 	}
+
+	public class PhysicMaterial : Object { }
 
 	public class Rigidbody : Component
 	{

@@ -1,0 +1,6 @@
+namespace AIBehavior {
+	public enum IsAndIsNot {
+		Is,
+		IsNot
+	}
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// Shop tab: shown and hidden like a blueprint tab.
+/// </summary>
+public class SpTabCtrl : BpTabCtrl {
+}
