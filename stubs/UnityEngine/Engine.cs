@@ -25,7 +25,11 @@ namespace UnityEngine
 		// Clears the whole scene and the clocks: each test begins with a fresh world.
 		public static void Reset()
 		{
-			foreach (GameObject go in scene.ToArray()) go.destroyed = true;
+			foreach (GameObject go in scene.ToArray())
+			{
+				go.destroyed = true;
+				foreach (Component c in go.components) c.destroyed = true;
+			}
 			scene.Clear(); pendingStart.Clear(); started.Clear(); running.Clear(); invokes.Clear(); destroyQueue.Clear();
 			pendingLevel = null; FixedStep = null;
 			Time.Reset();
@@ -188,7 +192,7 @@ namespace UnityEngine
 			{
 				if (go.destroyed || !go.activeInHierarchy) continue;
 				foreach (Component c in go.components.ToArray())
-					if (!c.destroyed && (c is MonoBehaviour) && CallOne(c, method, value, true)) received = true;
+					if (!c.destroyed && (c is MonoBehaviour) && CallOne(c, method, value, value != null)) received = true;
 			}
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + method + " has no receiver!");

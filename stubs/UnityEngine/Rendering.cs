@@ -16,6 +16,7 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public bool orthographic = true;
+		public bool isOrthoGraphic { get { return orthographic; } set { orthographic = value; } }
 		public float orthographicSize = 5f;
 		public float fieldOfView = 60f;
 		public float nearClipPlane = 0.3f;
