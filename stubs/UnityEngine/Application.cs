@@ -109,6 +109,7 @@ namespace UnityEngine
 				if (asset != null && systemTypeInstance.IsInstanceOfType(asset))
 				{
 					asset.name = Path.GetFileName(path);
+					ObjectTree.resourcePaths.AddOrUpdate(asset, path);
 					return asset;
 				}
 			}
