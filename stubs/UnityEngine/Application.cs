@@ -97,6 +97,10 @@ namespace UnityEngine
 
 	public static class Resources
 	{
+		// Unity hands back the same asset for the same path.
+		static readonly System.Collections.Generic.Dictionary<string, Object> loaded = new System.Collections.Generic.Dictionary<string, Object>();
+		internal static void Reset() { loaded.Clear(); }
+
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 		public static Object Load(string path, Type systemTypeInstance)
@@ -105,7 +109,7 @@ namespace UnityEngine
 			if (!Directory.Exists(dir)) return null;
 			foreach (string file in Directory.GetFiles(dir, Path.GetFileName(path) + ".*"))
 			{
-				Object asset = LoadFile(file, systemTypeInstance);
+				if (!loaded.TryGetValue(file, out Object asset) || !Object.IsAlive(asset)) loaded[file] = asset = LoadFile(file, systemTypeInstance);
 				if (asset != null && systemTypeInstance.IsInstanceOfType(asset))
 				{
 					asset.name = Path.GetFileName(path);

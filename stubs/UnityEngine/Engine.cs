@@ -37,6 +37,7 @@ namespace UnityEngine
 			GUI.Reset();
 			Input.Reset();
 			Application.Reset();
+			Resources.Reset();
 		}
 
 		// Runs one frame of the given length in seconds (scaled by Time.timeScale for scaled time).
@@ -56,6 +57,7 @@ namespace UnityEngine
 			Call("LateUpdate");
 			Call("OnGUI");
 			GUI.EndFrame();
+			RunDestroys();
 			Resume(y => y is WaitForEndOfFrame);
 			RunDestroys();
 			inFrame = false;
