@@ -271,6 +271,17 @@ public class Item : ScriptableObject
     /// <param name="control">The item control the item is attach on</param>
     public virtual void HandleDoubleClick(ItemCtrl control)
     {
+        // Food, drink and medicine are consumed: each listed effect runs over the item's Duration.
+        if (category != Category.Food && category != Category.Drink && category != Category.Medic)
+            return;
+
+        foreach (Effect e in Effect_Type)
+        {
+            if (e != Effect.Duration)
+                GameManager.playerInfo_Cache.stats.AddEffect(this, e);
+        }
+
+        control.itemInfo.count--;
     }
 	public virtual void LeftPlayerInventory(ItemContainer container) {}
 	
