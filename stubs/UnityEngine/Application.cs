@@ -137,6 +137,7 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		readonly byte[] data;
+		public TextAsset() : this(new byte[0]) { }
 		public TextAsset(byte[] data) { this.data = data; }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(data); } }
 		public byte[] bytes { get { return data; } }
