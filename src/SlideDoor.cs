@@ -88,7 +88,7 @@ public class SlideDoor : Door
             {
                 foreach (Item_Keycard keyItem in keyItems)
                 {
-                    if (itemContainer.item.name == keyItem.itemName)
+                    if (itemContainer.item.itemName == keyItem.itemName)
                     {
                         
                         itemContainer.count--;
