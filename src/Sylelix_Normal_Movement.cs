@@ -425,7 +425,8 @@ public class Sylelix_Normal_Movement : UnitMovement_Player {
 			// defaultSpeed is restored after the attack in case anything in between changed it.
 			float saveSpeed = defaultSpeed;
 			
-			if(FC.enabled && FC.fireIntervalCounter <= 0f)
+			if(FC.enabled && FC.fireIntervalCounter <= 0f
+			   && (playerStatus.currentWeapon.isMeleeWeapon() == false || gameStats.stamina > 10f))
 			{
 				playerStatus.isAttack = true;
 				GM.ui_Control.Lock_Weapon();
@@ -451,7 +452,7 @@ public class Sylelix_Normal_Movement : UnitMovement_Player {
 					}
 					MasterAudio.PlaySound(playerStatus.currentWeapon.fireSound);
 				}
-				else if(gameStats.stamina > 10f)
+				else
 				{
 					FC.fireIntervalCounter = FC.interval;
 					UpperBodyAnimation.Stop();

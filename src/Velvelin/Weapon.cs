@@ -83,6 +83,7 @@ namespace Velvelin
 			// this shot's start and end points.
 			Transform spawn = PoolManager.Pools ["Damage"].Spawn (ammoPrefab, startPos, Quaternion.Euler(Vector3.zero));
 			DamageBase damageBase = spawn.GetComponent<DamageBase> ();
+			damageBase.weapon = this;
 			damageBase.Init (startPos, endPos, fxEmissionSource);
 			damageBase.ExecuteDamage ();
 			
