@@ -19,6 +19,7 @@ namespace UnityEngine
 		public float speed = 1f;
 		public float time;
 		public float normalizedTime;
+		public int layer;
 		public WrapMode wrapMode;
 	}
 
@@ -28,8 +29,9 @@ namespace UnityEngine
 		public AnimationClip clip;
 		public bool playAutomatically = true;
 		public WrapMode wrapMode;
-		// Stand-in-only: the clip that plays now, or null.
-		public string playing { get; private set; }
+		// Stand-in-only: the clip that plays now on each layer.
+		readonly Dictionary<int, string> layers = new Dictionary<int, string>();
+		public string playing { get { return layers.TryGetValue(0, out string s) ? s : null; } }
 
 		public AnimationState this[string name]
 		{
@@ -39,13 +41,20 @@ namespace UnityEngine
 				return s;
 			}
 		}
-		public bool isPlaying { get { return playing != null; } }
-		public bool IsPlaying(string name) { return playing == name; }
+		public bool isPlaying { get { return layers.Count > 0; } }
+		public bool IsPlaying(string name) { return layers.ContainsValue(name); }
 		public bool Play() { return Play(clip != null ? clip.name : null); }
-		public bool Play(string animation, PlayMode mode = PlayMode.StopSameLayer) { playing = animation; return animation != null; }
-		public void CrossFade(string animation, float fadeLength = 0.3f) { Play(animation); }
-		public void Stop() { playing = null; }
-		public void Stop(string name) { if (playing == name) playing = null; }
+		public bool Play(string animation, PlayMode mode = PlayMode.StopSameLayer)
+		{
+			if (animation == null) return false;
+			if (mode == PlayMode.StopAll) layers.Clear();
+			layers[this[animation].layer] = animation;
+			return true;
+		}
+		public void CrossFade(string animation, float fadeLength = 0.3f, PlayMode mode = PlayMode.StopSameLayer) { Play(animation, mode); }
+		public void Sample() { }
+		public void Stop() { layers.Clear(); }
+		public void Stop(string name) { foreach (var pair in new List<KeyValuePair<int, string>>(layers)) if (pair.Value == name) layers.Remove(pair.Key); }
 	}
 
 	public class AudioClip : Object

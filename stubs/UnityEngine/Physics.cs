@@ -55,6 +55,7 @@ namespace UnityEngine
 		public Vector3 velocity;
 		public bool isKinematic;
 		public bool useGravity = true;
+		public float drag;
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { velocity += mode == ForceMode.VelocityChange ? force : force * Time.fixedDeltaTime; }
 	}
 
@@ -96,6 +97,7 @@ namespace UnityEngine
 			bool found = false;
 			foreach (Collider c in All(layerMask))
 			{
+				if (c.bounds.Contains(origin)) continue;
 				if (c.bounds.IntersectRay(new Ray(origin, dir), out float d) && d <= best)
 				{
 					best = d;

@@ -30,8 +30,10 @@ namespace UnityEngine
 		public static Camera main { get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera")); } }
 		public int pixelWidth { get { return targetTexture != null ? targetTexture.width : Screen.width; } }
 		public int pixelHeight { get { return targetTexture != null ? targetTexture.height : Screen.height; } }
-		public float aspect { get { return (float)pixelWidth / pixelHeight; } }
+		float? aspectSet;
+		public float aspect { get { return aspectSet ?? (float)pixelWidth / pixelHeight; } set { aspectSet = value; } }
 		public void Render() { }
+		public void RenderWithShader(Shader shader, string replacementTag) { }
 
 		public Vector3 WorldToViewportPoint(Vector3 p)
 		{
