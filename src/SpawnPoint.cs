@@ -31,10 +31,8 @@ public class SpawnPoint : MonoBehaviour {
 		while (enabled) {
 			
 			yield return new WaitForSeconds(spawnRate);
-			// The count rises before the check, so at most maxNumberOfSpawns - 1 enemies spawn;
-			// with 20 that is 19.
 			currentNumberOfSpawns++;
-			if (currentNumberOfSpawns < maxNumberOfSpawns)
+			if (currentNumberOfSpawns <= maxNumberOfSpawns)
 				PoolManager.Pools["Virus"].Spawn("VirusSmall", transform.position, Quaternion.identity);
 			else
 				enabled = false;
