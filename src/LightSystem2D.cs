@@ -215,9 +215,9 @@ public class LightSystem2D : MonoBehaviour {
 		mask_camera.Render();
 		
 		if(lights_simple!=null){
-			// Removes only the first null entry, so several destroyed lights take several frames
-			// to clear out.
-			lights_simple.Remove(null);
+			// Destroyed lights drop out here: Unity's == sees them as null, which List.Remove(null)
+			// does not on .NET.
+			lights_simple.RemoveAll(l => l == null);
 			foreach(var light in lights_simple){
 				light.Render(texture_mask, transform, mask_camera.orthographicSize);
 			}
@@ -238,7 +238,7 @@ public class LightSystem2D : MonoBehaviour {
             blur_material = new Material(Shader.Find("LightRender/BlurLight"));
             blur_material.hideFlags = HideFlags.HideAndDontSave;
         }
-		lights.Remove(null);
+		lights.RemoveAll(l => l == null);
 		
 		if(blurIterations > 0){
 			// Each step of fastBlur halves the blur size, e.g. with fastBlur 1 a 1820x1024 mask is

@@ -32,7 +32,8 @@ namespace UnityEngine
 		public int pixelHeight { get { return targetTexture != null ? targetTexture.height : Screen.height; } }
 		float? aspectSet;
 		public float aspect { get { return aspectSet ?? (float)pixelWidth / pixelHeight; } set { aspectSet = value; } }
-		public void Render() { }
+		// As in Unity, rendering a camera sends OnPreRender to the scripts on it first.
+		public void Render() { SendMessage("OnPreRender", SendMessageOptions.DontRequireReceiver); }
 		public void RenderWithShader(Shader shader, string replacementTag) { }
 
 		public Vector3 WorldToViewportPoint(Vector3 p)
