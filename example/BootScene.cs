@@ -116,9 +116,9 @@ public class BootScene
 		stage.SetActive(false);
 		SM = GM.SM = stage.AddComponent<StageManager>();
 		SM.FSM = stage.AddComponent<PlayMakerFSM>();
-		Node(Managers.transform, "DummyPoint").AddComponent<DummyPoint>();
 	}
 
+	// Unity never leaves a serialized list or class field null; the scene's inventories start empty.
 	static T Inventory<T>(GameObject go) where T : Inventory
 	{
 		T inventory = go.AddComponent<T>();
@@ -163,10 +163,23 @@ public class BootScene
 		dfTweenGroup intro = TitleUI.title_Container.gameObject.AddComponent<dfTweenGroup>();
 		intro.Tweens.Add(Fade(TitleUI.title_Container.gameObject.AddComponent<dfTweenFloat>(), TitleUI.title_Container, 2f));
 		Fade(TitleUI.mainMenu_Container.gameObject.AddComponent<dfTweenFloat>(), TitleUI.mainMenu_Container, 1f);
+		TitleUI.slot_Container.gameObject.SetActive(false);
 		TitleUI.slots = new UISprite[5];
 		for (int i = 0; i < 5; i++)
-			TitleUI.slots[i] = Parts(TitleUI.slot_Container.transform, "Slot" + i + ":UISprite+UIButton").GetComponent<UISprite>();
+		{
+			string slot = "Slot" + i;
+			TitleUI.slots[i] = Parts(TitleUI.slot_Container.transform, slot + ":UISprite+UIButton").GetComponent<UISprite>();
+			OnClick(TitleUI.slots[i], () => TM.HandleSlotClick(slot));
+		}
+		// The buttons' NGUI bindings.
+		OnClick(TitleUI.start_button, TM.ClickHandle_Start);
+		OnClick(TitleUI.exit_button, TM.ClickHandle_Exit);
+		OnClick(Parts(TitleUI.playDelete.transform, "Play:UIButton"), TM.ClickHandle_Play);
+		OnClick(Parts(TitleUI.playDelete.transform, "Delete:UIButton"), TM.HandleDeleteClick);
 	}
+
+	static void OnClick(Component button, EventDelegate.Callback call) { OnClick(button.gameObject, call); }
+	static void OnClick(GameObject button, EventDelegate.Callback call) { button.GetComponent<UIButton>().onClick.Add(new EventDelegate(call)); }
 
 	static dfTweenFloat Fade(dfTweenFloat tween, UIWidget widget, float length)
 	{
@@ -217,6 +230,7 @@ public class BootScene
 		UI.helpCtrl.gameObject.AddComponent<UIButton>();
 		AddCollider(UI.helpCtrl.gameObject);
 		UI.dropItem.gameObject.SetActive(false);
+		OnClick(Parts(UI.GameOver.transform, "ToTitle:UIButton"), () => SM.ReturnToTitle_GameOver());
 	}
 
 	static dfTweenColor FadeColor(GameObject go, float from, float to)
@@ -274,8 +288,8 @@ public class BootScene
 		// Popups: notice, item detail and the dragged item.
 		GameObject notice = Parts(hud, "Notice:NoticeCtrl+UIWidget Notice/UpperBar/Name:UILabel Notice/Bg/Context:UILabel " + Button("Notice/Yes") + Button("Notice/No"));
 		UI.noticeCtrl = notice.GetComponent<NoticeCtrl>();
-		notice.transform.Find("Yes").GetComponent<UIButton>().onClick.Add(new EventDelegate(UI.noticeCtrl, "Ok"));
-		notice.transform.Find("No").GetComponent<UIButton>().onClick.Add(new EventDelegate(UI.noticeCtrl, "Cancel"));
+		OnClick(notice.transform.Find("Yes"), UI.noticeCtrl.Ok);
+		OnClick(notice.transform.Find("No"), UI.noticeCtrl.Cancel);
 		UI.detailCtrl = Parts(hud, "Detail:ItemDetailCtrl+UISprite Detail/{Name,Details,Weight}:UILabel Detail/Icon:UISprite " +
 			"Detail/{Default,Weapon,Recycle}:UIWidget Detail/Default/Bg/Effect:UIWidget Detail/Default/Bg/Effect/Icon:UISprite " +
 			"Detail/Default/Bg/Effect/Name:UILabel Detail/Weapon/Bg/Part{A-C}:UISprite Detail/Weapon/StatsBg:WeaponInfoCtrl " +
@@ -334,7 +348,6 @@ public class BootScene
 		GameObject go = Node(Managers.transform, "Player");
 		go.SetActive(false);
 		go.tag = "Player";
-		go.layer = LayerMask.NameToLayer("Player") >= 0 ? LayerMask.NameToLayer("Player") : 0;
 		go.AddComponent<NavMeshAgent>();
 		Player = SM.playerMovement = go.AddComponent<Sylelix_Normal_Movement>();
 		Player.unitName = "Sylelix";

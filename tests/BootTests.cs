@@ -195,12 +195,20 @@ public class BootTests : EngineTest
 		Assert.False(boot.Player.gameObject.activeSelf);
 		Assert.Same(boot.Managers.transform, boot.Player.transform.parent);
 
-		// The graph's return state shows the title again and reads the headers.
+		// The graph's return states: the title again, the headers, the main menu; then Play again.
 		boot.TitleUI.Reset();
-		boot.TM.Init();
-		Assert.True(RunUntilNext(boot));
 		Assert.True(boot.TitleUI.welcome_Container.gameObject.activeSelf);
 		Assert.False(boot.UI.gameObject.activeSelf);
+		boot.TM.Init();
+		Assert.True(RunUntilNext(boot));
+		boot.TitleUI.StartCoroutine(boot.TitleUI.Handle_MainMenuFadeIn());
+		Assert.True(RunUntilNext(boot));
+		boot.TM.HandleSlotClick("Slot0");
+		boot.TM.StartCoroutine(boot.TM.StartGame());
+		Engine.Run(5f, Frame);
+		Assert.Equal("Maintenance", Application.loadedLevelName);
+		Assert.True(boot.Player.isActiveAndEnabled && boot.UI.gameObject.activeSelf);
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]

@@ -15,9 +15,9 @@ public class SaveTests : EngineTest
 		string slot = Path.Combine(persistent, "Data/Slot1");
 		foreach (string file in Directory.GetFiles(slot)) File.Delete(file);
 		boot.PlayerInfo.stats.dateTime.AddSeconds(3 * 86400f + 5 * 3600f);
-		GameObject.Find("DummyPoint").transform.position = new Vector3(4f, 0f, 1f);
-
-		// Departing by metro (Tube.Depart) saves this way, with the player placed at the DummyPoint.
+		// Departing by metro (Tube.Depart) saves this way, with the player placed at the hub scene's
+		// DummyPoint.
+		new GameObject("DummyPoint", typeof(DummyPoint)).transform.position = new Vector3(4f, 0f, 1f);
 		boot.SM.SaveGame(GameManager.currentDataFile, true);
 		foreach (string file in new[] { "LevelSave.dat", "Maintenance.dat", "SaveShot.png", "Header.dat", "GameStats.dat" })
 			Assert.True(File.Exists(Path.Combine(slot, file)), file);
