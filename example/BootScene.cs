@@ -6,7 +6,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using HutongGames.PlayMaker;
 using PathologicalGames;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
@@ -28,7 +27,6 @@ public class BootScene
 
 	public static BootScene Create()
 	{
-		FsmVariables.ResetGlobals();
 		var s = new BootScene();
 		s.UIRoot = Root("UI Root Main");
 		s.Managers = Root("Managers");
@@ -102,7 +100,8 @@ public class BootScene
 		GM.IM.easyJoystic = Node(input.transform, "Joystick").AddComponent<EasyJoystick>();
 
 		// Five save slot headers, outside the saved GameManager tree and not named "SaveGameHeader"
-		// (the name LoadHeader finds a loaded header by).
+		// (the name LoadHeader finds a loaded header by); identified, so that the GameManager's
+		// references to them in GameStats.dat find them again.
 		Headers = GM.headers = new SaveGameHeader[5];
 		for (int i = 0; i < 5; i++)
 		{
@@ -226,7 +225,6 @@ public class BootScene
 		UI.ui_LevelMap.gameObject.SetActive(false);
 		Wire(UI.ui_Journal, null, "journalBase", "journalButton", "journalButtonLabel", "title", "dateTime", "content",
 			"newLogAvaliableIndicator", "newLogCountLabel", "journalLogItemGrid");
-		UI.ui_Journal.gameObject.AddComponent<UIWidget>();
 		UI.helpCtrl.gameObject.AddComponent<UIButton>();
 		AddCollider(UI.helpCtrl.gameObject);
 		UI.dropItem.gameObject.SetActive(false);
@@ -247,7 +245,6 @@ public class BootScene
 
 	static string Scroll(string at) { return $"{at}/ScrollView:UIScrollView {at}/ScrollView/ItemGrid:UIGrid {at}/ScrollBar:UIScrollBar+ScrollBarCtrl {at}/ScrollBar/{{Up,Down}}:UIButton "; }
 	static string Button(string at) { return $"{at}:UIButton+BtnCtrl {at}/Label:UILabel "; }
-	const string Labels = "Name:UILabel Weight:UILabel Details:UILabel Qty:UILabel Icon:UISprite ";
 
 	void BuildPanels()
 	{

@@ -28,7 +28,6 @@ public class BootTests : EngineTest
 	// state runs TitleManager.StartGame) and the level load.
 	internal static BootScene StartSlot(int slot)
 	{
-		InputManager.SetActiveDevice(null);
 		BootScene boot = BootScene.Create();
 		boot.TM.Init();
 		RunUntilNext(boot);
@@ -61,12 +60,14 @@ public class BootTests : EngineTest
 	[Fact]
 	public void BootWithoutDefaultDataQuits()
 	{
-		string assets = Application.dataPath;
+		string assets = Application.dataPath, warned = null;
 		Application.dataPath = persistent;
+		Application.RegisterLogCallback((text, stack, type) => warned = warned ?? (type == LogType.Warning ? text : null));
 		try
 		{
 			BootScene.Create();
 			Assert.True(Application.quitRequested);
+			Assert.StartsWith("Default data path not found", warned);
 		}
 		finally { Application.dataPath = assets; }
 	}
