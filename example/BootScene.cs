@@ -11,7 +11,7 @@ using PixelCrushers.DialogueSystem;
 using UnityEngine;
 using Velvelin;
 
-public class BootScene
+public partial class BootScene
 {
 	public GameObject Managers, UIRoot;
 	public GameManager GM;

@@ -38,6 +38,6 @@ namespace UnityEngine
 	{
 		public static int width { get; set; } = 1280;
 		public static int height { get; set; } = 720;
-		[System.Obsolete] public static bool showCursor { get; set; } = true;
+		public static bool showCursor { get; set; } = true;
 	}
 }
