@@ -334,6 +334,7 @@ public partial class BootScene
 		UI.bioLabCtrl.researchSystem = research;
 		UI.bioLabCtrl.combineSystem = combine;
 		research.bioLabSystem = combine.bioLabSystem = UI.bioLabCtrl;
+		BuildStationParts(at);
 	}
 
 	static string Under(string at, string spec) { return string.Join(" ", spec.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(e => at + "/" + e)) + " "; }

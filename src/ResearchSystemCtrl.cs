@@ -103,8 +103,7 @@ public class ResearchSystemCtrl : MonoBehaviour, ITimerNotify
 
             if(item.value > 0.0f)
             {
-                // researchTime is the total seconds since the timer started, not the time since
-                // the last call.
+                // researchTime holds the seconds counted since the last update.
                 item.value += inventory.researchTime;
 
                 if(item.value > item.item.durability)
@@ -118,6 +117,8 @@ public class ResearchSystemCtrl : MonoBehaviour, ITimerNotify
                 }
             }
         }
+        // Added once: the next update adds only the seconds counted after this one.
+        inventory.researchTime = 0.0f;
     }
 
     /// <summary>
@@ -373,6 +374,12 @@ public class ResearchSystemCtrl : MonoBehaviour, ITimerNotify
     /// </summary>
     public void Hide()
     {
+        // Already hidden (Back, then the lab's Close): its progress is stored and the timer runs.
+        if(!gameObject.activeSelf)
+        {
+            return;
+        }
+
         gameObject.SetActive(false);
 
         if(itemList == null)

@@ -1,0 +1,293 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The printer (craft, shop, recycle), the bio lab (research, combine) and the weapon parts screen,
+// on the boot scene, played with the mouse. The stage graph is not written: where its state opens
+// or closes a station, the test calls the UI_Control method it calls.
+public class StationTests : EngineTest
+{
+	const float Frame = 1f / 30f;
+
+	// A continued game whose player holds what give sets: a new game, given the stacks, saved by
+	// the game and continued from its slot.
+	static BootScene Continue(Action<PlayerInfo> give)
+	{
+		BootScene boot = BootTests.StartSlot(0);
+		give(boot.PlayerInfo);
+		boot.SM.SaveGame(GameManager.currentDataFile, false);
+		Engine.Reset();
+		return BootTests.StartSlot(0);
+	}
+
+	// Sets an inventory to these stacks ("asset path*count") and empty slots up to six.
+	static void Hold(Inventory inventory, params string[] stacks)
+	{
+		inventory.itemContainer = new List<ItemContainer>();
+		for (int i = 0; i < 6; i++)
+		{
+			var c = new ItemContainer();
+			if (i < stacks.Length) c.Init(stacks[i].Split('*')[0], int.Parse(stacks[i].Split('*')[1]));
+			else c.InitEmpty();
+			inventory.itemContainer.Add(c);
+		}
+	}
+
+	static int Held(BootScene boot, string name)
+	{
+		PlayerInventory p = boot.PlayerInfo.playerInventory;
+		return new Inventory[] { p.playerInventory_Equipment, p.playerInventory_Misc, p.playerInventory_Material }
+			.SelectMany(i => i.itemContainer).Where(c => c.item.itemName == name).Sum(c => c.count);
+	}
+
+	// The object under the cursor holds the container (as UI_Cursor sets it); the graph's state opens it.
+	static void Open<T>(BootScene boot, Action show, params string[] stock) where T : Container
+	{
+		T station = new GameObject(typeof(T).Name).AddComponent<T>();
+		Hold(station, stock);
+		boot.PlayerInfo.playerStatus.currentOpenContainer = station;
+		show();
+		Engine.Step(Frame);
+	}
+
+	static void Click(Component at, string path)
+	{
+		Assert.True(UICamera.Click(at.transform.Find(path).gameObject), path);
+		Engine.Step(Frame);
+	}
+
+	static T Slot<T>(Component at, string title) where T : ItemCtrl
+	{
+		return at.GetComponentsInChildren<T>().First(s => s.title == title);
+	}
+
+	static string[] Titles<T>(Component page) where T : ItemCtrl
+	{
+		return page.GetComponentsInChildren<T>().Where(s => s.count > 0).Select(s => s.title).ToArray();
+	}
+
+	static bool Enabled(Component at, string path) { return at.transform.Find(path).GetComponent<UIButton>().isEnabled; }
+
+	[Fact]
+	public void PrinterOpensCraftAndRecycleBackReturnsAndCloseHidesThemAll()
+	{
+		BootScene boot = BootTests.StartSlot(0);
+		Open<CraftContainer>(boot, boot.UI.ShowCraft);
+		PrintSystemCtrl printer = boot.UI.printCtrl;
+		Assert.True(printer.gameObject.activeSelf && boot.PlayerInfo.playerStatus.isInventory);
+		Click(printer, "Craft");
+		Assert.True(printer.craftSystem.gameObject.activeSelf);
+		Assert.False(printer.gameObject.activeSelf);
+		Click(printer.craftSystem, "BlueprintBase/LowerBar/Back");
+		Assert.True(printer.gameObject.activeSelf);
+		Assert.False(printer.craftSystem.gameObject.activeSelf);
+		Click(printer, "Recycle");
+		Assert.True(printer.recycleSystem.gameObject.activeSelf);
+		Click(printer.recycleSystem, "Close");
+		Assert.Contains("NEXT", boot.SM.FSM.Fsm.sentEvents);
+		boot.UI.CloseCraft();
+		Assert.False(printer.gameObject.activeSelf || printer.craftSystem.gameObject.activeSelf || printer.recycleSystem.gameObject.activeSelf);
+		Assert.False(boot.PlayerInfo.playerStatus.isInventory);
+	}
+
+	[Fact]
+	public void CraftListsBoughtAndPrinterBlueprintsAndTurnsHeldIngredientsIntoTheResult()
+	{
+		BootScene boot = Continue(p =>
+		{
+			Hold(p.playerInventory.playerInventory_Material, "Material/Metal Scrap*3", "Material/Copper Wire*1");
+			Hold(p.playerInventory.playerInventory_Equipment);
+			p.playerShopInventory.itemContainer[0].isEquiped = true;
+		});
+		Open<CraftContainer>(boot, boot.UI.ShowCraft, "Blueprint/Grip*1", "Blueprint/Stock*1");
+		Click(boot.UI.printCtrl, "Craft");
+		Transform blueprints = boot.UI.printCtrl.craftSystem.transform.Find("BlueprintBase");
+		Component bought = blueprints.Find("TabView/Page"), stock = blueprints.Find("TabView/Page1");
+		Assert.True(bought.gameObject.activeSelf);
+		Assert.Equal(new[] { "Scope" }, Titles<BlueprintItemCtrl>(bought));
+		Click(blueprints, "TabStrip/Right");
+		Assert.False(bought.gameObject.activeSelf);
+		Assert.Equal(new[] { "Grip", "Stock" }, Titles<BlueprintItemCtrl>(stock));
+
+		// Stock needs two wire: not enough. Grip: the bar runs; Back during it costs nothing.
+		Click(Slot<BlueprintItemCtrl>(stock, "Stock"), "Craft");
+		Transform view = boot.UI.printCtrl.craftSystem.transform.Find("CraftBase");
+		Assert.False(Enabled(view, "Process/Button"));
+		Click(view, "Back");
+		Click(Slot<BlueprintItemCtrl>(stock, "Grip"), "Craft");
+		Assert.True(Enabled(view, "Process/Button"));
+		Click(view, "Process/Button");
+		Engine.Run(1f, Frame);
+		Click(view, "Back");
+		Engine.Run(3f, Frame);
+		Assert.Equal(3, Held(boot, "Metal scrap"));
+		Assert.Equal(0, Held(boot, "Grip"));
+
+		Click(Slot<BlueprintItemCtrl>(stock, "Grip"), "Craft");
+		Click(view, "Process/Button");
+		Engine.Run(2.9f, Frame);
+		Assert.Equal(0, Held(boot, "Grip"));
+		Engine.Run(0.2f, Frame);
+		Assert.Equal(1, Held(boot, "Metal scrap"));
+		Assert.Equal(0, Held(boot, "Copper wire"));
+		Assert.Equal(1, Held(boot, "Grip"));
+		Assert.Equal("1", view.Find("Output/Qty").GetComponent<UILabel>().text);
+		Assert.False(Enabled(view, "Process/Button"));
+	}
+
+	[Fact]
+	public void ShopSellsTickedBlueprintsForCreditAndTheyTurnPrivate()
+	{
+		BootScene boot = BootTests.StartSlot(0);
+		Open<CraftContainer>(boot, boot.UI.ShowCraft);
+		Click(boot.UI.printCtrl, "Craft");
+		Click(boot.UI.printCtrl.craftSystem, "BlueprintBase/LowerBar/Shop");
+		Transform shop = boot.UI.printCtrl.craftSystem.shopSystem.transform;
+		Click(shop, "LoginBase/Login/Button");
+		Engine.Run(6.6f, Frame);
+		Transform list = shop.Find("ShopBase");
+		Assert.True(list.gameObject.activeSelf);
+		Assert.Equal(new[] { "Scope", "Barrel", "Stock" }, Titles<ShopItemCtrl>(list));
+		Assert.Equal("200", list.Find("Budget/Value").GetComponent<UILabel>().text);
+
+		// Barrel 120 and Stock 100 cost more than the 200 credit; Barrel and Scope (50) do not.
+		Click(Slot<ShopItemCtrl>(list, "Barrel"), "CheckBox/Uncheck");
+		Click(Slot<ShopItemCtrl>(list, "Stock"), "CheckBox/Uncheck");
+		Assert.Equal("220", list.Find("Price/Value").GetComponent<UILabel>().text);
+		Assert.False(Enabled(list, "Download/Button"));
+		Click(Slot<ShopItemCtrl>(list, "Stock"), "CheckBox/Check");
+		Click(Slot<ShopItemCtrl>(list, "Scope"), "CheckBox/Uncheck");
+		Assert.Equal("170", list.Find("Price/Value").GetComponent<UILabel>().text);
+		Assert.True(Enabled(list, "Download/Button"));
+		Click(list, "Download/Button");
+		Engine.Run(3f, Frame);
+		Assert.Equal(30, boot.PlayerInfo.stats.credit);
+		Assert.Equal("30", boot.UI.ui_CreditControl.credit.text);
+		Assert.Equal(new[] { "Stock" }, list.GetComponentsInChildren<ShopItemCtrl>().Where(s => s.count > 0 && s.gameObject.activeSelf).Select(s => s.title));
+
+		Click(list, "Back");
+		Assert.Equal(new[] { "Scope", "Barrel" }, Titles<BlueprintItemCtrl>(boot.UI.printCtrl.craftSystem.transform.Find("BlueprintBase/TabView/Page")));
+	}
+
+	[Fact]
+	public void RecycleTurnsEachUnitOfAStackIntoItsYieldsAndMovesThemToTheInventory()
+	{
+		BootScene boot = Continue(p =>
+		{
+			Hold(p.playerInventory.playerInventory_Misc, "Material/Broken Radio*2");
+			Hold(p.playerInventory.playerInventory_Material, "Material/Metal Scrap*1");
+		});
+		Open<CraftContainer>(boot, boot.UI.ShowCraft);
+		Click(boot.UI.printCtrl, "Recycle");
+		RecycleSystemCtrl recycle = boot.UI.printCtrl.recycleSystem;
+		Click(Slot<RecycleItemCtrl>(recycle, "Broken radio"), "Recycle");
+		Engine.Run(2.6f, Frame);
+		Assert.Equal(0, Held(boot, "Broken radio"));
+		Assert.Empty(Titles<RecycleItemCtrl>(recycle));
+		Assert.Equal(new[] { "Metal scrap 4", "Copper wire 2" }, recycle.GetComponentsInChildren<RecycleItemRCtrl>().Where(s => s.count > 0).Select(s => s.title + " " + s.count));
+		Assert.Equal(1, Held(boot, "Metal scrap"));
+		Engine.Run(2f, Frame);
+		Assert.Empty(Titles<RecycleItemRCtrl>(recycle));
+		Assert.Equal(5, Held(boot, "Metal scrap"));
+		Assert.Equal(2, Held(boot, "Copper wire"));
+	}
+
+	[Fact]
+	public void ResearchCountsOneSecondPerSecondAlsoWhileClosedThenMarksTheMaterialResearched()
+	{
+		BootScene boot = Continue(p => Hold(p.playerInventory.playerInventory_Material, "Material/Metal Scrap*3"));
+		Open<ResearchContainer>(boot, boot.UI.ShowResearch);
+		BioLabSystemCtrl lab = boot.UI.bioLabCtrl;
+		Click(lab, "Research");
+		ResearchSystemCtrl research = lab.researchSystem;
+		Assert.Equal(new[] { "Metal scrap" }, Titles<ResearchItemCtrl>(research));
+		// Metal scrap needs two (general) and ten seconds (durability).
+		Click(Slot<ResearchItemCtrl>(research, "Metal scrap"), "Research");
+		Assert.Equal(1, Held(boot, "Metal scrap"));
+		Engine.Run(4f, Frame);
+		Click(research, "Back");
+		Click(lab, "Close");
+		boot.UI.CloseResearch();
+		ItemContainer scrap = boot.PlayerInfo.playerResearchInventory.itemContainer[0];
+		Engine.Run(5f, Frame);
+		Assert.InRange(scrap.value, 8.5f, 9.5f);
+		Assert.False(scrap.isEquiped);
+		Engine.Run(1.5f, Frame);
+		Assert.True(scrap.isEquiped);
+	}
+
+	[Fact]
+	public void CombineListsFormulasOfResearchedItemsAndNeedsEveryIngredientHeldAndResearched()
+	{
+		BootScene boot = Continue(p =>
+		{
+			Hold(p.playerInventory.playerInventory_Material, "Material/Metal Scrap*3", "Material/Copper Wire*1", "Material/Conductive Gel*1");
+			p.playerResearchInventory.itemContainer[0].isEquiped = p.playerResearchInventory.itemContainer[1].isEquiped = true;
+		});
+		Open<ResearchContainer>(boot, boot.UI.ShowResearch, "Blueprint/Plate*1", "Blueprint/Coil*1", "Blueprint/Stun Charge*1");
+		Click(boot.UI.bioLabCtrl, "Research");
+		Click(Slot<ResearchItemCtrl>(boot.UI.bioLabCtrl.researchSystem, "Metal scrap"), "Combine");
+		Transform formulas = boot.UI.bioLabCtrl.combineSystem.transform.Find("FormularBase");
+		Component all = formulas.Find("TabView/Page"), specific = formulas.Find("TabView/Page1");
+		Assert.True(specific.gameObject.activeSelf);
+		Assert.Equal("Metal scrap", formulas.Find("TabStrip/Specific/Title").GetComponent<UILabel>().text);
+		Assert.Equal(new[] { "Plate" }, Titles<FormularItemCtrl>(specific));
+
+		// Plate: two scrap, researched and held.
+		Click(Slot<FormularItemCtrl>(specific, "Plate"), "Combine");
+		Transform view = boot.UI.bioLabCtrl.combineSystem.transform.Find("CombineBase");
+		Click(view, "Process/Button");
+		Engine.Run(3.1f, Frame);
+		Assert.Equal(1, Held(boot, "Plate"));
+		Assert.Equal(1, Held(boot, "Metal scrap"));
+
+		Click(view, "Back");
+		Click(formulas, "TabStrip/Left");
+		Assert.Equal(new[] { "Plate", "Coil", "Stun charge" }, Titles<FormularItemCtrl>(all));
+		// Wire and gel are held, but gel is not researched.
+		Click(Slot<FormularItemCtrl>(all, "Stun charge"), "Combine");
+		Assert.False(Enabled(view, "Process/Button"));
+		Assert.True(Slot<CombineItemCtrl>(view, "Conductive gel").transform.Find("ResearchView").gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void PartSlotsTakeOnlyTheirInstallTypeSwapOnAFilledSlotAndRefreshTheGunsBars()
+	{
+		BootScene boot = Continue(p => Hold(p.playerInventory.playerInventory_Equipment,
+			"Blueprint/Stun Pistol*1", "Blueprint/Scope*1", "Blueprint/Grip*1", "Blueprint/Barrel*1"));
+		boot.UI.ShowInventory();
+		Transform page = boot.UI.invCtrl.transform.Find("TabView/Page0");
+		InventoryItemCtrl gun = Slot<InventoryItemCtrl>(page, "Stun pistol");
+		Click(gun, "InstallView/Install");
+		InstallSystemCtrl install = boot.UI.installCtrl;
+		Assert.True(install.gameObject.activeSelf && gun.isLock);
+		InstallItemCtrl[] slots = install.GetComponentsInChildren<InstallItemCtrl>();
+		void Drop(string part, int slot) => UICamera.Drag(Slot<InventoryItemCtrl>(page, part).gameObject, null, slots[slot].gameObject);
+
+		// Slot A takes StunGun_A parts: not the grip (StunGun_B); the scope, adding 5 m to the range.
+		Drop("Grip", 0);
+		Assert.Equal(0, slots[0].count);
+		Assert.Equal(1, Held(boot, "Grip"));
+		Drop("Scope", 0);
+		Engine.Run(1.6f, Frame);
+		List<SubItemContainer> parts = gun.itemInfo.itemContainerSub;
+		Assert.Equal("Scope", slots[0].title);
+		Assert.Equal("Blueprint/Scope", parts[0].assetPath);
+		Assert.Equal(0, Held(boot, "Scope"));
+		UISprite Bar(int i) => install.transform.Find("Bg/Output/StatsBg/Stats" + i + "/ProgressEx").GetComponent<UISprite>();
+		Assert.Equal(7.5f / 15f + 5f / 15f, Bar(4).fillAmount, 4);
+
+		// The barrel on the filled slot swaps: the scope goes back; the damage bar rises by 20 %.
+		Drop("Barrel", 0);
+		Engine.Run(1.6f, Frame);
+		Assert.Equal("Blueprint/Barrel", parts[0].assetPath);
+		Assert.Equal(1, Held(boot, "Scope"));
+		Assert.Equal(10f / 25f * 1.2f, Bar(1).fillAmount, 4);
+
+		Click(install, "Bg/Close");
+		Assert.False(install.gameObject.activeSelf);
+		Assert.False(gun.isLock || gun.isInstall);
+	}
+}
