@@ -294,6 +294,7 @@ public partial class BootScene
 			"Detail/Recycle/RecycleBg/Recycle{1-3}/Qty:UILabel").GetComponent<ItemDetailCtrl>();
 		UI.dragCtrl = Parts(hud, "Drag:DragItemCtrl+UISprite Drag/Icon:UISprite Drag/Qty:UILabel Drag/CantDrop:UISprite").GetComponent<DragItemCtrl>();
 		Parts(hud, "Tutorial:TutorialCtrl+UIWidget Tutorial/TabView:TutorialViewCtrl Tutorial/TabView/Page:TutorialPageCtrl");
+		BuildInventory();
 	}
 
 	static string Stats(string at) { return $"{at}/Stats{{1-6}}:UIWidget {at}/Stats{{1-6}}/{{Icon,Progress,ProgressEx}}:UISprite "; }
