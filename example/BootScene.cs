@@ -372,6 +372,7 @@ public partial class BootScene
 		Player.playerInfo = PlayerInfo;
 		Player.playerStatus = PlayerInfo.playerStatus;
 		Player.gameStats = PlayerInfo.stats;
+		BuildPlayerParts(go);
 	}
 
 	// ---------------- Services: dialogue, audio, pools, level scenes ----------------

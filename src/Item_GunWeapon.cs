@@ -21,11 +21,13 @@ public class Item_GunWeapon : Item
 	}
 
 	/// <summary>
-	/// Gives the player a copy of the gun model; Player_Weapon parents it to the hand.
+	/// Gives the player a copy of the gun model; Player_Weapon parents it to the hand. The slot's
+	/// value is the gun's charge, which the player fires from.
 	/// </summary>
 	public override void HandleEquip(ItemContainer container)
 	{
 		Velvelin.Weapon weapon = Instantiate(gun);
+		GameManager.playerMovement_Cache.BB_Ammo = (int)container.value;
 		GameManager.playerMovement_Cache.player_Weapon.SetCurrentWeapon(weapon, false);
 	}
 

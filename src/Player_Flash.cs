@@ -93,14 +93,14 @@ public class Player_Flash {
 			if(lightObject.destoryOnOutOfEnergy)
 			{
 				Debug.Log("<color=red>Destroy flash!!!</color>");
-				// The light object is destroyed only once no spare flashlights remain; otherwise
-				// the next one refills to full battery.
+				// The spent flashlight is used up. The light object is destroyed only once no spare
+				// flashlights remain; otherwise the next one refills to full battery.
+				StageManager.UI_control.Update_FlashLightCount(playerInfo.playerFlashInventory.itemContainer[0].count-1);			
 				if(playerInfo.playerFlashInventory.itemContainer[0].count == 0)
 				{
 					flash.Remove(lightRangeObject.transform);
 					Object.Destroy(lightRangeObject);
 				}
-				StageManager.UI_control.Update_FlashLightCount(playerInfo.playerFlashInventory.itemContainer[0].count-1);			
 				Item_FlashLight fl = playerInfo.playerFlashInventory.itemContainer[0].item as Item_FlashLight;
 				if(playerInfo.playerFlashInventory.itemContainer[0].count > 0)
 				{

@@ -11,6 +11,9 @@ public class Player_Weapon
     private PlayerStatus playerStatus;
     private Sylelix_Normal_Movement playerMovement;
     private List<Transform> weapons;
+    // The running reload and its battery, so Cancel_Reload can stop it and free the battery.
+    private IEnumerator reload;
+    private ItemCtrl reloadBattery;
 
     public Player_Weapon()
     {
@@ -256,7 +259,9 @@ public class Player_Weapon
                 {
                     StageManager.UI_control.playerChat.AddChat("Reloading", Color.white);
 
-                    this.playerMovement.StartCoroutine(this.OnReload(batteryControl));
+                    reload = this.OnReload(batteryControl);
+                    reloadBattery = batteryControl;
+                    this.playerMovement.StartCoroutine(reload);
                 }
             }
         }
@@ -297,6 +302,7 @@ public class Player_Weapon
 
         this.playerMovement.BB_Ammo += (int)batteryControl.itemInfo.item.Effect_Value[0];
         this.playerMovement.BB_Ammo = Mathf.Clamp(this.playerMovement.BB_Ammo, 0, playerStatus.currentWeapon.energyMax);
+        playerInfo.playerWeaponInventory.itemContainer[0].value = this.playerMovement.BB_Ammo;
 
         if (this.playerMovement.BB_Ammo > 0)
         {
@@ -316,7 +322,11 @@ public class Player_Weapon
 
     public void Cancel_Reload()
     {
-        playerMovement.StopCoroutine("OnReload");
+        if (reload != null)
+        {
+            playerMovement.StopCoroutine(reload);
+            reloadBattery.Unlock();
+        }
         playerStatus.currentWeapon.isReloading = false;
         StageManager.UI_control.End_AmmoReload();
         playerMovement.FC.enabled = true;

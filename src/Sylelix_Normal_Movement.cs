@@ -528,6 +528,7 @@ public class Sylelix_Normal_Movement : UnitMovement_Player {
 		{
 			// Firing stops once the remaining ammo cannot pay another shot's cost.
 			BB_Ammo -= playerStatus.currentWeapon.energyCost;
+			playerInfo.playerWeaponInventory.itemContainer[0].value = BB_Ammo;
 			if(BB_Ammo < playerStatus.currentWeapon.energyCost)
 			{
 				FC.enabled = false;
