@@ -38,6 +38,7 @@ public partial class BootScene
 		s.BuildLevelMap();
 		s.BuildPlayer();
 		s.BuildServices();
+		s.BuildTravel();
 		s.UIRoot.SetActive(true);
 		s.Managers.SetActive(true);
 		return s;
@@ -132,7 +133,9 @@ public partial class BootScene
 		GameObject go = Node(Managers.transform, "LevelManager");
 		LM = GM.LM = go.AddComponent<LevelManager>();
 		go.AddComponent<StoreInformation>().Id = "LevelManager";
-		LM.hubUIParent = Node(UI.transform, "LevelMap/Hubs").transform;
+		// The hubs' buttons sit in the map's scrolled panel, under the part that centres on one.
+		LM.hubUIParent = UI.ui_LevelMap.centerChild.transform;
+		LM.hubUIParent.SetParent(UI.ui_LevelMap.mapPanel.transform, false);
 		LM.hubObjects = new List<GameObject>();
 		LM.linkObjects = new List<GameObject>();
 		// One random hub of area 0 with one random sub level; the new game starts in that sub.

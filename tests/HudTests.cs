@@ -1,3 +1,4 @@
+using System.Linq;
 using PathologicalGames;
 using UnityEngine;
 using Xunit;
@@ -81,5 +82,70 @@ public class HudTests : EngineTest
 		Assert.Equal(new Vector3(2f, 2f, 1f), sprite.scale);
 		Assert.Equal(Color.red, label.color);
 		Assert.Equal(new Vector3(2f, 2f, 1f), label.scale);
+	}
+
+	const float Frame = 1f / 30f;
+
+	[Fact]
+	public void ClockRunsAtTheGamesRateAndTheHudShowsDayTimeAndSpeed()
+	{
+		BootScene boot = BootTests.StartSlot(0);
+		GameDateTime date = boot.PlayerInfo.stats.dateTime;
+		UI_DateTimeControl clock = boot.UI.ui_DateTimeControl;
+		int minutes = date.Min;
+		Engine.Run(10f, Frame);
+		Assert.Equal(minutes + 10, date.Min);
+		Assert.Equal(("1", "00", date.Min.ToString("D2")), (clock.Day.text, clock.Hour.text, clock.Min.text));
+		Assert.Equal("condition_play", clock.TimeSpeed.spriteName);
+		boot.SM.PauseGame();
+		Engine.Run(2f, Frame);
+		Assert.Equal(minutes + 10, date.Min);
+		Assert.Equal("condition_pause", clock.TimeSpeed.spriteName);
+	}
+
+	[Fact]
+	public void ChatWarnsOfLowHpStaminaAndBatteryAndTellsOfSaving()
+	{
+		BootScene boot = BootTests.StartSlot(1);
+		GameStats stats = boot.PlayerInfo.stats;
+		string Lines() { return string.Join("|", boot.UI.playerChat.chatLables.Select(l => l.text)); }
+		(stats.hp, stats.battery) = (30f, 10f);
+		Engine.Run(20f, Frame);
+		Assert.DoesNotContain("Need", Lines());
+		stats.stamina = 5f;
+		Engine.Run(2f, Frame);
+		Assert.Contains("Need healing!|Running out of stamina|Battery is running out of energy", Lines());
+		boot.SM.SaveGame(GameManager.currentDataFile, false);
+		Engine.Step(Frame);
+		Assert.EndsWith("|Saving game ... ", Lines());
+	}
+
+	[Fact]
+	public void DisplayTextShowsPooledTextAtThePlaceAndPutsItBack()
+	{
+		BootScene boot = BootScene.Create();
+		boot.UI.DisplayText("Door unlocked", new Vector3(1f, 0f, 2f), 40f, 1f, Color.yellow);
+		SpawnPool pool = PoolManager.Pools["Pickup"];
+		Transform text = pool.prefabPools[0].spawned.Single();
+		Assert.Equal("Door unlocked", text.GetComponent<tk2dTextMesh>().text);
+		Assert.Equal(new Vector3(1f, 0f, 2f), text.position);
+		Engine.Run(1.1f, 0.1f);
+		Assert.False(pool.IsSpawned(text) || text.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void CameraFollowsThePlayerLeaningTowardTheAim()
+	{
+		BootScene boot = BootTests.StartSlot(2);
+		Transform camera = boot.GM.Main_Camera.transform;
+		boot.Player.transform.position = new Vector3(2f, 0f, 3f);
+		Input.mousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0f);
+		Engine.Step(Frame);
+		Assert.Equal(new Vector3(2f, 3f, 3f), camera.position);
+		Input.mousePosition = new Vector3(Screen.width, Screen.height, 0f);
+		Engine.Run(0.5f, Frame);
+		Assert.True(camera.position.x > 2.1f && camera.position.x < 2.5f);
+		Engine.Run(0.6f, Frame);
+		Assert.Equal(new Vector3(2.5f, 3f, 3.75f), camera.position);
 	}
 }

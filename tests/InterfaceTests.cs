@@ -1,3 +1,4 @@
+using InControl;
 using UnityEngine;
 using Xunit;
 
@@ -20,5 +21,19 @@ public class InterfaceTests : EngineTest
 		close.Close();
 		Assert.False(TutorialCtrl.IsShow());
 		Assert.True(help.GetComponent<UIButton>().isEnabled);
+	}
+
+	[Fact]
+	public void EscapeClosesTheHelpInGame()
+	{
+		BootScene boot = BootTests.StartSlot(0);
+		UICamera.Click(boot.UI.helpCtrl.gameObject);
+		Assert.True(TutorialCtrl.IsShow());
+		InputControl escape = InputManager.ActiveDevice.GetControl(InputControlType.Action2);
+		escape.SetPressed(true);
+		Engine.Step();
+		escape.SetPressed(false);
+		Assert.False(TutorialCtrl.IsShow());
+		Assert.True(boot.UI.helpCtrl.GetComponent<UIButton>().isEnabled);
 	}
 }
