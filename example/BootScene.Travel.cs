@@ -12,12 +12,8 @@ public partial class BootScene
 
 	void BuildTravel()
 	{
-		// The project's user layers the metro and the logs test.
-		LayerMask.SetLayerName(8, "Player");
-		LayerMask.SetLayerName(10, "Biomass");
-		// The player touches triggers as a kinematic body.
+		// The player touches triggers as a kinematic body (its layer is set with the player's parts).
 		GameObject player = Player.gameObject;
-		player.layer = LayerMask.NameToLayer("Player");
 		if (player.GetComponent<Collider>() == null) player.AddComponent<BoxCollider>();
 		if (player.GetComponent<Rigidbody>() == null) player.AddComponent<Rigidbody>().isKinematic = true;
 
