@@ -38,6 +38,7 @@ public partial class BootScene
 		s.BuildLevelMap();
 		s.BuildPlayer();
 		s.BuildServices();
+		s.BuildWorld();
 		s.UIRoot.SetActive(true);
 		s.Managers.SetActive(true);
 		return s;
@@ -402,7 +403,7 @@ public partial class BootScene
 			if (scene == "Title" || scene == "ReturnToTitle") return;
 			new GameObject("A*").AddComponent<AstarPath>();
 			GameObject nav = new GameObject("NavigationManager");
-			SceneInformation info = Node(nav.transform, "SceneInformation").AddComponent<SceneInformation>();
+			SceneInformation info = nav.AddComponent<SceneInformation>();
 			GameObject tiles = Node(nav.transform, "TileHandlerHelper");
 			tiles.SetActive(false);
 			info.tileHandlerHelper = tiles.AddComponent<Pathfinding.TileHandlerHelper>();

@@ -111,6 +111,14 @@ public class PlayerInventory_Key : Inventory
 	{
 		base.CalculateTotalWeight ();
 	}
+
+	/// <summary>
+	/// The names of the key cards held, read by metro doors and the key-card panel.
+	/// </summary>
+	public void UpdateKeys()
+	{
+		_keys = itemContainer.FindAll(c => c.count > 0).ConvertAll(c => c.item.itemName);
+	}
 }
 
 [System.Serializable]

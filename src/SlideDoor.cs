@@ -253,7 +253,7 @@ public class SlideDoor : Door
         {
             foreach (Item_Keycard keyItem in keyItems)
             {
-                if (itemContainer.item.itemName == keyItem.itemName)
+                if (itemContainer.count > 0 && itemContainer.item.itemName == keyItem.itemName)
                 {
                     return true;
                 }

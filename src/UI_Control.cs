@@ -53,6 +53,8 @@ public class UI_Control : MonoBehaviour
 	public UI_LevelMap ui_LevelMap;
 	//journal
 	public UI_Journal ui_Journal;
+	//key cards held
+	public UI_KeyCardInventory ui_KeyCardInventory;
 	//player stat rgb curve
 	public Gradient condition_Gradient1;
 	public Gradient condition_Gradient2;
@@ -104,6 +106,7 @@ public class UI_Control : MonoBehaviour
 		ui_CreditControl.Init(playerInfo.stats);
 		ui_LevelMap.Init(playerInfo);
 		ui_Journal.Init(playerInfo);
+		ui_KeyCardInventory.Init(playerInfo.playerInventory.playerInventory_Key);
 		
 		// The inventory controllers are bound before the panels are closed below, because closing
 		// may touch their data.
@@ -633,8 +636,11 @@ public class UI_Control : MonoBehaviour
 	///<summary>
 	public void Update_Weight(float weight)
 	{
-		// Only stores the value; no widget is refreshed here.
+		// Every change of the player's inventory ends here: the weight is stored and the key card
+		// names and their panel follow the key slots.
 		playerInfo.stats.weight = weight;			//current weight
+		playerInfo.playerInventory.playerInventory_Key.UpdateKeys();
+		ui_KeyCardInventory.UpdateKeyCards();
 	}
 	
 	///<summary>

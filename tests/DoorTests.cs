@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using InControl;
 using UnityEngine;
 using Xunit;
 
@@ -70,5 +72,150 @@ public class DoorTests : EngineTest
 		door.OpenDoor();
 		Engine.Run(0.1f, 0.05f);
 		Assert.False(detect.isTriggered);
+	}
+
+	// The Use key as the player presses it (InControl's Action1).
+	static void Use()
+	{
+		InputControl use = InputManager.ActiveDevice.GetControl(InputControlType.Action1);
+		use.SetPressed(true);
+		Engine.Step(WorldTests.Frame);
+		use.SetPressed(false);
+	}
+
+	[Fact]
+	public void UseOpensALockedDoorWithItsKeyCardAndClosesItOnceNoBiomassStandsInIt()
+	{
+		BootScene boot = WorldTests.Level();
+		var door = WorldTests.Place("Interior/03_Corridoor/SlideDoor", new Vector3(-6, 0, -5.5f)).GetComponent<SlideDoor>();
+		UILabel tip = boot.UI.ui_Cursor.objectInfoLabel;
+		Engine.Run(0.1f, WorldTests.Frame);
+		Assert.Equal("Locked, require Red pass", tip.text);
+		Use();
+		Engine.Run(2f, WorldTests.Frame);
+		Assert.False(door.isOpen);
+
+		boot.UI.MoveToInventory("Key/Red keycard", 1);
+		ItemContainer slot = boot.PlayerInfo.playerInventory.playerInventory_Key.itemContainer[0];
+		Engine.Step(WorldTests.Frame);
+		Assert.Equal("Unlockable, use Red pass", tip.text);
+		Use();
+		Engine.Run(2f, WorldTests.Frame);
+		Assert.True(door.isOpen && !door.isLocked);
+		Assert.Equal(0, slot.count);
+		Assert.Equal(1f, door.door1.transform.localPosition.y, 3);
+
+		// A walker in the doorway keeps it from closing.
+		GameObject walker = WorldTests.Place(WorldTests.Guard, door.transform.position);
+		Use();
+		Engine.Run(1f, WorldTests.Frame);
+		Assert.True(door.isOpen);
+		walker.transform.position = new Vector3(5, 0, 5);
+		Engine.Run(1.5f, WorldTests.Frame);
+		Assert.False(door.isOpen);
+		Assert.Equal(0f, door.door1.transform.localPosition.y, 3);
+
+		// The card is used up: another red door stays locked.
+		boot.Player.transform.position = new Vector3(0, 0, -6);
+		var other = WorldTests.Place("Interior/03_Corridoor/SlideDoor", new Vector3(0, 0, -5.5f)).GetComponent<SlideDoor>();
+		Engine.Run(0.1f, WorldTests.Frame);
+		Assert.Equal("Locked, require Red pass", tip.text);
+		Use();
+		Engine.Run(2f, WorldTests.Frame);
+		Assert.True(other.isLocked && !other.isOpen);
+	}
+
+	[Fact]
+	public void BrokenDoorNeverOpensAndHitsDestroyADoor()
+	{
+		BootScene boot = WorldTests.Level();
+		var broken = WorldTests.Place("Interior/03_Corridoor/SlideDoor_Broken", new Vector3(-6, 0, -5.5f)).GetComponent<Door>();
+		Engine.Run(0.1f, WorldTests.Frame);
+		Assert.Equal("Non-functional, can't open by key pass", boot.UI.ui_Cursor.objectInfoLabel.text);
+		Use();
+		Engine.Run(2f, WorldTests.Frame);
+		Assert.False(broken.isOpen);
+
+		var door = WorldTests.Place("Interior/03_Corridoor/SlideDoor", new Vector3(-4, 0, -6)).GetComponent<SlideDoor>();
+		var gun = WorldTests.Gun(boot, Velvelin.Weapon.DamageType.Instant, new Damage { damageMinValue = 60, damageMaxValue = 60 });
+		WorldTests.FireAt(boot, gun, door.transform);
+		Assert.False(door.isDestroyed);
+		WorldTests.FireAt(boot, gun, door.transform);
+		Assert.True(door.isDestroyed && door.isOpen);
+		Assert.False(door.collider.enabled || door.door1.activeSelf || door.doorTagObject.activeSelf || door.navMeshObs.enabled);
+	}
+
+	// The hub's metro car, as its scene holds it: two doors, the control machine and the doorway obstacles.
+	static Metro NewMetro()
+	{
+		var go = new GameObject("Metro");
+		go.SetActive(false);
+		Metro metro = go.AddComponent<Metro>();
+		metro.navObsBase = new GameObject("NavObs");
+		metro.navObsBase.transform.parent = go.transform;
+		var control = new GameObject("Control", typeof(BoxCollider));
+		control.transform.parent = go.transform;
+		EventHandler_Metro machine = metro.eventHandler = control.AddComponent<EventHandler_Metro>();
+		machine.controlSprite = control.AddComponent<tk2dSprite>();
+		machine.env_Switch_TweenOn = control.AddComponent<dfTweenFloat>();
+		machine.env_Switch_TweenOff = control.AddComponent<dfTweenFloat>();
+		for (int i = 0; i < 2; i++)
+		{
+			var part = new GameObject("Door" + i, typeof(BoxCollider));
+			part.transform.parent = go.transform;
+			var door = part.AddComponent<MetroDoor>();
+			door.navMeshObs = door.gameObject.AddComponent<Pathfinding.NavmeshCut>();
+			door.door1 = new GameObject("Left");
+			door.door2 = new GameObject("Right");
+			door.doorTweenEnd = 1f;
+		}
+		go.SetActive(true);
+		return metro;
+	}
+
+	[Fact]
+	public void MetroDoorsOpenWhenTheCalledMetroArrivesAndCloseLockedWhenItDeparts()
+	{
+		BootScene boot = WorldTests.Level();
+		Metro metro = NewMetro();
+		MetroDoor[] doors = metro.doors;
+		Assert.Equal(2, doors.Length);
+		Assert.All(doors, d => Assert.True(d.isLocked && !d.isOpen));
+		var call = new GameObject("MetroCall", typeof(BoxCollider));
+		call.GetComponent<BoxCollider>().isTrigger = true;
+		call.AddComponent<MetroTrigger>();
+		boot.Player.transform.position = Vector3.zero;
+		Engine.Run(23f, 0.1f);
+		Assert.All(doors, d => Assert.True(d.isLocked && !d.isOpen));
+		Engine.Run(2f, 0.1f);
+		Assert.All(doors, d => Assert.True(!d.isLocked && d.isOpen));
+		Assert.True(metro.navObsBase.activeSelf);
+		Engine.Run(1f, 0.1f);
+		Assert.Equal(1f, doors[0].door1.transform.localPosition.y, 3);
+
+		// The tube's departure (Tube.Depart) sends the metro off.
+		metro.Depart();
+		Engine.Run(1f, 0.1f);
+		Assert.All(doors, d => Assert.True(d.isLocked && !d.isOpen));
+		Assert.Equal(0f, doors[0].door1.transform.localPosition.y, 3);
+		Assert.False(metro.navObsBase.activeSelf);
+	}
+
+	[Fact]
+	public void KeyCardPanelListsTheCardsGivenAndAMetroDoorTakesThem()
+	{
+		BootScene boot = WorldTests.Level();
+		MetroDoor door = NewMetro().doors[0];
+		door.keyItems.Add((Item_Keycard)Resources.Load("Unity_Asset_Files/Key/Red keycard"));
+		Assert.False(door.CanUnlock());
+		// A card given to the player (UI_Control.MoveToInventory, as a dialogue gives one); the
+		// panel's button toggles it.
+		boot.UI.MoveToInventory("Key/Red keycard", 1);
+		UI_KeyCardInventory panel = boot.UI.ui_KeyCardInventory;
+		panel.ToggleKeyCards();
+		Assert.True(panel.keyCard_Base.gameObject.activeSelf);
+		Assert.Equal(new[] { "Red" }, panel.keyCard_Panel.GetChildList().Select(t => t.GetComponent<UILabel>().text));
+		door.HandleInteraction();
+		Assert.False(door.isLocked);
 	}
 }

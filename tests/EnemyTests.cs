@@ -1,4 +1,7 @@
+using System.Collections.Generic;
 using AIBehavior;
+using PathologicalGames;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -24,5 +27,102 @@ public class EnemyTests : EngineTest
 		Engine.Run(3f, 0.1f);
 		Assert.Equal(4f, unit.transform.position.z, 2);
 		Assert.Equal(Vector3.zero, path.currentDirection);
+	}
+
+	[Fact]
+	public void EnemyWandersOnTheGraphChasesThePlayerInSightAndStaysStunnedForTheStunTime()
+	{
+		Random.InitState(5);
+		BootScene boot = WorldTests.Level();
+		var fsm = WorldTests.Place(WorldTests.Spitter, new Vector3(6, 0, 6)).GetComponent<AIBehaviors>();
+		var states = new HashSet<string>();
+		var spots = new HashSet<Vector3>();
+		for (int i = 0; i < 300; i++)
+		{
+			Engine.Step(WorldTests.Frame);
+			states.Add(fsm.currentState.name);
+			spots.Add(fsm.transform.position);
+		}
+		Assert.Equal(new[] { "Wonder" }, states);
+		Assert.True(spots.Count > 100 && Vector3.Distance(new Vector3(6, 0, 6), fsm.transform.position) > 1f);
+		Assert.All(spots, p => Assert.True(Mathf.Abs(p.x) <= 10f && Mathf.Abs(p.z) <= 10f));
+
+		// The player comes into its sight, then goes out of it.
+		boot.Player.transform.position = fsm.transform.position + new Vector3(1.5f, 0, 0);
+		Engine.Run(0.5f, WorldTests.Frame);
+		Assert.Equal("Followonattacked", fsm.currentState.name);
+		boot.Player.transform.position = fsm.transform.position + new Vector3(0, 0, -7f);
+		Engine.Step(WorldTests.Frame);
+		Assert.Equal("Wonder", fsm.currentState.name);
+
+		// A stun shot of 2 holds it in Stun for 2 seconds, the stun effect following it.
+		boot.Player.transform.position = fsm.transform.position + new Vector3(0, 0, -2f);
+		var stunGun = WorldTests.Gun(boot, Velvelin.Weapon.DamageType.Instant, new Damage { damageType = Damage.DamageType.Stun, damageMinValue = 2, damageMaxValue = 2 });
+		WorldTests.FireAt(boot, stunGun, fsm.transform);
+		Assert.Equal("Stun", fsm.currentState.name);
+		Transform effect = PoolManager.Pools["Fx"].prefabPools.Single(p => p.prefab.name == "StunEffect").spawned.Single();
+		Engine.Run(1.9f, WorldTests.Frame);
+		Assert.Equal("Stun", fsm.currentState.name);
+		Assert.Equal(fsm.transform.position, effect.position);
+		Engine.Run(0.2f, WorldTests.Frame);
+		Assert.NotEqual("Stun", fsm.currentState.name);
+	}
+
+	[Fact]
+	public void HitsHurtTheEnemyMeleeFromBehindDoublesAndAtZeroItBurnsDropsItsItemsAndIsNotSaved()
+	{
+		BootScene boot = WorldTests.Level();
+		GameObject go = WorldTests.Place(WorldTests.Spitter, new Vector3(-6, 0, -4.5f));
+		var fsm = go.GetComponent<AIBehaviors>();
+		var status = go.GetComponent<Unit_Status>();
+		status.AddItem(new DropItem(DropItem.DropType.Material, 1, 1, 100, "Key/Tube security pass")
+			{ prefab = (GameObject)Resources.Load("Prefabs/Pickups/Tube security pass") });
+		Engine.Step(WorldTests.Frame);
+		var knife = WorldTests.Gun(boot, Velvelin.Weapon.DamageType.Melee, new Damage { damageMinValue = 10, damageMaxValue = 10 });
+		knife.handType = Velvelin.Weapon.HandType.Melee_OneHand;
+		go.transform.rotation = Quaternion.Euler(0, 180, 0);
+		WorldTests.FireAt(boot, knife, go.transform);
+		Assert.Equal((90f, 90f), (fsm.health, status.health));
+		Assert.Equal("Followonattacked", fsm.currentState.name);
+		go.transform.rotation = Quaternion.identity;          // its back to the player: a critical blow
+		WorldTests.FireAt(boot, knife, go.transform);
+		Assert.Equal((70f, 70f), (fsm.health, status.health));
+		Assert.Single(PoolManager.Pools["Fx"].prefabPools.Single(p => p.prefab.name == "CriticalHit_FX").spawned);
+
+		WorldTests.FireAt(boot, WorldTests.Gun(boot, Velvelin.Weapon.DamageType.Instant, new Damage { damageMinValue = 70, damageMaxValue = 70 }), go.transform);
+		Engine.Step(WorldTests.Frame);
+		Assert.False(status.isAlive || go.GetComponent<Collider>().enabled || go.GetComponent<AIPathSimple>().enabled);
+		Transform pass = go.transform.parent.Find("Tube security pass");
+		Assert.Equal(go.transform.position, pass.position);
+		Assert.Equal("Tube security", pass.GetComponent<Container>().itemContainer[0].item.itemName);
+		Engine.Run(3.4f, WorldTests.Frame);
+		Assert.All(go.GetComponentsInChildren<tk2dSprite>(), s => Assert.True(s.renderer.material.GetFloat("_Cutoff") >= 1f));
+		Assert.Single(PoolManager.Pools["Fx"].prefabPools.Single(p => p.prefab.name == "FX_Particle_BurnAsh").spawned);
+
+		boot.SM.SaveGame(GameManager.currentDataFile, false);
+		Assert.True(go == null);
+		string saved = System.IO.File.ReadAllText(System.IO.Path.Combine(persistent, "Data/Slot0/Maintenance.dat"));
+		Assert.Contains("Prefabs/Pickups/Tube security pass", saved);
+		Assert.DoesNotContain("SpitterWalker", saved);
+	}
+
+	[Fact]
+	public void AttackClipEventsLightTheHeadAndSpitAtThePlayerWhoLosesHp()
+	{
+		BootScene boot = WorldTests.Level();
+		GameObject go = WorldTests.Place(WorldTests.Spitter, new Vector3(-6, 0, -4f));
+		go.transform.rotation = Quaternion.Euler(0, 180, 0);
+		var handler = go.GetComponentInChildren<Unit_AnimationHandler>();
+		tk2dSprite head = go.GetComponent<SpitterWalker_Normal_AI>().head_lit;
+		GameStats stats = boot.PlayerInfo.stats;
+		float hp = stats.hp;
+		// The attack clip's two events.
+		handler.Handle_Attack_Begin();
+		handler.Handle_Attack();
+		Engine.Run(0.3f, WorldTests.Frame);
+		Assert.Equal(1f, head.color.a, 3);
+		Engine.Run(0.7f, WorldTests.Frame);
+		Assert.Equal(0f, head.color.a, 3);
+		Assert.Equal(hp - 10f, stats.hp, 1);
 	}
 }

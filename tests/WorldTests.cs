@@ -1,9 +1,45 @@
+using System.Linq;
 using PathologicalGames;
 using UnityEngine;
 using Xunit;
 
 public class WorldTests : EngineTest
 {
+	internal const float Frame = 1f / 30f;
+
+	// A new game in its first level (the player at (-6, 0, -6), facing +z), as the boot tests start it.
+	internal static BootScene Level() { return BootTests.StartSlot(0); }
+
+	// A level object made from its prefab file, where the level scene places it.
+	internal static GameObject Place(string prefab, Vector3 position)
+	{
+		var go = (GameObject)Object.Instantiate(Resources.Load("Prefabs/" + prefab), position, Quaternion.identity);
+		go.transform.parent = GameObject.Find("SerializeBase").transform;
+		return go;
+	}
+
+	internal const string Spitter = "Unit/Enemy/SpitterWalker/SpitterWalker_Normal", Guard = "Unit/Enemy/BitingWalker_TubeSecurity/BitingWalker_TubeSecurity";
+
+	// A weapon in the player's hand, firing the plain ammo prefab at enemies and doors.
+	internal static Velvelin.Weapon Gun(BootScene boot, Velvelin.Weapon.DamageType type, params Damage[] damage)
+	{
+		var gun = boot.Player.gameObject.AddComponent<Velvelin.Weapon>();
+		gun.damageType = type;
+		gun.range = 3f;
+		gun.angle = 90f;
+		gun.shotsPerFire = 1;
+		gun.ammoPrefab = ((GameObject)Resources.Load("Prefabs/Weapon/Spit")).transform;
+		gun.hitLayers = 1 << BootScene.SolidLayer;
+		gun.targetLayers = 1 << BootScene.BiomassLayer | 1 << BootScene.DoorLayer;
+		gun.damageList.AddRange(damage);
+		return gun;
+	}
+
+	internal static void FireAt(BootScene boot, Velvelin.Weapon gun, Transform target)
+	{
+		gun.Handle_Fire(boot.Player.transform.position, target.position, boot.Player.transform);
+	}
+
 	public override void Dispose()
 	{
 		StageManager.GM = null;
@@ -81,5 +117,51 @@ public class WorldTests : EngineTest
 		Assert.Equal(0f, light.spotLight0.spotRotation, 3);
 		Engine.Run(2f, 0.05f);
 		Assert.Equal(10f, light.spotLight0.spotRotation, 1);
+	}
+
+	[Fact]
+	public void HubSetupGivesOneGuardTheTubePassOnceAndSpawnPointsSpawnFromTheVirusPool()
+	{
+		Level();
+		Unit_Status[] guards = { Place(Guard, new Vector3(3, 0, 3)).GetComponent<Unit_Status>(), Place(Guard, new Vector3(-3, 0, 3)).GetComponent<Unit_Status>() };
+		// The level load's one-time setup (StageManager.LoadScene calls it), here for a hub level.
+		var setting = GameObject.Find("SerializeBase").GetComponent<SceneSetting>();
+		setting.sceneType = SceneSetting.SceneType.Hub;
+		setting.initialzed = false;
+		setting.SetupScene();
+		setting.SetupScene();
+		DropItem pass = guards.SelectMany(g => g.dropItems).Single();
+		Assert.Equal(("Key/Tube security pass", 100, "Tube security pass"), (pass.itemAssetPath, pass.chancePercentage, pass.prefab.name));
+
+		var spawn = new GameObject("SpawnPoint");
+		spawn.transform.parent = setting.transform;
+		spawn.AddComponent<SpawnPoint>().maxNumberOfSpawns = 3;
+		Engine.Run(2.5f, Frame);
+		Assert.Equal(3, PoolManager.Pools["Virus"].prefabPools[0].spawned.Count);
+	}
+
+	[Fact]
+	public void ColdZoneSetsTheSceneTemperatureWhileThePlayerIsInsideTintingTheLightAndTheConditions()
+	{
+		BootScene boot = Level();
+		var zone = new GameObject("ColdStore", typeof(BoxCollider));
+		zone.GetComponent<BoxCollider>().isTrigger = true;
+		zone.GetComponent<BoxCollider>().size = new Vector3(4, 2, 4);
+		zone.AddComponent<TemperatureControl>().temperatureTarget = 0.8f;
+		Engine.Run(0.2f, Frame);
+		Assert.Equal(0f, GameManager.currentTemperatureLevel);
+
+		boot.Player.transform.position = new Vector3(1, 0, 1);
+		Engine.Run(0.2f, Frame);
+		Assert.Equal(0.8f, GameManager.currentTemperatureLevel);
+		Color tint = GameManager.currentLevelLightColor;
+		Assert.Equal((0.68f, 0.84f, 1f), ((float)System.Math.Round(tint.r, 3), (float)System.Math.Round(tint.g, 3), tint.b));
+		Assert.Equal(0.2f, boot.UI.ui_EffectControl.Hypothermmia_Gauge.fillAmount, 3);
+		Assert.Equal(1f, boot.Player.player_FX.FX_Breath.startColor.a);
+
+		boot.Player.transform.position = new Vector3(-6, 0, -6);
+		Engine.Run(0.2f, Frame);
+		Assert.Equal(0f, GameManager.currentTemperatureLevel);
+		Assert.Equal(Color.white, GameManager.currentLevelLightColor);
 	}
 }
