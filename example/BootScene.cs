@@ -39,6 +39,7 @@ public partial class BootScene
 		s.BuildPlayer();
 		s.BuildServices();
 		s.BuildTravel();
+		s.BuildWorld();
 		s.UIRoot.SetActive(true);
 		s.Managers.SetActive(true);
 		return s;
@@ -408,7 +409,7 @@ public partial class BootScene
 			if (scene == "Title" || scene == "ReturnToTitle") return;
 			new GameObject("A*").AddComponent<AstarPath>();
 			GameObject nav = new GameObject("NavigationManager");
-			SceneInformation info = Node(nav.transform, "SceneInformation").AddComponent<SceneInformation>();
+			SceneInformation info = nav.AddComponent<SceneInformation>();
 			GameObject tiles = Node(nav.transform, "TileHandlerHelper");
 			tiles.SetActive(false);
 			info.tileHandlerHelper = tiles.AddComponent<Pathfinding.TileHandlerHelper>();
