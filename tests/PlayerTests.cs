@@ -267,6 +267,7 @@ public class PlayerTests : EngineTest
 		stun.UseItem();
 		Assert.True(status.currentWeapon.isReloading);
 		Engine.Run(0.9f, Frame);
+		Assert.Contains(boot.UI.playerChat.chatLables, l => l.text == "Reloading");
 		Assert.Equal(5, player.BB_Ammo);
 		Engine.Run(0.2f, Frame);
 		Assert.Equal((25, 1, false), (player.BB_Ammo, stun.itemInfo.count, status.currentWeapon.isReloading));
