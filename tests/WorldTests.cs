@@ -151,9 +151,11 @@ public class WorldTests : EngineTest
 		Engine.Run(0.2f, Frame);
 		Assert.Equal(0f, GameManager.currentTemperatureLevel);
 
+		float body = boot.PlayerInfo.stats.temperature;
 		boot.Player.transform.position = new Vector3(1, 0, 1);
 		Engine.Run(0.2f, Frame);
 		Assert.Equal(0.8f, GameManager.currentTemperatureLevel);
+		Assert.True(boot.PlayerInfo.stats.temperature < body);
 		Color tint = GameManager.currentLevelLightColor;
 		Assert.Equal((0.68f, 0.84f, 1f), ((float)System.Math.Round(tint.r, 3), (float)System.Math.Round(tint.g, 3), tint.b));
 		Assert.Equal(0.2f, boot.UI.ui_EffectControl.Hypothermmia_Gauge.fillAmount, 3);
