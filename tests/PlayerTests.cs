@@ -177,7 +177,7 @@ public class PlayerTests : EngineTest
 	{
 		Level();
 		Aim(0.5f, 1f);
-		Weapon("Weapon/Stun Gun", 20f);
+		Weapon("Weapon/Stun Pistol", 20f);
 		Door near = Body<Door>("Door", player.transform.position + new Vector3(0f, 0f, 3f), Vector3.one);
 		Door far = Body<Door>("Door", player.transform.position + new Vector3(0.3f, 0f, 7f), Vector3.one);
 		near.gameObject.SetActive(true);
@@ -249,7 +249,7 @@ public class PlayerTests : EngineTest
 	public void BatteryOfTheGunsTypeReloadsAfterTheReloadTimeAnotherDoesNothingAndCancelStopsIt()
 	{
 		Level();
-		Weapon("Weapon/Stun Gun", 5f);
+		Weapon("Weapon/Stun Pistol", 5f);
 		// Slots holding batteries, as the inventory's double-click uses them.
 		ItemCtrl Slot(string path, int count)
 		{
