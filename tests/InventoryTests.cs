@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using InControl;
 using UnityEngine;
@@ -266,6 +267,26 @@ public class InventoryTests : EngineTest
 		Engine.Reset();
 		BootTests.StartSlot(2);
 		Assert.All(Loot("Crate"), l => Assert.Equal("Empty0", l));
+	}
+
+	[Fact]
+	public void CreditFoundInAContainerCarriesARandomAmountShownBesideItsName()
+	{
+		BootTests.StartSlot(0);
+		var go = new GameObject("Safe");
+		go.SetActive(false);
+		var safe = go.AddComponent<Container>();
+		safe.overallChanceOfItem = 100;
+		safe.itemContainer = new List<ItemContainer>();
+		safe.TagsChances = new List<Inventory.TagChance> { new Inventory.TagChance("Credit") { min = 0, max = 101 } };
+		go.SetActive(true);
+		safe.GenerateItems();
+		Assert.All(safe.itemContainer, c =>
+		{
+			Assert.Equal("Credit", c.item.itemName);
+			Assert.InRange(c.value, 100f, 499f);
+			Assert.Equal(" [23E9B0]" + c.value + "[-]", c.additionalName);
+		});
 	}
 
 	[Fact]
