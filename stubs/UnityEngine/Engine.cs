@@ -18,7 +18,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
 		internal static string pendingLevel;
 		internal static bool inFrame;
-		public static event Action FixedStep;
 
 		class InvokeCall { public MonoBehaviour owner; public string method; public float due; public float repeat; }
 
@@ -31,7 +30,7 @@ namespace UnityEngine
 				foreach (Component c in go.components) c.destroyed = true;
 			}
 			scene.Clear(); pendingStart.Clear(); started.Clear(); running.Clear(); invokes.Clear(); destroyQueue.Clear();
-			pendingLevel = null; FixedStep = null;
+			pendingLevel = null;
 			Time.Reset();
 			Physics.Reset();
 			GUI.Reset();
@@ -47,7 +46,6 @@ namespace UnityEngine
 			Time.Advance(seconds);
 			RunStarts();
 			Call("FixedUpdate");
-			FixedStep?.Invoke();
 			Physics.Simulate();
 			Resume(y => y is WaitForFixedUpdate);
 			RunStarts();
@@ -298,7 +296,7 @@ namespace UnityEngine
 			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
 			if (source == null)
 			{
-				if (original is ScriptableObject so) return so.CloneAsset();
+				if (original is ScriptableObject) return CopyAsset(original);
 				throw new ArgumentException("Instantiate: not a GameObject or Component: " + original);
 			}
 			var map = new Dictionary<Object, Object>();

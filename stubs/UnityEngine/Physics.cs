@@ -139,11 +139,10 @@ namespace UnityEngine
 			foreach (var pair in now)
 				Message(pair, touching.Contains(pair) ? "Stay" : "Enter");
 			foreach (var pair in touching.Where(p => !now.Contains(p)).ToList())
-				if (p(pair)) Message(pair, "Exit");
+				if (Object.IsAlive(pair.Item1) && Object.IsAlive(pair.Item2)) Message(pair, "Exit");
 			touching.Clear();
 			touching.UnionWith(now);
 		}
-		static bool p((Collider, Collider) pair) { return Object.IsAlive(pair.Item1) && Object.IsAlive(pair.Item2); }
 
 		static void Message((Collider a, Collider b) pair, string phase)
 		{

@@ -7,6 +7,5 @@ namespace UnityEngine
 	{
 		public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
 		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-		internal ScriptableObject CloneAsset() { return (ScriptableObject)Engine.CopyAsset(this); }
 	}
 }
