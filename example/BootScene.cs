@@ -6,6 +6,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using HutongGames.PlayMaker;
 using PathologicalGames;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
@@ -117,6 +118,42 @@ public partial class BootScene
 		stage.SetActive(false);
 		SM = GM.SM = stage.AddComponent<StageManager>();
 		SM.FSM = stage.AddComponent<PlayMakerFSM>();
+		SM.FSM.Fsm.ActiveStateName = "Input";
+		SM.FSM.Fsm.graph = StageGraph;
+	}
+
+	// The stage manager's PlayMaker graph is scene data and not written; this plays its states, each
+	// of which calls one method. In "Input", INVENTORY opens the inventory and INTERACTION what the
+	// cursor's CurrentObjectLayer names (a container's tag, or the Event layer, whose handler is used);
+	// NEXT closes what is open; DIALOGUE holds the input in "DialogueEventNormal" until RETURNTOINPUT.
+	void StageGraph(string e)
+	{
+		Fsm fsm = SM.FSM.Fsm;
+		var close = new Dictionary<string, Action> { ["Inventory"] = UI.CloseInventory, ["Container"] = UI.CloseContainer,
+			["Craft"] = UI.CloseCraft, ["Research"] = UI.CloseResearch };
+		var open = new Dictionary<string, Action> { ["Inventory"] = UI.ShowInventory, ["Container"] = UI.ShowContainer,
+			["Craft"] = UI.ShowCraft, ["Research"] = UI.ShowResearch };
+		string state = fsm.ActiveStateName;
+		string layer = e == "INVENTORY" ? "Inventory" : fsm.Variables.GetFsmString("CurrentObjectLayer").Value;
+		if (e == "NEXT" && close.ContainsKey(state))
+		{
+			fsm.ActiveStateName = "Input";
+			close[state]();
+		}
+		else if (e == "DIALOGUE" || e == "RETURNTOINPUT")
+			fsm.ActiveStateName = e == "DIALOGUE" ? "DialogueEventNormal" : "Input";
+		else if (state != "Input" || e != "INVENTORY" && e != "INTERACTION") return;
+		else if (open.ContainsKey(layer))
+		{
+			fsm.ActiveStateName = layer;
+			open[layer]();
+		}
+		else if (layer == "Event")
+		{
+			GameObject faced = fsm.Variables.GetFsmGameObject("CurrentObject").Value;
+			EventHandlerBase handler = faced == null ? null : faced.GetComponent<EventHandlerBase>();
+			if (handler != null) handler.Handle_Event();
+		}
 	}
 
 	// Unity never leaves a serialized list or class field null; the scene's inventories start empty.

@@ -3,12 +3,16 @@
 // each of which calls one method: read the headers, logo, title, main menu (moving on at "NEXT"),
 // start or continue a game (STARTGAME), exit (EXIT), back on the title (RETURNTOTITLE). It prints
 // the slot headers read and the log. Each line typed on standard input is a key name for Input
-// (e.g. "Escape", "Y"), an InControl control pressed on the device (e.g. "Menu", "Action1"), or
-// "click <object>" to click a button (e.g. "click start_button", "click Slot0", "click Play",
-// "click Yes"). It ends when the game quits or input ends.
+// (e.g. "Escape", "Y"), an InControl control pressed on the device (e.g. "Menu", "Action1"), an
+// input button ("Attack", "Quick"), each optionally followed by a value and by seconds to hold it
+// (e.g. "LeftStickX -1 2", "LeftStickUp 1.5", "Attack 1"), "mouse <x> <y>" to move the mouse (0 to 1
+// across the screen from the bottom left), or "click <object>" to click a button
+// (e.g. "click start_button", "click Slot0", "click Play", "click Yes"). The stage manager's graph
+// is played by the boot scene; the start prints each state it enters. It ends when the game quits or input ends.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using InControl;
 using UnityEngine;
 
@@ -33,28 +37,60 @@ static class Program
 		while (!Application.quitRequested && (line = Console.ReadLine()) != null)
 		{
 			string name = line.Trim();
+			string[] words = name.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			string state = boot.SM.FSM.ActiveStateName;
 			Debug.Log("> " + name);
 			if (name.StartsWith("click "))
 			{
 				GameObject target = GameObject.Find(name.Substring(6).Trim());
 				if (target == null || !UICamera.Click(target)) Debug.Log("Nothing to click: " + name.Substring(6));
 			}
-			else if (Enum.TryParse(name, true, out InputControlType control))
-			{
-				InputManager.ActiveDevice.GetControl(control).SetPressed(true);
-				Step();
-				InputManager.ActiveDevice.GetControl(control).SetPressed(false);
-			}
-			else if (Enum.TryParse(name, true, out KeyCode key))
-			{
-				Input.SetKey(key, true);
-				Step();
-				Input.SetKey(key, false);
-			}
+			else if (words.Length > 0 && !(name.StartsWith("mouse ") ? Mouse(words) : Press(words))) Debug.Log("Unknown input: " + name);
 			Run(0.5f);
+			if (boot.SM.FSM.ActiveStateName != state) Debug.Log("Stage: " + boot.SM.FSM.ActiveStateName);
 		}
 		Debug.Log((Application.quitRequested ? "Quit" : "Input ended") + " after " + Time.realtimeSinceStartup.ToString("0.0") + " s");
 	}
+
+	// "<key, control or button> [value] [seconds]": pressed at the value (1 if none) for the seconds (one
+	// frame if none). LeftStickLeft, LeftStickRight, LeftStickUp and LeftStickDown push the stick one way.
+	static bool Press(string[] words)
+	{
+		float[] numbers = new float[words.Length - 1];
+		for (int i = 1; i < words.Length; i++)
+			if (!float.TryParse(words[i], NumberStyles.Float, CultureInfo.InvariantCulture, out numbers[i - 1])) return false;
+		string name = words[0];
+		float value = numbers.Length > 1 ? numbers[0] : 1f, seconds = numbers.Length > 0 ? numbers[^1] : 0f;
+		if (Enum.TryParse(name, true, out StickDirection direction))
+		{
+			name = direction <= StickDirection.LeftStickRight ? "LeftStickX" : "LeftStickY";
+			value *= direction == StickDirection.LeftStickLeft || direction == StickDirection.LeftStickDown ? -1f : 1f;
+		}
+		Action<bool> set;
+		if (Enum.TryParse(name, true, out InputControlType control))
+			set = on => InputManager.ActiveDevice.GetControl(control).SetValue(on ? value : 0f);
+		else if (Enum.TryParse(name, true, out KeyCode key)) set = on => Input.SetKey(key, on);
+		else if (Array.IndexOf(Buttons, name) >= 0) set = on => Input.SetButton(name, on);
+		else return false;
+		set(true);
+		float end = Time.realtimeSinceStartup + seconds;
+		do Step(); while (!Application.quitRequested && Time.realtimeSinceStartup < end);
+		set(false);
+		return true;
+	}
+
+	// "mouse <x> <y>": the mouse at a place on the screen, 0 to 1 each way from the bottom left.
+	static bool Mouse(string[] words)
+	{
+		if (words.Length != 3 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
+			|| !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float y)) return false;
+		Input.mousePosition = new Vector3(Screen.width * x, Screen.height * y, 0f);
+		return true;
+	}
+
+	// The input manager's buttons, and InControl's one-way stick controls.
+	static readonly string[] Buttons = { "Attack", "Quick" };
+	enum StickDirection { LeftStickLeft, LeftStickRight, LeftStickUp, LeftStickDown }
 
 	static void Step()
 	{

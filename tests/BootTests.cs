@@ -262,11 +262,12 @@ public class BootTests : EngineTest
 		boot.Dialogue.StartDialogue("Intro");
 		DialogueSystemController dialogue = boot.Dialogue.GetComponent<DialogueSystemController>();
 		Assert.True(status.isPaused && dialogue.IsConversationActive && boot.Dialogue.dialogueUI.enabled);
-		Assert.Contains("DIALOGUE", boot.SM.FSM.Fsm.sentEvents);
-		boot.SM.FSM.Fsm.ActiveStateName = "DialogueEventNormal";
+		Assert.Equal("DialogueEventNormal", boot.SM.FSM.ActiveStateName);
+		boot.SM.FSM.Fsm.Event("INVENTORY");
+		Assert.False(boot.UI.invCtrl.gameObject.activeSelf);
 		dialogue.StopConversation();
 		Assert.False(status.isPaused || boot.Dialogue.dialogueUI.enabled || boot.Dialogue.isDialogueOn);
-		Assert.Contains("RETURNTOINPUT", boot.SM.FSM.Fsm.sentEvents);
+		Assert.Equal("Input", boot.SM.FSM.ActiveStateName);
 	}
 
 	[Fact]

@@ -242,12 +242,11 @@ public class InventoryTests : EngineTest
 		Assert.Equal(6, crate.itemContainer.Count);
 		Assert.All(Loot("Locker"), l => Assert.StartsWith("Canned food", l));
 
-		// Clicking the crate (UI_Cursor) makes it the open container; the stage graph shows it.
-		PlayerStatus status = boot.PlayerInfo.playerStatus;
-		status.currentOpenContainer = crate;
-		status.currentInteractingObject.go = crate.gameObject;
-		boot.UI.ShowContainer();
-		Engine.Step(Frame);
+		// The player faces the crate and uses it: the stage graph opens what the cursor names.
+		boot.Player.transform.position = crate.transform.position - new Vector3(0f, 0f, 0.8f);
+		Input.mousePosition = new Vector3(Screen.width * 0.5f, Screen.height, 0f);
+		Engine.Run(1f, Frame);
+		Press(InputControlType.Action1);
 		ContCtrl panel = boot.UI.contCtrl;
 		Assert.True(panel.gameObject.activeSelf && boot.UI.invCtrl.gameObject.activeSelf);
 		Assert.Equal("Crate", Text(panel, "UpperBar/Name"));
@@ -258,7 +257,8 @@ public class InventoryTests : EngineTest
 		Assert.True(UICamera.Click(Slot<ContainerItemCtrl>(panel, 0).gameObject, 1));
 		Assert.Equal(("Water", first), (Slot(boot.UI.invCtrl, 2, 1).title, Slot(boot.UI.invCtrl, 2, 1).count));
 		Assert.Equal(rest, Loot("Crate"));
-		boot.UI.CloseContainer();
+		Press(InputControlType.Action1);
+		Assert.False(panel.gameObject.activeSelf || boot.PlayerInfo.playerStatus.isInventory);
 		boot.SM.SaveGame(GameManager.currentDataFile, false);
 
 		Engine.Reset();

@@ -146,8 +146,11 @@ public class PlayerTests : EngineTest
 		door.isLocked = false;
 		Press(Pad.Action1);
 		Assert.True(door.isOpen);
+		// The inventory key opens the inventory through the stage graph, and closes it again.
 		Press(Pad.Action4);
-		Assert.Equal(new[] { "INTERACTION", "INVENTORY" }, boot.SM.FSM.Fsm.sentEvents.Where(e => e.StartsWith("IN")));
+		Assert.True(boot.UI.invCtrl.gameObject.activeSelf && status.isInventory);
+		Press(Pad.Action4);
+		Assert.False(boot.UI.invCtrl.gameObject.activeSelf || status.isInventory);
 
 		// Q scans for the object tips around.
 		ObjectTip tip = Body<ObjectTip>("Container", at + new Vector3(1.5f, 0f, 0f), Vector3.one);
