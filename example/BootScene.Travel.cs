@@ -7,8 +7,8 @@ using UnityEngine;
 
 public partial class BootScene
 {
-	// The hub scenes with a metro station.
-	public static readonly string[] MetroScenes = { "Station", "Terminal" };
+	// The hub scenes, each with a metro station; the first level is the start hub's.
+	public static readonly string[] MetroScenes = { "Maintenance", "Station", "Terminal" };
 
 	void BuildTravel()
 	{
@@ -134,6 +134,9 @@ public partial class BootScene
 			dfTweenColor[] tweens = control.GetComponents<dfTweenColor>();
 			control.env_Switch_TweenOn = tweens[0];
 			control.env_Switch_TweenOff = tweens[1];
+			// The player uses the control on the Event layer once the car has come (Metro.PerformArrive switches it on).
+			control.gameObject.layer = LayerMask.NameToLayer("Event");
+			control.GetComponent<BoxCollider>().enabled = false;
 			metro.eventHandler = control;
 
 			Trigger(at.Find("MetroCall"), new Vector3(2f, 2f, 2f)).transform.position = new Vector3(0f, 0f, 6f);

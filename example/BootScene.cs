@@ -434,9 +434,10 @@ public partial class BootScene
 	}
 
 	/// <summary>
-	/// What a level scene holds besides its data file (the saved objects under "SerializeBase"):
-	/// the nav graph and the navigation manager with the scene information. The title scenes
-	/// ("Title", "ReturnToTitle") hold nothing.
+	/// What a level scene holds besides its data file: the nav graph, the navigation manager with the
+	/// scene information, and "SerializeBase", the root the data file's objects load under, with the
+	/// scene's setting (a hub for the hub scenes; the file keeps only whether it was set up). The
+	/// title scenes ("Title", "ReturnToTitle") hold nothing.
 	/// </summary>
 	public class SceneLoader : MonoBehaviour
 	{
@@ -450,6 +451,9 @@ public partial class BootScene
 			GameObject tiles = Node(nav.transform, "TileHandlerHelper");
 			tiles.SetActive(false);
 			info.tileHandlerHelper = tiles.AddComponent<Pathfinding.TileHandlerHelper>();
+			GameObject root = new GameObject("SerializeBase");
+			root.AddComponent<StoreInformation>().Id = "SerializeBase";
+			if (Array.IndexOf(MetroScenes, scene) >= 0) root.AddComponent<SceneSetting>().sceneType = SceneSetting.SceneType.Hub;
 		}
 	}
 

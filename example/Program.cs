@@ -6,13 +6,15 @@
 // (e.g. "Escape", "Y"), an InControl control pressed on the device (e.g. "Menu", "Action1"), an
 // input button ("Attack", "Quick"), each optionally followed by a value and by seconds to hold it
 // (e.g. "LeftStickX -1 2", "LeftStickUp 1.5", "Attack 1"), "mouse <x> <y>" to move the mouse (0 to 1
-// across the screen from the bottom left), or "click <object>" to click a button
-// (e.g. "click start_button", "click Slot0", "click Play", "click Yes"). The stage manager's graph
+// across the screen from the bottom left), or "click <object>" or "doubleclick <object>" on a button
+// or an item slot, by name or by the title the slot shows (e.g. "click start_button", "click Slot0",
+// "click Play", "click Yes", "doubleclick Stun gun"). The stage manager's graph
 // is played by the boot scene; the start prints each state it enters. It ends when the game quits or input ends.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using InControl;
 using UnityEngine;
 
@@ -39,15 +41,21 @@ static class Program
 			string name = line.Trim();
 			string[] words = name.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			string state = boot.SM.FSM.ActiveStateName;
+			int sounds = MasterAudio.playedSounds.Count;
 			Debug.Log("> " + name);
-			if (name.StartsWith("click "))
+			if (name.StartsWith("click ") || name.StartsWith("doubleclick "))
 			{
-				GameObject target = GameObject.Find(name.Substring(6).Trim());
-				if (target == null || !UICamera.Click(target)) Debug.Log("Nothing to click: " + name.Substring(6));
+				string what = name.Substring(name.IndexOf(' ') + 1).Trim();
+				GameObject target = GameObject.Find(what) ?? Slot(what);
+				if (target == null || !(name.StartsWith("click") ? UICamera.Click(target) : UICamera.DoubleClick(target)))
+					Debug.Log("Nothing to click: " + what);
 			}
-			else if (words.Length > 0 && !(name.StartsWith("mouse ") ? Mouse(words) : Press(words))) Debug.Log("Unknown input: " + name);
+			else if (words.Length > 0 && !(words[0] == "mouse" ? Mouse(words) : words[0] == "wait" ? Wait(words) : Press(words)))
+				Debug.Log("Unknown input: " + name);
 			Run(0.5f);
 			if (boot.SM.FSM.ActiveStateName != state) Debug.Log("Stage: " + boot.SM.FSM.ActiveStateName);
+			var played = MasterAudio.playedSounds.Skip(sounds).GroupBy(n => n).Select(g => g.Count() > 1 ? g.Key + " x" + g.Count() : g.Key);
+			if (played.Any()) Debug.Log("Sounds: " + string.Join(", ", played));
 		}
 		Debug.Log((Application.quitRequested ? "Quit" : "Input ended") + " after " + Time.realtimeSinceStartup.ToString("0.0") + " s");
 	}
@@ -77,6 +85,22 @@ static class Program
 		do Step(); while (!Application.quitRequested && Time.realtimeSinceStartup < end);
 		set(false);
 		return true;
+	}
+
+	// "wait <seconds>": the game runs on with no input.
+	static bool Wait(string[] words)
+	{
+		if (words.Length != 2 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) return false;
+		Run(seconds);
+		return true;
+	}
+
+	// The item slot shown with this title (a slot is clicked by what it shows).
+	static GameObject Slot(string title)
+	{
+		foreach (ItemCtrl slot in UnityEngine.Object.FindObjectsOfType<ItemCtrl>())
+			if (slot.title == title && slot.gameObject.activeInHierarchy) return slot.gameObject;
+		return null;
 	}
 
 	// "mouse <x> <y>": the mouse at a place on the screen, 0 to 1 each way from the bottom left.

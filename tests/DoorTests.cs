@@ -154,67 +154,11 @@ public class DoorTests : EngineTest
 		Assert.False(door.collider.enabled || door.door1.activeSelf || door.doorTagObject.activeSelf || door.navMeshObs.enabled);
 	}
 
-	// The hub's metro car, as its scene holds it: two doors, the control machine and the doorway obstacles.
-	static Metro NewMetro()
-	{
-		var go = new GameObject("Metro");
-		go.SetActive(false);
-		Metro metro = go.AddComponent<Metro>();
-		metro.navObsBase = new GameObject("NavObs");
-		metro.navObsBase.transform.parent = go.transform;
-		var control = new GameObject("Control", typeof(BoxCollider));
-		control.transform.parent = go.transform;
-		EventHandler_Metro machine = metro.eventHandler = control.AddComponent<EventHandler_Metro>();
-		machine.controlSprite = control.AddComponent<tk2dSprite>();
-		machine.env_Switch_TweenOn = control.AddComponent<dfTweenFloat>();
-		machine.env_Switch_TweenOff = control.AddComponent<dfTweenFloat>();
-		for (int i = 0; i < 2; i++)
-		{
-			var part = new GameObject("Door" + i, typeof(BoxCollider));
-			part.transform.parent = go.transform;
-			var door = part.AddComponent<MetroDoor>();
-			door.navMeshObs = door.gameObject.AddComponent<Pathfinding.NavmeshCut>();
-			door.door1 = new GameObject("Left");
-			door.door2 = new GameObject("Right");
-			door.doorTweenEnd = 1f;
-		}
-		go.SetActive(true);
-		return metro;
-	}
-
-	[Fact]
-	public void MetroDoorsOpenWhenTheCalledMetroArrivesAndCloseLockedWhenItDeparts()
-	{
-		BootScene boot = WorldTests.Level();
-		Metro metro = NewMetro();
-		MetroDoor[] doors = metro.doors;
-		Assert.Equal(2, doors.Length);
-		Assert.All(doors, d => Assert.True(d.isLocked && !d.isOpen));
-		var call = new GameObject("MetroCall", typeof(BoxCollider));
-		call.GetComponent<BoxCollider>().isTrigger = true;
-		call.AddComponent<MetroTrigger>();
-		boot.Player.transform.position = Vector3.zero;
-		Engine.Run(23f, 0.1f);
-		Assert.All(doors, d => Assert.True(d.isLocked && !d.isOpen));
-		Engine.Run(2f, 0.1f);
-		Assert.All(doors, d => Assert.True(!d.isLocked && d.isOpen));
-		Assert.True(metro.navObsBase.activeSelf);
-		Engine.Run(1f, 0.1f);
-		Assert.Equal(1f, doors[0].door1.transform.localPosition.y, 3);
-
-		// The tube's departure (Tube.Depart) sends the metro off.
-		metro.Depart();
-		Engine.Run(1f, 0.1f);
-		Assert.All(doors, d => Assert.True(d.isLocked && !d.isOpen));
-		Assert.Equal(0f, doors[0].door1.transform.localPosition.y, 3);
-		Assert.False(metro.navObsBase.activeSelf);
-	}
-
 	[Fact]
 	public void KeyCardPanelListsTheCardsGivenAndAMetroDoorTakesThem()
 	{
 		BootScene boot = WorldTests.Level();
-		MetroDoor door = NewMetro().doors[0];
+		MetroDoor door = GameObject.Find("Metro").GetComponent<Metro>().doors[0];
 		door.keyItems.Add((Item_Keycard)Resources.Load("Unity_Asset_Files/Key/Red keycard"));
 		Assert.False(door.CanUnlock());
 		// A card given to the player (UI_Control.MoveToInventory, as a dialogue gives one); the

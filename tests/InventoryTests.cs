@@ -58,7 +58,7 @@ public class InventoryTests : EngineTest
 		BootScene boot = Game(out InvCtrl inv);
 		boot.UI.MoveToInventory("Food/Canned Food", 4);
 		Assert.Equal((5, 1), (Slot(inv, 2, 0).count, Slot(inv, 2, 1).count));
-		Assert.Equal(new[] { 5, 1 }, boot.PlayerInfo.playerInventory.playerInventory_Food.itemContainer.Select(c => c.count));
+		Assert.Equal(new[] { 5, 1, 0 }, boot.PlayerInfo.playerInventory.playerInventory_Food.itemContainer.Take(3).Select(c => c.count));
 		Assert.Equal("Food", Text(inv, "TabStrip/TabNameBg/TabName"));
 		boot.UI.MoveToInventory("Key/Key card", 1);
 		Assert.Equal("Key card", Slot(inv, 5, 0).title);
@@ -96,7 +96,7 @@ public class InventoryTests : EngineTest
 		boot.UI.ShowInventory();
 		UICamera.Drag(Slot(inv, 2, 1).gameObject, null, quick);
 		Assert.Equal(("Water", 1), (quick.GetComponent<ItemCtrl>().title, quick.GetComponent<ItemCtrl>().count));
-		Assert.Equal(new[] { 1, 5 }, boot.PlayerInfo.playerInventory.playerInventory_Food.itemContainer.Select(c => c.count));
+		Assert.Equal(new[] { 1, 5, 0 }, boot.PlayerInfo.playerInventory.playerInventory_Food.itemContainer.Take(3).Select(c => c.count));
 
 		// The weapon slot takes weapons only.
 		GameObject weapon = Slot<WeaponItemCtrl>(boot.UI.weaponInvCtrl, 0).gameObject;
@@ -333,7 +333,7 @@ public class InventoryTests : EngineTest
 		UICamera.DoubleClick(Slot(inv, 1, 0).gameObject);
 		boot.UI.CloseInventory();
 		Assert.Equal(("Empty", 1), (Slot(inv, 2, 1).title, Slot(inv, 1, 0).count));
-		Assert.Equal(new[] { 1, 0 }, boot.PlayerInfo.playerInventory.playerInventory_Medic.itemContainer.Select(c => c.count));
+		Assert.Equal(new[] { 1, 0 }, boot.PlayerInfo.playerInventory.playerInventory_Medic.itemContainer.Take(2).Select(c => c.count));
 		UIGrid gauges = boot.UI.conditionGaugeCtrl.GetComponent<UIGrid>();
 		Assert.Equal(new[] { "Drink_icon", "HP_icon" }, gauges.GetChildList().Select(g => g.Find("Icon").GetComponent<UISprite>().spriteName));
 

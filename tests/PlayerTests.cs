@@ -180,23 +180,31 @@ public class PlayerTests : EngineTest
 	{
 		Level();
 		Aim(0.5f, 1f);
-		Weapon("Weapon/Stun Pistol", 20f);
+		// The new game's stun gun, equipped from the inventory with the charge it starts with.
+		Press(Pad.Action4);
+		UICamera.DoubleClick(boot.UI.invCtrl.transform.Find("TabView/Page0").GetComponentInChildren<InventoryItemCtrl>().gameObject);
+		Press(Pad.Action4);
+		UICamera.hoveredObject = null; // TEMP
 		Door near = Body<Door>("Door", player.transform.position + new Vector3(0f, 0f, 3f), Vector3.one);
-		Door far = Body<Door>("Door", player.transform.position + new Vector3(0.3f, 0f, 7f), Vector3.one);
+		Door far = Body<Door>("Door", player.transform.position + new Vector3(0.3f, 0f, 9f), Vector3.one);
 		near.gameObject.SetActive(true);
 		far.gameObject.SetActive(true);
 		Engine.Run(0.5f, Frame);
 		Input.SetButton("Attack", true);
 		Engine.Step(Frame);
-		Assert.Equal((15, 90f), (player.BB_Ammo, near.HP));
+		// Each shot pays 10 of the charge and deals 5 to 10 plus 1 to 2 of stun.
+		Assert.Equal(10, player.BB_Ammo);
+		Assert.InRange(near.HP, 88f, 94f);
 		Engine.Run(0.4f, Frame);
-		Assert.Equal(15, player.BB_Ammo);
+		Assert.Equal(10, player.BB_Ammo);
 		Engine.Run(0.2f, Frame);
-		Assert.Equal((10, 80f), (player.BB_Ammo, near.HP));
+		Assert.Equal(0, player.BB_Ammo);
+		Assert.InRange(near.HP, 76f, 88f);
+		float hp = near.HP;
 		Engine.Run(2f, Frame);
-		Assert.Equal((0, 60f, 100f), (player.BB_Ammo, near.HP, far.HP));
+		Assert.Equal((hp, 100f), (near.HP, far.HP));
 		Assert.Equal("0", boot.UI.weaponInvCtrl.transform.Find("AmmoInfo/CurAmmo").GetComponent<UILabel>().text);
-		Assert.Equal(4, MasterAudio.playedSounds.Count(s => s == "StunGun_Fire"));
+		Assert.Equal(2, MasterAudio.playedSounds.Count(s => s == "StunGun_Fire"));
 	}
 
 	// A spitter at a place, facing +z.

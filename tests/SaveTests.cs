@@ -17,7 +17,7 @@ public class SaveTests : EngineTest
 		boot.PlayerInfo.stats.dateTime.AddSeconds(3 * 86400f + 5 * 3600f);
 		// Departing by metro (Tube.Depart) saves this way, with the player placed at the hub scene's
 		// DummyPoint.
-		new GameObject("DummyPoint", typeof(DummyPoint)).transform.position = new Vector3(4f, 0f, 1f);
+		Object.FindObjectOfType<DummyPoint>().transform.position = new Vector3(4f, 0f, 1f);
 		boot.SM.SaveGame(GameManager.currentDataFile, true);
 		foreach (string file in new[] { "LevelSave.dat", "Maintenance.dat", "SaveShot.png", "Header.dat", "GameStats.dat" })
 			Assert.True(File.Exists(Path.Combine(slot, file)), file);
@@ -64,7 +64,7 @@ public class SaveTests : EngineTest
 		Assert.Equal(contents, locker.itemContainer.Select(c => c.assetPath + c.count).ToArray());
 		Assert.Equal("Empty", locker.itemContainer[0].item.itemName);
 		Assert.True(GameObject.Find("Door").GetComponent<Door>().isOpen);
-		Assert.Single(Object.FindObjectsOfType<Door>());
+		Assert.Single(Object.FindObjectsOfType<Door>(), d => d.name == "Door");
 		Assert.Equal(new Vector3(1f, 0f, 2f), boot.Player.transform.position);
 		Assert.False(boot.PlayerInfo.playerStatus.isPaused);
 	}

@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using InControl;
 using UnityEngine;
 using Xunit;
 
 // The printer (craft, shop, recycle), the bio lab (research, combine) and the weapon parts screen,
-// on the boot scene, played with the mouse. The stage graph is not written: where its state opens
-// or closes a station, the test calls the UI_Control method it calls.
+// in the first level of a new game: the player uses the level's station, then plays it with the mouse.
 public class StationTests : EngineTest
 {
 	const float Frame = 1f / 30f;
@@ -22,17 +22,12 @@ public class StationTests : EngineTest
 		return BootTests.StartSlot(0);
 	}
 
-	// Sets an inventory to these stacks ("asset path*count") and empty slots up to six.
+	// Fills the first slots of an inventory with these stacks ("asset path*count") and empties the rest.
 	static void Hold(Inventory inventory, params string[] stacks)
 	{
-		inventory.itemContainer = new List<ItemContainer>();
-		for (int i = 0; i < 6; i++)
-		{
-			var c = new ItemContainer();
-			if (i < stacks.Length) c.Init(stacks[i].Split('*')[0], int.Parse(stacks[i].Split('*')[1]));
-			else c.InitEmpty();
-			inventory.itemContainer.Add(c);
-		}
+		for (int i = 0; i < inventory.itemContainer.Count; i++)
+			if (i < stacks.Length) inventory.itemContainer[i].Init(stacks[i].Split('*')[0], int.Parse(stacks[i].Split('*')[1]));
+			else inventory.itemContainer[i].InitEmpty();
 	}
 
 	static int Held(BootScene boot, string name)
@@ -42,13 +37,16 @@ public class StationTests : EngineTest
 			.SelectMany(i => i.itemContainer).Where(c => c.item.itemName == name).Sum(c => c.count);
 	}
 
-	// The object under the cursor holds the container (as UI_Cursor sets it); the graph's state opens it.
-	static void Open<T>(BootScene boot, Action show, params string[] stock) where T : Container
+	// The player faces the level's station ("Printer" or "BioLab") and uses it: the stage graph opens
+	// what the cursor names.
+	static void Open(BootScene boot, string station)
 	{
-		T station = new GameObject(typeof(T).Name).AddComponent<T>();
-		Hold(station, stock);
-		boot.PlayerInfo.playerStatus.currentOpenContainer = station;
-		show();
+		boot.Player.transform.position = GameObject.Find(station).transform.position - new Vector3(0f, 0f, 0.8f);
+		Input.mousePosition = new Vector3(Screen.width * 0.5f, Screen.height, 0f);
+		Engine.Run(1f, Frame);
+		InputManager.ActiveDevice.Action1.SetPressed(true);
+		Engine.Step(Frame);
+		InputManager.ActiveDevice.Action1.SetPressed(false);
 		Engine.Step(Frame);
 	}
 
@@ -74,7 +72,7 @@ public class StationTests : EngineTest
 	public void PrinterOpensCraftAndRecycleBackReturnsAndCloseHidesThemAll()
 	{
 		BootScene boot = BootTests.StartSlot(0);
-		Open<CraftContainer>(boot, boot.UI.ShowCraft);
+		Open(boot, "Printer");
 		PrintSystemCtrl printer = boot.UI.printCtrl;
 		Assert.True(printer.gameObject.activeSelf && boot.PlayerInfo.playerStatus.isInventory);
 		Click(printer, "Craft");
@@ -86,8 +84,6 @@ public class StationTests : EngineTest
 		Click(printer, "Recycle");
 		Assert.True(printer.recycleSystem.gameObject.activeSelf);
 		Click(printer.recycleSystem, "Close");
-		Assert.Contains("NEXT", boot.SM.FSM.Fsm.sentEvents);
-		boot.UI.CloseCraft();
 		Assert.False(printer.gameObject.activeSelf || printer.craftSystem.gameObject.activeSelf || printer.recycleSystem.gameObject.activeSelf);
 		Assert.False(boot.PlayerInfo.playerStatus.isInventory);
 	}
@@ -101,7 +97,7 @@ public class StationTests : EngineTest
 			Hold(p.playerInventory.playerInventory_Equipment);
 			p.playerShopInventory.itemContainer[0].isEquiped = true;
 		});
-		Open<CraftContainer>(boot, boot.UI.ShowCraft, "Blueprint/Grip*1", "Blueprint/Stock*1");
+		Open(boot, "Printer");
 		Click(boot.UI.printCtrl, "Craft");
 		Transform blueprints = boot.UI.printCtrl.craftSystem.transform.Find("BlueprintBase");
 		Component bought = blueprints.Find("TabView/Page"), stock = blueprints.Find("TabView/Page1");
@@ -141,7 +137,7 @@ public class StationTests : EngineTest
 	public void ShopSellsTickedBlueprintsForCreditAndTheyTurnPrivate()
 	{
 		BootScene boot = BootTests.StartSlot(0);
-		Open<CraftContainer>(boot, boot.UI.ShowCraft);
+		Open(boot, "Printer");
 		Click(boot.UI.printCtrl, "Craft");
 		Click(boot.UI.printCtrl.craftSystem, "BlueprintBase/LowerBar/Shop");
 		Transform shop = boot.UI.printCtrl.craftSystem.shopSystem.transform;
@@ -179,7 +175,7 @@ public class StationTests : EngineTest
 			Hold(p.playerInventory.playerInventory_Misc, "Material/Broken Radio*2");
 			Hold(p.playerInventory.playerInventory_Material, "Material/Metal Scrap*1");
 		});
-		Open<CraftContainer>(boot, boot.UI.ShowCraft);
+		Open(boot, "Printer");
 		Click(boot.UI.printCtrl, "Recycle");
 		RecycleSystemCtrl recycle = boot.UI.printCtrl.recycleSystem;
 		Click(Slot<RecycleItemCtrl>(recycle, "Broken radio"), "Recycle");
@@ -198,7 +194,7 @@ public class StationTests : EngineTest
 	public void ResearchCountsOneSecondPerSecondAlsoWhileClosedThenMarksTheMaterialResearched()
 	{
 		BootScene boot = Continue(p => Hold(p.playerInventory.playerInventory_Material, "Material/Metal Scrap*3"));
-		Open<ResearchContainer>(boot, boot.UI.ShowResearch);
+		Open(boot, "BioLab");
 		BioLabSystemCtrl lab = boot.UI.bioLabCtrl;
 		Click(lab, "Research");
 		ResearchSystemCtrl research = lab.researchSystem;
@@ -209,7 +205,6 @@ public class StationTests : EngineTest
 		Engine.Run(4f, Frame);
 		Click(research, "Back");
 		Click(lab, "Close");
-		boot.UI.CloseResearch();
 		ItemContainer scrap = boot.PlayerInfo.playerResearchInventory.itemContainer[0];
 		Engine.Run(5f, Frame);
 		Assert.InRange(scrap.value, 8.5f, 9.5f);
@@ -226,7 +221,7 @@ public class StationTests : EngineTest
 			Hold(p.playerInventory.playerInventory_Material, "Material/Metal Scrap*3", "Material/Copper Wire*1", "Material/Conductive Gel*1");
 			p.playerResearchInventory.itemContainer[0].isEquiped = p.playerResearchInventory.itemContainer[1].isEquiped = true;
 		});
-		Open<ResearchContainer>(boot, boot.UI.ShowResearch, "Blueprint/Plate*1", "Blueprint/Coil*1", "Blueprint/Stun Charge*1");
+		Open(boot, "BioLab");
 		Click(boot.UI.bioLabCtrl, "Research");
 		Click(Slot<ResearchItemCtrl>(boot.UI.bioLabCtrl.researchSystem, "Metal scrap"), "Combine");
 		Transform formulas = boot.UI.bioLabCtrl.combineSystem.transform.Find("FormularBase");

@@ -87,7 +87,8 @@ public class TravelTests : EngineTest
 		BootScene boot = AtStation(1);
 		Metro metro = Find<Metro>("Metro");
 		EventHandler_Metro control = metro.eventHandler;
-		Assert.True(metro.doors.Length == 2 && metro.doors.All(d => d.isLocked && !d.isOpen));
+		// Until the car has come, the doors are locked and the control can't be used.
+		Assert.True(metro.doors.Length == 2 && metro.doors.All(d => d.isLocked && !d.isOpen) && !control.collider.enabled);
 		MasterAudio.ClearRecords();
 		boot.Player.transform.position = new Vector3(0f, 0f, 6f);
 		Engine.Step(Frame);
@@ -102,10 +103,16 @@ public class TravelTests : EngineTest
 		Assert.False(control.collider.enabled);
 		Engine.Run(1f, Frame);
 		Assert.True(control.collider.enabled && !metro.isTransit);
+		Assert.Equal(1f, metro.doors[0].door1.transform.localPosition.y, 3);
 		Assert.Equal("Metro_Control machine_off", control.controlSprite.spriteName);
 
-		// Using the control (the interaction's Handle_Event) opens the map.
-		control.Handle_Event();
+		// The player faces the control and uses it: the stage graph hands the Event layer's object its event, and the map opens.
+		boot.Player.transform.position = control.transform.position - new Vector3(0.8f, 0f, 0f);
+		Input.mousePosition = new Vector3(Screen.width, Screen.height * 0.5f, 0f);
+		Engine.Run(1f, Frame);
+		InputManager.ActiveDevice.Action1.SetPressed(true);
+		Engine.Step(Frame);
+		InputManager.ActiveDevice.Action1.SetPressed(false);
 		Assert.True(boot.UI.ui_LevelMap.gameObject.activeSelf);
 
 		// A Biomass passenger aboard keeps the car in.
@@ -128,6 +135,8 @@ public class TravelTests : EngineTest
 		tube.Depart();
 		Assert.True(metro.doors.All(d => d.isLocked && !d.isOpen));
 		Engine.Run(1.1f, Frame);
+		Assert.Equal(0f, metro.doors[0].door1.transform.localPosition.y, 3);
+		Assert.False(metro.navObsBase.activeSelf);
 		Assert.Contains("Env_Subway_Depart", MasterAudio.playedSounds);
 		Engine.Run(12f, Frame);
 		Assert.Equal("Terminal", Application.loadedLevelName);

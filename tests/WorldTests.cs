@@ -123,14 +123,12 @@ public class WorldTests : EngineTest
 	public void HubSetupGivesOneGuardTheTubePassOnceAndSpawnPointsSpawnFromTheVirusPool()
 	{
 		Level();
-		Unit_Status[] guards = { Place(Guard, new Vector3(3, 0, 3)).GetComponent<Unit_Status>(), Place(Guard, new Vector3(-3, 0, 3)).GetComponent<Unit_Status>() };
-		// The level load's one-time setup (StageManager.LoadScene calls it), here for a hub level.
+		// The first level is the start hub's scene: its one-time setup at the load (StageManager.LoadScene)
+		// gave its guard the tube pass; a second setup gives none.
 		var setting = GameObject.Find("SerializeBase").GetComponent<SceneSetting>();
-		setting.sceneType = SceneSetting.SceneType.Hub;
-		setting.initialzed = false;
+		Assert.Equal(SceneSetting.SceneType.Hub, setting.sceneType);
 		setting.SetupScene();
-		setting.SetupScene();
-		DropItem pass = guards.SelectMany(g => g.dropItems).Single();
+		DropItem pass = Object.FindObjectsOfType<BitingWalker_TubeSecurity_AI>().SelectMany(g => g.unit_Status.dropItems).Single();
 		Assert.Equal(("Key/Tube security pass", 100, "Tube security pass"), (pass.itemAssetPath, pass.chancePercentage, pass.prefab.name));
 
 		var spawn = new GameObject("SpawnPoint");
