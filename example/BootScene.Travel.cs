@@ -1,6 +1,5 @@
 // Travel between hubs, the journal and the HUD's helpers: the metro map's hubs and links, the metro
-// station the hub scenes hold, the journal's list entry, the floating text of the "Pickup" pool and
-// the camera that follows the player.
+// station the hub scenes hold, the journal's list entry and the floating text of the "Pickup" pool.
 using System;
 using PathologicalGames;
 using UnityEngine;
@@ -39,10 +38,6 @@ public partial class BootScene
 		Engine.MakePrefab(text);
 		text.SetActive(true);
 		Managers.transform.Find("Pools/Pickup").GetComponent<SpawnPool>().CreatePrefabPool(new PrefabPool(text.transform));
-
-		// The camera follows the player; the light camera zooms with it.
-		GM.touchCameraControl = GM.Main_Camera.gameObject.AddComponent<TouchCameraControl>();
-		GM.touchCameraControl.cameras = new[] { GM.Main_Camera, GM.Light_Camera };
 
 		Managers.AddComponent<MetroStationLoader>();
 	}

@@ -1,7 +1,7 @@
-// The world part of the boot scene: the project's physics layers, the player's body, the pooled
-// effects and viruses the enemies and spawn points take by name, and the HUD's key-card panel.
-// Enemies, doors and pickups are prefab files under Assets/Resources/Prefabs (the save files make
-// them again from there); a level scene places them.
+// The world part of the boot scene: the project's physics layers, the pooled effects and viruses
+// the enemies and spawn points take by name, and the HUD's key-card panel. Enemies, doors and
+// pickups are prefab files under Assets/Resources/Prefabs (the save files make them again from
+// there); a level scene places them.
 using PathologicalGames;
 using UnityEngine;
 
@@ -12,9 +12,6 @@ public partial class BootScene
 
 	void BuildWorld()
 	{
-		// The player's body is felt by trigger zones (doors, temperature) as a kinematic body.
-		Player.GetComponent<Rigidbody>().useGravity = false;
-
 		// The pools' prefab lists (set in the inspector): the effects the enemies spawn by name and
 		// the spawn points' virus.
 		SpawnPool fx = Managers.transform.Find("Pools/Fx").GetComponent<SpawnPool>();

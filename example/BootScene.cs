@@ -264,8 +264,10 @@ public partial class BootScene
 		Wire(UI.ui_LevelMap, null, "background", "closeButton", "centerChild", "mapPanel");
 		UI.ui_LevelMap.background.gameObject.AddComponent<BoxCollider>();
 		UI.ui_LevelMap.gameObject.SetActive(false);
-		Wire(UI.ui_Journal, null, "journalBase", "journalButton", "journalButtonLabel", "title", "dateTime", "content",
-			"newLogAvaliableIndicator", "newLogCountLabel", "journalLogItemGrid");
+		// The journal's script sits on the window it shows and hides; its button and new-log count stay on the HUD.
+		UI.ui_Journal.journalBase = UI.ui_Journal.gameObject.AddComponent<UIWidget>();
+		Wire(UI.ui_Journal, null, "title", "dateTime", "content", "journalLogItemGrid");
+		Wire(UI.ui_Journal, hud.transform, "journalButton", "journalButtonLabel", "newLogAvaliableIndicator", "newLogCountLabel");
 		UI.helpCtrl.gameObject.AddComponent<UIButton>();
 		AddCollider(UI.helpCtrl.gameObject);
 		UI.dropItem.gameObject.SetActive(false);

@@ -5,11 +5,12 @@
 // the slot headers read and the log. Each line typed on standard input is a key name for Input
 // (e.g. "Escape", "Y"), an InControl control pressed on the device (e.g. "Menu", "Action1"), an
 // input button ("Attack", "Quick"), each optionally followed by a value and by seconds to hold it
-// (e.g. "LeftStickX -1 2", "LeftStickUp 1.5", "Attack 1"), "mouse <x> <y>" to move the mouse (0 to 1
-// across the screen from the bottom left), or "click <object>" or "doubleclick <object>" on a button
-// or an item slot, by name or by the title the slot shows (e.g. "click start_button", "click Slot0",
-// "click Play", "click Yes", "doubleclick Stun gun"). The stage manager's graph
-// is played by the boot scene; the start prints each state it enters. It ends when the game quits or input ends.
+// (e.g. "LeftStickX -1 2", "LeftStickUp 1.5", "Attack 1"); "mouse <x> <y>" to move the mouse (0 to 1
+// across the screen from the bottom left); "click <object>" or "doubleclick <object>" on a button or
+// an item slot, by name or by the title the slot shows (e.g. "click start_button", "click Slot0",
+// "click Play", "click Yes", "doubleclick Stun gun"); or "wait <seconds>". The stage manager's graph
+// is played by the boot scene; after each line the start prints the state it entered and the sounds
+// played. It ends when the game quits or input ends.
 using System;
 using System.Collections;
 using System.Collections.Generic;

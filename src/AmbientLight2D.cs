@@ -10,7 +10,7 @@ public class AmbientLight2D : Light2DX
 	{
 		// Same early exit as the directional light, but the texture holds only the mask pass with
 		// no shadow casting.
-		if ((this == null || !this.enabled || this.intensity <= 0f) || !base.gameObject.activeSelf)
+		if ((this != null && !this.enabled || this.intensity <= 0f) || !base.gameObject.activeSelf)
 		{
 			return;
 		}
@@ -110,7 +110,7 @@ public class AmbientLight2D : Light2DX
 	}
 	public override void Draw(bool allIsStatic)
 	{
-		if ((this == null || !this.enabled || this.intensity <= 0f) || !base.gameObject.activeSelf)
+		if ((this != null && !this.enabled || this.intensity <= 0f) || !base.gameObject.activeSelf)
 		{
 			return;
 		}

@@ -192,7 +192,7 @@ public class InventoryItemCtrl : ItemCtrl
 
         for (int ix=0; ix<3; ++ix)
         {
-            // Slots of type Empty hide their frame, yet the effect icon sprite is still set from
+            // Slots of type None hide their frame, yet the effect icon sprite is still set from
             // the sub-container.
             if (itemGun.installSlotTypeList[ix] == Item.InstallType.None)
             {

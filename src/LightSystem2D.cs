@@ -215,8 +215,7 @@ public class LightSystem2D : MonoBehaviour {
 		mask_camera.Render();
 		
 		if(lights_simple!=null){
-			// Destroyed lights drop out here: Unity's == sees them as null, which List.Remove(null)
-			// does not on .NET.
+			// Destroyed lights, which == reports as null, drop out of the list here.
 			lights_simple.RemoveAll(l => l == null);
 			foreach(var light in lights_simple){
 				light.Render(texture_mask, transform, mask_camera.orthographicSize);

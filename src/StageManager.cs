@@ -537,7 +537,7 @@ public class StageManager : MonoBehaviour
                 //-------------
                 if (Input.GetKeyDown(KeyCode.J) && !playerStatus.isInventory && !playerStatus.isGameOver)
                 {
-                    if (!GM.ui_Control.ui_Journal.isJournalActive())
+                    if (!GM.ui_Control.ui_Journal.gameObject.activeSelf)
                     {
                         GM.ui_Control.ui_Journal.ShowJournal();
                     }

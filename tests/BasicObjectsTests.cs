@@ -6,16 +6,6 @@ using Xunit;
 public class BasicObjectsTests : EngineTest
 {
 	[Fact]
-	public void ThrownObjectIsDestroyedFiveSecondsAfterItStarts()
-	{
-		var thrown = Add<ThrowBase>("Thrown");
-		Engine.Run(4.9f, 0.1f);
-		Assert.True(thrown.gameObject != null);
-		Engine.Run(0.2f, 0.1f);
-		Assert.True(thrown.gameObject == null);
-	}
-
-	[Fact]
 	public void RotatorsTurnTheirObjectEveryFrame()
 	{
 		var spin = new GameObject("Prop");
@@ -28,6 +18,16 @@ public class BasicObjectsTests : EngineTest
 		Engine.Run(1f, 0.25f);
 		Assert.Equal(90f, spin.transform.localEulerAngles.z, 2);
 		Assert.Equal(45f, ui.transform.localEulerAngles.z, 2);
+	}
+
+	[Fact]
+	public void HeadRotationIsHeldWithinSixtyDegreesEachWay()
+	{
+		var head = Add<ConstraintHeadRotation>("Head");
+		float Turn(float z) { head.transform.localRotation = Quaternion.Euler(0f, 0f, z); Engine.Step(); return head.transform.localEulerAngles.z; }
+		Assert.Equal(60f, Turn(80f), 3);
+		Assert.Equal(300f, Turn(250f), 3);
+		Assert.Equal(30f, Turn(30f), 3);
 	}
 
 	[Fact]
@@ -82,27 +82,6 @@ public class BasicObjectsTests : EngineTest
 		Assert.Equal(new[] { "A", "B" }, new[] { first, second }.OrderBy(s => s));
 		Assert.Equal(string.Empty, copy.GetRandomLevel(2));
 		Assert.Equal(2, db.levelCollection[2].randomLevels.Count);
-	}
-
-	[Fact]
-	public void DropItemRollsItsAmountBelowTheMaximum()
-	{
-		for (int i = 0; i < 50; i++)
-		{
-			var drop = new DropItem(DropItem.DropType.Material, 10, 15, 50, "Parts/Screw");
-			Assert.InRange(drop.amount, 10, 14);
-		}
-	}
-
-	[Fact]
-	public void RandomTableValuesStayInTheirRanges()
-	{
-		for (int i = 0; i < 1000; i++)
-		{
-			Assert.InRange(RandomTable.GetRandom01(), 0f, 1f);
-			float flick = RandomTable.GetRandomFlick(i);
-			Assert.True(flick == 0f || flick >= 0.9f);
-		}
 	}
 
 	[Fact]

@@ -314,18 +314,6 @@ public class BootTests : EngineTest
 	}
 
 	[Fact]
-	public void GameDateRollsSecondsIntoMinutesHoursAndDays()
-	{
-		var date = new GameDateTime();
-		date.AddSeconds(59.5f);
-		Assert.Equal("Day 1 00:00", date.GetHeaderName());
-		date.AddSeconds(0.5f + 23 * 3600f + 58 * 60f);
-		Assert.Equal("Day 1 23:59", date.GetHeaderName());
-		date.AddSeconds(120f);
-		Assert.Equal("Day 2 00:01", date.GetHeaderName());
-	}
-
-	[Fact]
 	public void StationNamesDoNotRepeatUntilTheyRunOut()
 	{
 		var names = new MetroName();

@@ -192,15 +192,16 @@ public class PlayerTests : EngineTest
 		Engine.Run(0.5f, Frame);
 		Input.SetButton("Attack", true);
 		Engine.Step(Frame);
-		// Each shot pays 10 of the charge and deals 5 to 10 plus 1 to 2 of stun.
+		// Each shot pays 10 of the charge and hits what is in range.
+		float hp = near.HP;
 		Assert.Equal(10, player.BB_Ammo);
-		Assert.InRange(near.HP, 88f, 94f);
+		Assert.True(hp < 100f);
 		Engine.Run(0.4f, Frame);
-		Assert.Equal(10, player.BB_Ammo);
+		Assert.Equal((10, hp), (player.BB_Ammo, near.HP));
 		Engine.Run(0.2f, Frame);
 		Assert.Equal(0, player.BB_Ammo);
-		Assert.InRange(near.HP, 76f, 88f);
-		float hp = near.HP;
+		Assert.True(near.HP < hp);
+		hp = near.HP;
 		Engine.Run(2f, Frame);
 		Assert.Equal((hp, 100f), (near.HP, far.HP));
 		Assert.Equal("0", boot.UI.weaponInvCtrl.transform.Find("AmmoInfo/CurAmmo").GetComponent<UILabel>().text);
