@@ -5,37 +5,37 @@ using UnityEngine;
 /// </summary>
 public class HelpCtrl : MonoBehaviour
 {
-	private UIButton button;
+  private UIButton button;
 
-	private void Awake()
-	{
-		button = GetComponent<UIButton>();
-	}
+  private void Awake()
+  {
+    button = GetComponent<UIButton>();
+  }
 
-	private void OnClick()
-	{
-		if(TutorialCtrl.IsShow())
-			return;
+  private void OnClick()
+  {
+    if(TutorialCtrl.IsShow())
+      return;
 
-		button.isEnabled = false;
-		TutorialCtrl.Show(Hide);
-	}
+    button.isEnabled = false;
+    TutorialCtrl.Show(Hide);
+  }
 
-	/// <summary>
-	/// The tutorial was closed: the button works again.
-	/// </summary>
-	public void Hide()
-	{
-		button.isEnabled = true;
-	}
+  /// <summary>
+  /// The tutorial was closed: the button works again.
+  /// </summary>
+  public void Hide()
+  {
+    button.isEnabled = true;
+  }
 
-	public void Enable()
-	{
-		button.isEnabled = true;
-	}
+  public void Enable()
+  {
+    button.isEnabled = true;
+  }
 
-	public void Disable()
-	{
-		button.isEnabled = false;
-	}
+  public void Disable()
+  {
+    button.isEnabled = false;
+  }
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Tip point of an object the player can interact with: places the cursor icon over the object and
-/// shows its highlight while active, which a scan or the player facing it turns on for a while.
+/// is active for a while after a scan or the player facing it turns it on.
 /// </summary>
 public class ObjectTip : MonoBehaviour
 {
@@ -13,9 +13,6 @@ public class ObjectTip : MonoBehaviour
 	}
 
 	public ObjectType objectType;
-
-	// Shown while the tip is active; may be left empty.
-	public GameObject highLight;
 
 	public bool isActive;
 
@@ -63,8 +60,5 @@ public class ObjectTip : MonoBehaviour
 				isActive = false;
 			}
 		}
-
-		if(highLight != null && highLight.activeSelf != isActive)
-			highLight.SetActive(isActive);
 	}
 }

@@ -73,7 +73,6 @@ public class WorldTests : EngineTest
 		StageManager.GM = manager.AddComponent<GameManager>();
 		StageManager.GM.Main_Camera = Add<Camera>("Main Camera");
 		var tip = Add<ObjectTip>("Tip");
-		tip.highLight = new GameObject("HighLight");
 		tip.transform.position = new Vector3(0, 0, 5);
 		Assert.True(tip.ViewCheck(tip));
 		tip.transform.position = new Vector3(0, 0, -5);
@@ -81,9 +80,9 @@ public class WorldTests : EngineTest
 
 		tip.ForceHighLight();
 		Engine.Run(1.9f, 0.1f);
-		Assert.True(tip.highLight.activeSelf);
+		Assert.True(tip.isActive);
 		Engine.Run(0.2f, 0.1f);
-		Assert.False(tip.highLight.activeSelf || tip.isActive);
+		Assert.False(tip.isActive);
 	}
 
 	[Fact]

@@ -1,6 +1,6 @@
 namespace AIBehavior {
-	public enum IsAndIsNot {
-		Is,
-		IsNot
-	}
+    public enum IsAndIsNot {
+        Is,
+        IsNot
+    }
 }

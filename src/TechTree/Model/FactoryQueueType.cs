@@ -1,9 +1,9 @@
 namespace TechTree.Model
 {
-	/// <summary>
-	/// How a factory queues its builds.
-	/// </summary>
-	public enum FactoryQueueType
-	{
-	}
+    /// <summary>
+    /// How a factory queues its builds.
+    /// </summary>
+    public enum FactoryQueueType
+    {
+    }
 }
