@@ -94,6 +94,11 @@ public partial class BootScene
 		GM.Main_Camera.transform.position = new Vector3(0f, 10f, 0f);
 		GM.Main_Camera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
 		GM.Light_Camera = Node(Managers.transform, "Light Camera").AddComponent<Camera>();
+		// The 2D lights are drawn by the main camera's light system, with its mask and perception cameras.
+		LightSystem2D lights = GM.Main_Camera.gameObject.AddComponent<LightSystem2D>();
+		lights.light_camera = GM.Light_Camera;
+		lights.mask_camera = Node(GM.Main_Camera.transform, "Mask Camera").AddComponent<Camera>();
+		lights.perception_camera = Node(GM.Main_Camera.transform, "Perception Camera").AddComponent<Camera>();
 		GameObject save = Node(Managers.transform, "Save Camera");
 		GM.Save_Camera = save.AddComponent<Camera>();
 		save.SetActive(false);

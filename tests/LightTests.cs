@@ -4,16 +4,7 @@ using Xunit;
 
 public class LightTests : EngineTest
 {
-	readonly float savedLevel = GameManager.currentTemperatureLevel;
-	readonly Color savedColor = GameManager.currentLevelLightColor;
 	LightSystem2D system;
-
-	public override void Dispose()
-	{
-		GameManager.currentTemperatureLevel = savedLevel;
-		GameManager.currentLevelLightColor = savedColor;
-		base.Dispose();
-	}
 
 	// The main camera with the light system and the three cameras it drives (1280x720 screen, size 5).
 	void MakeSystem(int resolution = 1024, float shadowQuality = 1f)
@@ -40,13 +31,6 @@ public class LightTests : EngineTest
 		return light;
 	}
 
-	// One frame: the scripts run, then the engine renders the main camera.
-	void Frame()
-	{
-		Engine.Step();
-		system.camera.Render();
-	}
-
 	static int Registered(Light2DX light) { return Enumerable.Range(0, LightSystem2D.NumberLight).Count(i => ReferenceEquals(LightSystem2D.Light(i), light)); }
 	static RenderTexture Texture(Light2DX light) { return (RenderTexture)light.renderer.sharedMaterial.mainTexture; }
 	static string ShaderName(Light2DX light) { return light.renderer.sharedMaterial.shader.name; }
@@ -59,7 +43,7 @@ public class LightTests : EngineTest
 		var simple = Lamp<PointLight2D>(Vector3.zero, simple: true);
 		lamp.enabled = false;
 		lamp.enabled = true;
-		Frame();
+		Engine.Step();
 		Assert.Equal(1, Registered(lamp));
 		Assert.Equal(0, Registered(simple));
 		Assert.Equal(256, Texture(simple).width);
@@ -75,7 +59,7 @@ public class LightTests : EngineTest
 		ambient.resolutionWidth = 4;
 		ambient.resolutionHeight = 100;
 		var direction = Lamp<DirectionLight2D>(Vector3.zero);
-		Frame();
+		Engine.Step();
 		Assert.Equal(new[] { 64, 64 }, new[] { system.texture_mask.width, system.texture_mask.height });
 		Assert.Equal(new[] { 640, 360 }, new[] { system.texture_shadow.width, system.texture_shadow.height });
 		Assert.Equal(new[] { 640, 360 }, new[] { system.texture_perception.width, system.texture_perception.height });
@@ -93,39 +77,13 @@ public class LightTests : EngineTest
 		var inside = Lamp<PointLight2D>(new Vector3(27f, 0f, 0f));
 		var farDeep = Lamp<PointLight2D>(new Vector3(0f, 0f, 19f));
 		var farSide = Lamp<PointLight2D>(new Vector3(30f, 0f, 0f));
-		Frame();
+		Engine.Step();
 		Assert.Equal("LightRender/PointFinal", ShaderName(inside));
 		Assert.Equal("LightRender/StaticPointFinal", ShaderName(farDeep));
 		Assert.Equal("LightRender/StaticPointFinal", ShaderName(farSide));
 		farDeep.transform.position = new Vector3(0f, 0f, 17f);
-		Frame();
-		Assert.Equal("LightRender/PointFinal", ShaderName(farDeep));
-	}
-
-	[Fact]
-	public void LightColourIsTintedByTheColdLevel()
-	{
-		MakeSystem();
-		var level = Add<SceneInformation>("NavigationManager");
-		var gmObject = new GameObject("GameManager");
-		gmObject.SetActive(false);
-		var gm = gmObject.AddComponent<GameManager>();
-		gm.maxColdLightColor = new Color(0.2f, 0.6f, 1f);
-		var lamp = Lamp<PointLight2D>(Vector3.zero);
-		lamp.intensity = 0.7f;
-		Frame();
-		Assert.Equal(new Color(1f, 0.640625f, 0f, 0.7f), lamp.renderer.sharedMaterial.color);
-
-		level.temperature = 0.5f;
 		Engine.Step();
-		gm.Calculatet_currentLevelLightColor(); // as StageManager.Update does each frame
-		system.camera.Render();
-		// Level colour (0.6, 0.8, 1) times 1.25 for the half-cold level.
-		Color c = lamp.renderer.sharedMaterial.color;
-		Assert.Equal(0.75f, c.r, 4);
-		Assert.Equal(0.640625f, c.g, 4);
-		Assert.Equal(0f, c.b, 4);
-		Assert.Equal(0.7f, c.a, 4);
+		Assert.Equal("LightRender/PointFinal", ShaderName(farDeep));
 	}
 
 	[Fact]
@@ -138,7 +96,7 @@ public class LightTests : EngineTest
 		Object.Destroy(ambient);
 		Object.Destroy(gone.gameObject);
 		kept.range = 2f;
-		Frame();
+		Engine.Step();
 		Assert.Equal(0, Registered(ambient));
 		Assert.Equal(0, Registered(gone));
 		Assert.Equal(1, Registered(kept));

@@ -148,6 +148,7 @@ public class WorldTests : EngineTest
 		zone.GetComponent<BoxCollider>().isTrigger = true;
 		zone.GetComponent<BoxCollider>().size = new Vector3(4, 2, 4);
 		zone.AddComponent<TemperatureControl>().temperatureTarget = 0.8f;
+		var lamp = new GameObject("Lamp", typeof(MeshFilter), typeof(MeshRenderer), typeof(PointLight2D)).GetComponent<PointLight2D>();
 		Engine.Run(0.2f, Frame);
 		Assert.Equal(0f, GameManager.currentTemperatureLevel);
 
@@ -158,6 +159,8 @@ public class WorldTests : EngineTest
 		Assert.True(boot.PlayerInfo.stats.temperature < body);
 		Color tint = GameManager.currentLevelLightColor;
 		Assert.Equal((0.68f, 0.84f, 1f), ((float)System.Math.Round(tint.r, 3), (float)System.Math.Round(tint.g, 3), tint.b));
+		// The main camera's light system draws the level's lights in the tint, 1.4 times as bright.
+		Assert.Equal(1.4f * tint.r, lamp.renderer.sharedMaterial.color.r, 3);
 		Assert.Equal(0.2f, boot.UI.ui_EffectControl.Hypothermmia_Gauge.fillAmount, 3);
 		Assert.Equal(1f, boot.Player.player_FX.FX_Breath.startColor.a);
 

@@ -53,6 +53,8 @@ namespace UnityEngine
 			Resume(y => !(y is WaitForFixedUpdate) && !(y is WaitForEndOfFrame));
 			RunInvokes();
 			Call("LateUpdate");
+			// Every enabled camera of an active object renders once a frame, in depth order.
+			foreach (Camera camera in Object.FindObjectsOfType<Camera>().OrderBy(c => c.depth)) camera.Render();
 			Call("OnGUI");
 			GUI.EndFrame();
 			RunDestroys();
