@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The flashlight's light object: its spotlight turns after the way rotationSourceTranform faces,
-/// and the flashlight reads its range, intensity curve and whether it is used up when empty.
+/// The flashlight's light object: it stands where rotationSourceTranform is and its spotlight turns
+/// after the way it faces, and the flashlight reads its range, intensity curve and whether it is
+/// used up when empty.
 /// </summary>
 public class LightObject : MonoBehaviour {
 
@@ -26,6 +27,7 @@ public class LightObject : MonoBehaviour {
 		{
 			return;
 		}
+		transform.position = rotationSourceTranform.position;
 		// The short way round: from 350 to 10 degrees turns +20, not -340.
 		float delta = Mathf.Repeat(rotationSourceTranform.eulerAngles.y - spotLight0.spotRotation + 180f, 360f) - 180f;
 		SetRotation_Immediate(spotLight0.spotRotation + delta * Mathf.Clamp01(Time.deltaTime * followRate));

@@ -296,6 +296,7 @@ public class PlayerTests : EngineTest
 		Assert.True(stats.isFlashLightOn && light.activeSelf);
 		Engine.Run(1f, Frame);
 		Assert.Equal(29.6f, slot.value, 2);
+		Assert.Equal(player.transform.position, light.transform.position);
 		Assert.Equal(lightObject.flashLightModifier.Evaluate(slot.value / 60f), lightObject.spotLight0.intensity, 2);
 
 		Press(Pad.RightStickButton);
