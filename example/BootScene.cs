@@ -339,7 +339,11 @@ public partial class BootScene
 			Stats("Detail/Weapon/StatsBg") + "Detail/Recycle/RecycleBg/Recycle{1-3}:UIWidget Detail/Recycle/RecycleBg/Recycle{1-3}/Icon:UISprite " +
 			"Detail/Recycle/RecycleBg/Recycle{1-3}/Qty:UILabel").GetComponent<ItemDetailCtrl>();
 		UI.dragCtrl = Parts(hud, "Drag:DragItemCtrl+UISprite Drag/Icon:UISprite Drag/Qty:UILabel Drag/CantDrop:UISprite").GetComponent<DragItemCtrl>();
-		Parts(hud, "Tutorial:TutorialCtrl+UIWidget Tutorial/TabView:TutorialViewCtrl Tutorial/TabView/Page:TutorialPageCtrl");
+		// The help window: a strip of tabs over the pages they show, in the same order, and a close button.
+		GameObject tutorial = Parts(hud, "Tutorial:TutorialCtrl+UIWidget Tutorial/TabStrip:TutorialTabStripCtrl " +
+			"Tutorial/TabStrip/Tab{0-2}:TutorialTabCtrl+BoxCollider Tutorial/TabStrip/Tab{0-2}/Select:UISprite Tutorial/TabStrip/Tab{0-2}/Title:UILabel " +
+			"Tutorial/TabView:TutorialViewCtrl Tutorial/TabView/Page{0-2}:TutorialPageCtrl " + Button("Tutorial/Close"));
+		OnClick(tutorial.transform.Find("Close"), tutorial.GetComponent<TutorialCtrl>().Close);
 		BuildInventory();
 	}
 
