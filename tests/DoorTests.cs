@@ -218,10 +218,10 @@ public class DoorTests : EngineTest
 		door.keyItems.Add((Item_Keycard)Resources.Load("Unity_Asset_Files/Key/Red keycard"));
 		Assert.False(door.CanUnlock());
 		// A card given to the player (UI_Control.MoveToInventory, as a dialogue gives one); the
-		// panel's button toggles it.
+		// panel's button shows it.
 		boot.UI.MoveToInventory("Key/Red keycard", 1);
 		UI_KeyCardInventory panel = boot.UI.ui_KeyCardInventory;
-		panel.ToggleKeyCards();
+		Assert.True(UICamera.Click(panel.transform.Find("Button").gameObject));
 		Assert.True(panel.keyCard_Base.gameObject.activeSelf);
 		Assert.Equal(new[] { "Red" }, panel.keyCard_Panel.GetChildList().Select(t => t.GetComponent<UILabel>().text));
 		door.HandleInteraction();
