@@ -240,7 +240,7 @@ public partial class BootScene
 	void BuildHud()
 	{
 		GM.UI_Camera = Parts(UIRoot.transform, "Camera:Camera+UICamera+UIRoot").GetComponent<Camera>();
-		// The fade and the loading logo serve the title too, so they sit beside the HUD.
+		// The fade, the loading logo and the frame rate serve the title too, so they sit beside the HUD.
 		GameObject fade = Parts(UIRoot.transform, "Fade:UISprite");
 		fade.SetActive(false);
 		GameObject hud = Node(UIRoot.transform, "UI_Control");
@@ -250,6 +250,8 @@ public partial class BootScene
 		UI.TweenFadeOut = FadeColor(fade, 0f, 1f);
 		UI.loadingLogo = Parts(UIRoot.transform, "LoadingLogo:UIWidget").GetComponent<UIWidget>();
 		UI.loadingLogo.gameObject.SetActive(false);
+		HUDFPS fps = Parts(UIRoot.transform, "FPS:UILabel+HUDFPS").GetComponent<HUDFPS>();
+		fps.FPSLabel = fps.GetComponent<UILabel>();
 		UI.condition_Gradient1 = new Gradient();
 		UI.condition_Gradient2 = new Gradient();
 		Wire(UI, hud.transform, "screenDamage", "PlayerStatBase", "ReloadBase", "ReloadProgress", "TweenCutSceneFadeIn",
@@ -427,7 +429,7 @@ public partial class BootScene
 		BuildPlayerParts(go);
 	}
 
-	// ---------------- Services: dialogue, audio, pools, level scenes ----------------
+	// ---------------- Services: dialogue, audio, pools, level scenes, log ----------------
 
 	void BuildServices()
 	{
@@ -440,6 +442,8 @@ public partial class BootScene
 		foreach (string pool in new[] { "Enemy", "Fx", "Pickup", "Virus", "Damage" })
 			Node(Managers.transform, "Pools/" + pool).AddComponent<SpawnPool>().poolName = pool;
 		Managers.AddComponent<SceneLoader>();
+		// The log file, written for the whole run from an object kept across loads.
+		Node(Managers.transform, "Logger").AddComponent<Logger>();
 	}
 
 	/// <summary>

@@ -73,6 +73,17 @@ public class BootTests : EngineTest
 	}
 
 	[Fact]
+	public void BootOpensTheDaysLogFileAndWritesEachLogToIt()
+	{
+		BootScene.Create();
+		string message = "Logged " + System.Guid.NewGuid();
+		Debug.LogWarning(message);
+		Assert.Equal("Logs/log-" + System.DateTime.Now.ToString("yyyy-MM-dd") + ".txt", Logger.gLogger.Filename);
+		using var file = new FileStream(Logger.gLogger.Filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+		Assert.Contains("\t" + message + "\t\t", new StreamReader(file, System.Text.Encoding.Unicode).ReadToEnd());
+	}
+
+	[Fact]
 	public void TitleShowsEachSlotsSavedLevelAndDateAndTheChosenSlotsPicture()
 	{
 		SaveSlot(1, 80f);

@@ -8,17 +8,13 @@ public class HudTests : EngineTest
 	[Fact]
 	public void FpsLabelShowsTheMeanFrameRateOfEachInterval()
 	{
-		var hud = new GameObject("FPS");
-		hud.SetActive(false);
-		var fps = hud.AddComponent<HUDFPS>();
-		fps.FPSLabel = Add<UILabel>("Label");
-		hud.SetActive(true);
+		UILabel fps = BootScene.Create().UIRoot.transform.Find("FPS").GetComponent<UILabel>();
 		Engine.Run(0.5f - 1f / 64f, 1f / 64f);
-		Assert.Equal("", fps.FPSLabel.text);
+		Assert.Equal("", fps.text);
 		Engine.Step(1f / 64f);
-		Assert.Equal("64.00 fps", fps.FPSLabel.text);
+		Assert.Equal("64.00 fps", fps.text);
 		Engine.Run(0.5f, 1f / 32f);
-		Assert.Equal("32.00 fps", fps.FPSLabel.text);
+		Assert.Equal("32.00 fps", fps.text);
 	}
 
 	// A floating text as the "InGameText" prefab holds it: a text mesh whose colour a tween fades.
