@@ -146,11 +146,13 @@ public class PlayerTests : EngineTest
 		door.isLocked = false;
 		Press(Pad.Action1);
 		Assert.True(door.isOpen);
-		// The inventory key opens the inventory through the stage graph, and closes it again.
+		// The inventory key opens the inventory through the stage graph, and closes it again; the
+		// slot clicked in it is no longer hovered once it is hidden.
 		Press(Pad.Action4);
 		Assert.True(boot.UI.invCtrl.gameObject.activeSelf && status.isInventory);
+		Assert.True(UICamera.Click(boot.UI.invCtrl.GetComponentInChildren<InventoryItemCtrl>().gameObject));
 		Press(Pad.Action4);
-		Assert.False(boot.UI.invCtrl.gameObject.activeSelf || status.isInventory);
+		Assert.False(boot.UI.invCtrl.gameObject.activeSelf || status.isInventory || boot.UI.IsUse());
 
 		// Q scans for the object tips around.
 		ObjectTip tip = Body<ObjectTip>("Container", at + new Vector3(1.5f, 0f, 0f), Vector3.one);

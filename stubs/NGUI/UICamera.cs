@@ -119,6 +119,12 @@ public class UICamera : MonoBehaviour
 		return true;
 	}
 
+	// NGUI finds the hovered object again each frame: one that is inactive or has no enabled collider is hovered no more.
+	void Update()
+	{
+		if (hoveredObject != null && !Hit(hoveredObject)) Hover(hoveredObject, false);
+	}
+
 	static bool Hit(GameObject go)
 	{
 		if (go == null || !go.activeInHierarchy) return false;
