@@ -1,6 +1,5 @@
 // The world part of the boot scene: the project's physics layers, the player's body, the pooled
-// effects and viruses the enemies and spawn points take by name, and the HUD's key-card panel and
-// the button that shows and hides it.
+// effects and viruses the enemies and spawn points take by name, and the HUD's key-card panel.
 // Enemies, doors and pickups are prefab files under Assets/Resources/Prefabs (the save files make
 // them again from there); a level scene places them.
 using PathologicalGames;
@@ -32,6 +31,7 @@ public partial class BootScene
 		keys.keyCard_Panel = keys.transform.Find("Base/Panel").GetComponent<UIGrid>();
 		keys.keyCardTemplet = Prefab("KeyCard", "KeyCard:UILabel");
 		keys.keyCard_Base.gameObject.SetActive(false);
+		// The HUD's key-card button shows and hides the panel.
 		OnClick(Parts(keys.transform, "Button:UIButton"), keys.ToggleKeyCards);
 	}
 }
