@@ -28,5 +28,7 @@ public partial class BootScene
 		keys.keyCard_Panel = keys.transform.Find("Base/Panel").GetComponent<UIGrid>();
 		keys.keyCardTemplet = Prefab("KeyCard", "KeyCard:UILabel");
 		keys.keyCard_Base.gameObject.SetActive(false);
+		// The HUD's key-card button shows and hides the panel.
+		OnClick(Parts(keys.transform, "Button:UIButton"), keys.ToggleKeyCards);
 	}
 }

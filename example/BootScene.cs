@@ -94,6 +94,11 @@ public partial class BootScene
 		GM.Main_Camera.transform.position = new Vector3(0f, 10f, 0f);
 		GM.Main_Camera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
 		GM.Light_Camera = Node(Managers.transform, "Light Camera").AddComponent<Camera>();
+		// The 2D lights are drawn by the main camera's light system, with its mask and perception cameras.
+		LightSystem2D lights = GM.Main_Camera.gameObject.AddComponent<LightSystem2D>();
+		lights.light_camera = GM.Light_Camera;
+		lights.mask_camera = Node(GM.Main_Camera.transform, "Mask Camera").AddComponent<Camera>();
+		lights.perception_camera = Node(GM.Main_Camera.transform, "Perception Camera").AddComponent<Camera>();
 		GameObject save = Node(Managers.transform, "Save Camera");
 		GM.Save_Camera = save.AddComponent<Camera>();
 		save.SetActive(false);
@@ -235,7 +240,7 @@ public partial class BootScene
 	void BuildHud()
 	{
 		GM.UI_Camera = Parts(UIRoot.transform, "Camera:Camera+UICamera+UIRoot").GetComponent<Camera>();
-		// The fade and the loading logo serve the title too, so they sit beside the HUD.
+		// The fade, the loading logo and the frame rate serve the title too, so they sit beside the HUD.
 		GameObject fade = Parts(UIRoot.transform, "Fade:UISprite");
 		fade.SetActive(false);
 		GameObject hud = Node(UIRoot.transform, "UI_Control");
@@ -245,6 +250,8 @@ public partial class BootScene
 		UI.TweenFadeOut = FadeColor(fade, 0f, 1f);
 		UI.loadingLogo = Parts(UIRoot.transform, "LoadingLogo:UIWidget").GetComponent<UIWidget>();
 		UI.loadingLogo.gameObject.SetActive(false);
+		HUDFPS fps = Parts(UIRoot.transform, "FPS:UILabel+HUDFPS").GetComponent<HUDFPS>();
+		fps.FPSLabel = fps.GetComponent<UILabel>();
 		UI.condition_Gradient1 = new Gradient();
 		UI.condition_Gradient2 = new Gradient();
 		Wire(UI, hud.transform, "screenDamage", "PlayerStatBase", "ReloadBase", "ReloadProgress", "TweenCutSceneFadeIn",
@@ -336,7 +343,11 @@ public partial class BootScene
 			Stats("Detail/Weapon/StatsBg") + "Detail/Recycle/RecycleBg/Recycle{1-3}:UIWidget Detail/Recycle/RecycleBg/Recycle{1-3}/Icon:UISprite " +
 			"Detail/Recycle/RecycleBg/Recycle{1-3}/Qty:UILabel").GetComponent<ItemDetailCtrl>();
 		UI.dragCtrl = Parts(hud, "Drag:DragItemCtrl+UISprite Drag/Icon:UISprite Drag/Qty:UILabel Drag/CantDrop:UISprite").GetComponent<DragItemCtrl>();
-		Parts(hud, "Tutorial:TutorialCtrl+UIWidget Tutorial/TabView:TutorialViewCtrl Tutorial/TabView/Page:TutorialPageCtrl");
+		// The help window: a strip of tabs over the pages they show, in the same order, and a close button.
+		GameObject tutorial = Parts(hud, "Tutorial:TutorialCtrl+UIWidget Tutorial/TabStrip:TutorialTabStripCtrl " +
+			"Tutorial/TabStrip/Tab{0-2}:TutorialTabCtrl+BoxCollider Tutorial/TabStrip/Tab{0-2}/Select:UISprite Tutorial/TabStrip/Tab{0-2}/Title:UILabel " +
+			"Tutorial/TabView:TutorialViewCtrl Tutorial/TabView/Page{0-2}:TutorialPageCtrl " + Button("Tutorial/Close"));
+		OnClick(tutorial.transform.Find("Close"), tutorial.GetComponent<TutorialCtrl>().Close);
 		BuildInventory();
 	}
 
@@ -420,7 +431,7 @@ public partial class BootScene
 		BuildPlayerParts(go);
 	}
 
-	// ---------------- Services: dialogue, audio, pools, level scenes ----------------
+	// ---------------- Services: dialogue, audio, pools, level scenes, log ----------------
 
 	void BuildServices()
 	{
@@ -433,6 +444,8 @@ public partial class BootScene
 		foreach (string pool in new[] { "Enemy", "Fx", "Pickup", "Virus", "Damage" })
 			Node(Managers.transform, "Pools/" + pool).AddComponent<SpawnPool>().poolName = pool;
 		Managers.AddComponent<SceneLoader>();
+		// The log file, written for the whole run from an object kept across loads.
+		Node(Managers.transform, "Logger").AddComponent<Logger>();
 	}
 
 	/// <summary>
