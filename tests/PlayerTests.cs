@@ -186,7 +186,6 @@ public class PlayerTests : EngineTest
 		Press(Pad.Action4);
 		UICamera.DoubleClick(boot.UI.invCtrl.transform.Find("TabView/Page0").GetComponentInChildren<InventoryItemCtrl>().gameObject);
 		Press(Pad.Action4);
-		UICamera.hoveredObject = null; // TEMP
 		Door near = Body<Door>("Door", player.transform.position + new Vector3(0f, 0f, 3f), Vector3.one);
 		Door far = Body<Door>("Door", player.transform.position + new Vector3(0.3f, 0f, 9f), Vector3.one);
 		near.gameObject.SetActive(true);
