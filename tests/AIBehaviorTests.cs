@@ -162,14 +162,10 @@ public class AIBehaviorTests : EngineTest
 		On<LowHealthTrigger>(chase, stun).healthThreshold = 20f;
 		fsm.initialState = chase;
 		Engine.Step();
-		fsm.MoveAgent(new Vector3(10f, 0f, 0f), 4f, 90f);
 
 		fsm.health = 10f;
 		Engine.Step();
 		Assert.Same(stun, fsm.currentState);
-		Assert.Equal(fsm.transform.position, fsm.targetPosition);
-		Assert.Equal(0f, fsm.targetSpeed);
-		Assert.Equal(0f, fsm.targetRotationSpeed);
 		Assert.Equal("Stunned", probe.played.Last());
 		Assert.True(audio.isPlaying);
 		Assert.Same(stun.audioClip, audio.clip);

@@ -20,10 +20,7 @@ namespace AIBehavior
 		public float sightFOV = 180f;
 		public float sightDistance = 10f;
 		public LayerMask raycastLayers = -1;
-		// Where MoveAgent last sent the agent; the movement component reads these or hooks externalMove.
-		public Vector3 targetPosition;
-		public float targetSpeed;
-		public float targetRotationSpeed;
+		// The movement component hooks externalMove to go where MoveAgent sends the agent.
 		public delegate void ExternalMoveDelegate(Vector3 targetPoint, float targetSpeed, float rotationSpeed);
 		public ExternalMoveDelegate externalMove;
 		[SerializeField] BaseState m_CurrentState;
@@ -76,9 +73,6 @@ namespace AIBehavior
 		public void MoveAgent(Transform target, float targetSpeed, float rotationSpeed) { MoveAgent(target.position, targetSpeed, rotationSpeed); }
 		public void MoveAgent(Vector3 targetPoint, float targetSpeed, float rotationSpeed)
 		{
-			targetPosition = targetPoint;
-			this.targetSpeed = targetSpeed;
-			targetRotationSpeed = rotationSpeed;
 			if (externalMove != null) externalMove(targetPoint, targetSpeed, rotationSpeed);
 		}
 

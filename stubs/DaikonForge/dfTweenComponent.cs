@@ -59,7 +59,6 @@ public abstract class dfTweenComponent<T> : dfTweenPlayableBase
 	public T StartValue { get { return startValue; } set { startValue = value; } }
 	public T EndValue { get { return endValue; } set { endValue = value; } }
 	public float Length { get { return length; } set { length = Mathf.Max(0f, value); } }
-	public dfTweenLoopType LoopType { get { return loopType; } set { loopType = value; } }
 	public override bool IsPlaying { get { return playing; } }
 
 	// Plays from the start value; an inactive or disabled tween does not start.

@@ -13,9 +13,6 @@ namespace PixelCrushers.DialogueSystem
 		[SerializeField] Transform currentConversant;
 
 		public bool IsConversationActive { get { return isConversationActive; } }
-		public string LastConversationStarted { get { return lastConversationStarted; } }
-		public Transform CurrentActor { get { return currentActor; } }
-		public Transform CurrentConversant { get { return currentConversant; } }
 
 		public void StartConversation(string title) { StartConversation(title, null, null); }
 

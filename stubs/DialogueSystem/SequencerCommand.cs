@@ -10,8 +10,6 @@ namespace PixelCrushers.DialogueSystem
 		[SerializeField] Sequencer sequencer;
 		[SerializeField] string[] parameters = new string[0];
 
-		public Sequencer Sequencer { get { return sequencer; } }
-
 		// Stand-in-only: Sequencer.PlayCommand calls it before the command's Start.
 		public void Initialize(Sequencer sequencer, string[] parameters)
 		{

@@ -1,5 +1,5 @@
 // Stand-in for InControl's InputControl and InputControlType (InControl is not available here): a control
-// keeps the value the host sets; a change shows in WasPressed/WasReleased for the next engine frame only.
+// keeps the value the host sets; a press shows in WasPressed for the next engine frame only.
 using UnityEngine;
 
 namespace InControl
@@ -23,7 +23,6 @@ namespace InControl
 		// The frame counter stands in for InControl's per-frame update: a change made during frame N
 		// or between frames N and N+1 is seen in frame N+1 alone.
 		public bool WasPressed { get { return IsPressed && Time.frameCount == changeFrame; } }
-		public bool WasReleased { get { return !IsPressed && Time.frameCount == changeFrame; } }
 
 		// Stand-in-only setters for the host.
 		public void SetValue(float newValue)

@@ -16,11 +16,6 @@ public class UIButtonColor : MonoBehaviour
 	bool mInitDone;
 
 	public State state { get { return mState; } set { SetState(value, false); } }
-	public Color defaultColor
-	{
-		get { Init(); return mDefaultColor; }
-		set { Init(); mDefaultColor = value; if (mState == State.Normal) Tint(value); }
-	}
 	public virtual bool isEnabled { get { return enabled; } set { enabled = value; } }
 
 	protected virtual void Start() { Init(); }

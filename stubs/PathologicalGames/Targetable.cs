@@ -8,18 +8,12 @@ namespace PathologicalGames
 	public struct Target
 	{
 		public Transform transform;
-		public Targetable targetable;
 	}
 
 	[Serializable]
 	public class TargetList : List<Target> { }
 
-	public struct HitEffect
-	{
-		public string name;
-		public float value;
-		public float duration;
-	}
+	public struct HitEffect { }
 
 	[Serializable]
 	public class HitEffectList : List<HitEffect> { }

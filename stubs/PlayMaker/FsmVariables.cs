@@ -23,8 +23,6 @@ namespace HutongGames.PlayMaker
 	{
 		static FsmVariables globals = new FsmVariables();
 		public static FsmVariables GlobalVariables { get { return globals; } }
-		// Stand-in-only: empties the global variables (each test begins with none).
-		public static void ResetGlobals() { globals = new FsmVariables(); }
 
 		public List<FsmObject> objectVariables = new List<FsmObject>();
 		public List<FsmGameObject> gameObjectVariables = new List<FsmGameObject>();

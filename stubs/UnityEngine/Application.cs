@@ -16,7 +16,6 @@ namespace UnityEngine
 
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsPlayer;
 		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor; } }
 		public static int loadedLevel { get; private set; }
 		public static string loadedLevelName { get; private set; } = "";
 		// Stand-in-only: whether Application.Quit was called.
@@ -79,11 +78,8 @@ namespace UnityEngine
 	{
 		public static bool isDebugBuild { get { return true; } }
 		public static void Log(object message) { Write(message, LogType.Log); }
-		public static void Log(object message, Object context) { Write(message, LogType.Log); }
 		public static void LogWarning(object message) { Write(message, LogType.Warning); }
-		public static void LogWarning(object message, Object context) { Write(message, LogType.Warning); }
 		public static void LogError(object message) { Write(message, LogType.Error); }
-		public static void LogError(object message, Object context) { Write(message, LogType.Error); }
 		public static void LogException(Exception exception) { Write(exception, LogType.Exception); }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f) { }
 
@@ -140,7 +136,6 @@ namespace UnityEngine
 		public TextAsset() : this(new byte[0]) { }
 		public TextAsset(byte[] data) { this.data = data; }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(data); } }
-		public byte[] bytes { get { return data; } }
 	}
 
 	public class WWW : IDisposable
@@ -155,7 +150,6 @@ namespace UnityEngine
 		public bool isDone { get { return true; } }
 		public byte[] bytes { get; }
 		public string error { get; }
-		public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); } }
 		public Texture2D texture { get { return bytes == null ? null : new Texture2D(2, 2); } }
 		public void Dispose() { }
 	}

@@ -13,13 +13,10 @@ namespace UnityEngine
 		static readonly List<GameObject> scene = new List<GameObject>();
 		static readonly List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
 		static readonly List<Coroutine> running = new List<Coroutine>();
-		static readonly List<InvokeCall> invokes = new List<InvokeCall>();
 		static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
 		static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
 		internal static string pendingLevel;
 		internal static bool inFrame;
-
-		class InvokeCall { public MonoBehaviour owner; public string method; public float due; public float repeat; }
 
 		// Clears the whole scene and the clocks: each test begins with a fresh world.
 		public static void Reset()
@@ -29,7 +26,7 @@ namespace UnityEngine
 				go.destroyed = true;
 				foreach (Component c in go.components) c.destroyed = true;
 			}
-			scene.Clear(); pendingStart.Clear(); started.Clear(); running.Clear(); invokes.Clear(); destroyQueue.Clear();
+			scene.Clear(); pendingStart.Clear(); started.Clear(); running.Clear(); destroyQueue.Clear();
 			pendingLevel = null;
 			Time.Reset();
 			Physics.Reset();
@@ -51,7 +48,6 @@ namespace UnityEngine
 			RunStarts();
 			Call("Update");
 			Resume(y => !(y is WaitForFixedUpdate) && !(y is WaitForEndOfFrame));
-			RunInvokes();
 			Call("LateUpdate");
 			// Every enabled camera of an active object renders once a frame, in depth order.
 			foreach (Camera camera in Object.FindObjectsOfType<Camera>().OrderBy(c => c.depth)) camera.Render();
@@ -219,25 +215,6 @@ namespace UnityEngine
 				co.Advance();
 			}
 			running.RemoveAll(c => c.done);
-		}
-
-		// Invoke
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
-		{
-			invokes.Add(new InvokeCall { owner = owner, method = method, due = Time.time + time, repeat = repeat });
-		}
-		internal static void CancelInvoke(MonoBehaviour owner, string method) { invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method)); }
-		internal static bool IsInvoking(MonoBehaviour owner, string method) { return invokes.Any(i => i.owner == owner && i.method == method); }
-
-		static void RunInvokes()
-		{
-			foreach (InvokeCall call in invokes.OrderBy(i => i.due).ToArray())
-			{
-				if (!invokes.Contains(call) || call.due > Time.time + 1e-5f) continue;
-				if (call.owner.destroyed) { invokes.Remove(call); continue; }
-				if (call.repeat > 0f) call.due += call.repeat; else invokes.Remove(call);
-				if (call.owner.gameObject.activeInHierarchy) CallOne(call.owner, call.method);
-			}
 		}
 
 		// Destroy

@@ -39,7 +39,6 @@ namespace UnityEngine
 		public Transform transform { get { return (Transform)components[0]; } }
 		public bool activeSelf { get { return activeFlag; } }
 		public bool activeInHierarchy { get { return activeFlag && !isAsset && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-		[Obsolete] public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
 		public void SetActive(bool value)
 		{
@@ -48,7 +47,6 @@ namespace UnityEngine
 			activeFlag = value;
 			if (was != activeInHierarchy) Engine.ActiveChanged(this, !was);
 		}
-		public bool CompareTag(string t) { return tag == t; }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type)
@@ -72,7 +70,6 @@ namespace UnityEngine
 		public Component GetComponentInChildren(Type type) { return transform.GetComponentInChildren(type); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return transform.GetComponentsInChildren<T>(includeInactive); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return transform.GetComponentsInChildren<Component>(includeInactive).Where(type.IsInstanceOfType).ToArray(); }
-		public T GetComponentInParent<T>() { return transform.GetComponentInParent<T>(); }
 		static bool Alive(Component c) { return !c.destroyed; }
 
 		public Collider collider { get { return GetComponent<Collider>(); } }
@@ -83,8 +80,6 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Engine.Send(new[] { this }, methodName, value, options); }
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Engine.Send(transform.SelfAndDescendants().Select(t => t.gameObject), methodName, parameter, options); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
 		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Engine.Send(transform.SelfAndAncestors().Select(t => t.gameObject), methodName, value, options); }
 
 		public static GameObject Find(string name)
@@ -104,8 +99,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.SceneObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
 
 		internal override void DestroyNow() { Engine.DestroyGameObject(this); }

@@ -25,7 +25,6 @@ namespace UnityEngine
 		public static Vector3 acceleration { get; set; }
 		public static bool anyKeyDown { get { return down.Count > 0; } }
 
-		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 		public static bool GetButton(string name) { return buttons.Contains(name); }
@@ -39,7 +38,6 @@ namespace UnityEngine
 			if (pressed && held.Add(key)) down.Add(key);
 			if (!pressed && held.Remove(key)) up.Add(key);
 		}
-		public static void SetMouseButton(int button, bool pressed) { SetKey(KeyCode.Mouse0 + button, pressed); }
 		public static void SetButton(string name, bool pressed) { if (pressed) buttons.Add(name); else buttons.Remove(name); }
 		public static void SetAxis(string name, float value) { axes[name] = value; }
 

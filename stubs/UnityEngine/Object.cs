@@ -18,7 +18,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
 		public HideFlags hideFlags { get; set; }
-		public int GetInstanceID() { return instanceId; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 		public override bool Equals(object other) { return other is Object o ? this == o : other == null && !IsAlive(this); }
 		public override int GetHashCode() { return instanceId; }

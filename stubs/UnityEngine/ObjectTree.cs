@@ -39,7 +39,7 @@ namespace UnityEngine
 			{ typeof(Vector4), new[] { "x", "y", "z", "w" } }, { typeof(Quaternion), new[] { "x", "y", "z", "w" } },
 			{ typeof(Color), new[] { "r", "g", "b", "a" } }, { typeof(Color32), new[] { "r", "g", "b", "a" } },
 			{ typeof(Rect), new[] { "x", "y", "width", "height" } }, { typeof(LayerMask), new[] { "value" } },
-			{ typeof(AnimationCurve), new[] { "keys" } }, { typeof(Gradient), new[] { "colorKeys", "alphaKeys" } },
+			{ typeof(AnimationCurve), new[] { "keys" } },
 		};
 		static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
 		static bool gameAssemblyTried;

@@ -116,9 +116,9 @@ namespace UnityEngine
 			return All(layerMask).Where(c => c.bounds.SqrDistance(position) <= radius * radius).ToArray();
 		}
 
-		// One physics step: trigger and collision messages for the colliders whose bounds meet.
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
+		// One physics step: trigger and collision messages for the colliders whose bounds meet.
 		internal static void Simulate()
 		{
 			foreach (Rigidbody body in Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody>()))

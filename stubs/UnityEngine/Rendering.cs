@@ -7,11 +7,9 @@ using System.Linq;
 namespace UnityEngine
 {
 	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-	public enum FilterMode { Point, Bilinear, Trilinear }
 	public enum TextureWrapMode { Repeat, Clamp }
 	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 	public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, Default = 7 }
-	public enum LightType { Spot, Directional, Point, Area }
 
 	public class Camera : Behaviour
 	{
@@ -19,11 +17,8 @@ namespace UnityEngine
 		public bool isOrthoGraphic { get { return orthographic; } set { orthographic = value; } }
 		public float orthographicSize = 5f;
 		public float fieldOfView = 60f;
-		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 		public float depth;
 		public int cullingMask = -1;
-		public Color backgroundColor;
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public RenderTexture targetTexture;
 
@@ -50,13 +45,6 @@ namespace UnityEngine
 		}
 		public Vector3 WorldToScreenPoint(Vector3 p) { Vector3 v = WorldToViewportPoint(p); return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z); }
 		public Vector3 ScreenToWorldPoint(Vector3 s) { return ViewportToWorldPoint(new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z)); }
-		public Vector3 ScreenToViewportPoint(Vector3 s) { return new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z); }
-		public Vector3 ViewportToScreenPoint(Vector3 v) { return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z); }
-		public Ray ScreenPointToRay(Vector3 s)
-		{
-			Vector3 near = ScreenToWorldPoint(new Vector3(s.x, s.y, nearClipPlane));
-			return new Ray(orthographic ? near : transform.position, orthographic ? transform.forward : near - transform.position);
-		}
 	}
 
 	public class Renderer : Component
@@ -66,9 +54,6 @@ namespace UnityEngine
 		public string sortingLayerName = "Default";
 		public Material sharedMaterial;
 		public Material material { get { return sharedMaterial ?? (sharedMaterial = new Material((Shader)null)); } set { sharedMaterial = value; } }
-		public Material[] materials { get { return new[] { material }; } set { sharedMaterial = value.FirstOrDefault(); } }
-		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 	}
 	public class MeshRenderer : Renderer { }
 
@@ -77,10 +62,8 @@ namespace UnityEngine
 		readonly Dictionary<string, object> properties = new Dictionary<string, object>();
 		public Shader shader;
 		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source) { shader = source.shader; properties = new Dictionary<string, object>(source.properties); }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-		public int renderQueue { get; set; }
 		public void SetFloat(string name, float value) { properties[name] = value; }
 		public float GetFloat(string name) { return properties.TryGetValue(name, out object v) ? (float)v : 0f; }
 		public void SetColor(string name, Color value) { properties[name] = value; }
@@ -100,7 +83,6 @@ namespace UnityEngine
 	{
 		public virtual int width { get; set; }
 		public virtual int height { get; set; }
-		public FilterMode filterMode { get; set; }
 		public TextureWrapMode wrapMode { get; set; }
 	}
 
@@ -108,21 +90,14 @@ namespace UnityEngine
 	{
 		// A 1x1 transparent PNG: what the stand-in writes where Unity would encode a picture.
 		internal static readonly byte[] BlankPng = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
-		Color[] pixels;
 		public Texture2D(int width, int height, TextureFormat format = TextureFormat.RGBA32, bool mipmap = true)
 		{
 			this.width = width;
 			this.height = height;
-			pixels = new Color[width * height];
 		}
-		public void SetPixel(int x, int y, Color color) { pixels[y * width + x] = color; }
-		public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
-		public void SetPixels(Color[] colors) { pixels = (Color[])colors.Clone(); }
-		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
 		public void ReadPixels(Rect source, int destX, int destY) { }
 		public void Apply() { }
 		public byte[] EncodeToPNG() { return BlankPng; }
-		public bool LoadImage(byte[] data) { return data != null; }
 	}
 
 	public class RenderTexture : Texture
@@ -136,7 +111,6 @@ namespace UnityEngine
 		}
 		public static RenderTexture GetTemporary(int width, int height, int depthBuffer = 0, RenderTextureFormat format = RenderTextureFormat.Default) { return new RenderTexture(width, height, depthBuffer, format); }
 		public static void ReleaseTemporary(RenderTexture temp) { }
-		public bool Create() { return true; }
 		public void Release() { }
 	}
 
@@ -147,38 +121,20 @@ namespace UnityEngine
 		public static void BlitMultiTap(Texture source, RenderTexture dest, Material mat, params Vector2[] offsets) { }
 	}
 
-	public class Light : Behaviour
-	{
-		public LightType type = LightType.Point;
-		public Color color = Color.white;
-		public float intensity = 1f;
-		public float range = 10f;
-		public float spotAngle = 30f;
-	}
-
 	public class Mesh : Object
 	{
 		public Vector3[] vertices = new Vector3[0];
 		public int[] triangles = new int[0];
 		public Vector2[] uv = new Vector2[0];
-		public Color[] colors = new Color[0];
 		public Bounds bounds { get; set; }
-		public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; colors = new Color[0]; }
-		public void RecalculateBounds() { }
-		public void RecalculateNormals() { }
 	}
 
 	public class MeshFilter : Component
 	{
 		public Mesh sharedMesh;
-		public Mesh mesh { get { return sharedMesh ?? (sharedMesh = new Mesh()); } set { sharedMesh = value; } }
 	}
 
-	public class Sprite : Object
-	{
-		public Texture2D texture;
-		public Rect rect;
-	}
+	public class Sprite : Object { }
 
 	public static class Gizmos
 	{

@@ -3,10 +3,7 @@ using System;
 using UnityEngine;
 
 [Serializable]
-public class tk2dSpriteAnimationFrame
-{
-	public int spriteId;
-}
+public class tk2dSpriteAnimationFrame { }
 
 [Serializable]
 public class tk2dSpriteAnimationClip

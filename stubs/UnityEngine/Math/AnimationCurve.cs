@@ -11,10 +11,6 @@ namespace UnityEngine
 		public float outTangent;
 
 		public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = 0f; outTangent = 0f; }
-		public Keyframe(float time, float value, float inTangent, float outTangent)
-		{
-			this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent;
-		}
 	}
 
 	[Serializable]
@@ -34,10 +30,6 @@ namespace UnityEngine
 				Array.Sort(m_Keys, (a, b) => a.time.CompareTo(b.time));
 			}
 		}
-
-		public int length => m_Keys.Length;
-
-		public Keyframe this[int index] => m_Keys[index];
 
 		// Cubic Hermite between neighbouring keys using their tangents; clamped outside the key range.
 		public float Evaluate(float time)

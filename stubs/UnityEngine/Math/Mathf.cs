@@ -15,7 +15,6 @@ namespace UnityEngine
 		public static float Pow(float f, float p) => MathF.Pow(f, p);
 
 		public static float Abs(float f) => Math.Abs(f);
-		public static int Abs(int value) => Math.Abs(value);
 
 		public static float Min(float a, float b) => a < b ? a : b;
 		public static int Min(int a, int b) => a < b ? a : b;

@@ -42,8 +42,6 @@ namespace UnityEngine
 			set => this[row + column * 4] = value;
 		}
 
-		public static Matrix4x4 identity => new Matrix4x4 { m00 = 1f, m11 = 1f, m22 = 1f, m33 = 1f };
-
 		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
 		{
 			Vector3 r = q * new Vector3(s.x, 0f, 0f);
@@ -58,24 +56,10 @@ namespace UnityEngine
 			};
 		}
 
-		public Vector3 MultiplyPoint(Vector3 p)
-		{
-			float x = m00 * p.x + m01 * p.y + m02 * p.z + m03;
-			float y = m10 * p.x + m11 * p.y + m12 * p.z + m13;
-			float z = m20 * p.x + m21 * p.y + m22 * p.z + m23;
-			float w = 1f / (m30 * p.x + m31 * p.y + m32 * p.z + m33);
-			return new Vector3(x * w, y * w, z * w);
-		}
-
 		public Vector3 MultiplyPoint3x4(Vector3 p) => new Vector3(
 			m00 * p.x + m01 * p.y + m02 * p.z + m03,
 			m10 * p.x + m11 * p.y + m12 * p.z + m13,
 			m20 * p.x + m21 * p.y + m22 * p.z + m23);
-
-		public Vector3 MultiplyVector(Vector3 v) => new Vector3(
-			m00 * v.x + m01 * v.y + m02 * v.z,
-			m10 * v.x + m11 * v.y + m12 * v.z,
-			m20 * v.x + m21 * v.y + m22 * v.z);
 
 		public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
 		{
@@ -85,12 +69,6 @@ namespace UnityEngine
 					r[i, j] = a[i, 0] * b[0, j] + a[i, 1] * b[1, j] + a[i, 2] * b[2, j] + a[i, 3] * b[3, j];
 			return r;
 		}
-
-		public static Vector4 operator *(Matrix4x4 m, Vector4 v) => new Vector4(
-			m.m00 * v.x + m.m01 * v.y + m.m02 * v.z + m.m03 * v.w,
-			m.m10 * v.x + m.m11 * v.y + m.m12 * v.z + m.m13 * v.w,
-			m.m20 * v.x + m.m21 * v.y + m.m22 * v.z + m.m23 * v.w,
-			m.m30 * v.x + m.m31 * v.y + m.m32 * v.z + m.m33 * v.w);
 
 		// General inverse by cofactors; a singular matrix gives the zero matrix, as in Unity.
 		public Matrix4x4 inverse
@@ -136,8 +114,6 @@ namespace UnityEngine
 			for (int i = 0; i < 16; i++) h = h * 31 + this[i].GetHashCode();
 			return h;
 		}
-		public static bool operator ==(Matrix4x4 a, Matrix4x4 b) => a.Equals(b);
-		public static bool operator !=(Matrix4x4 a, Matrix4x4 b) => !a.Equals(b);
 
 		public override string ToString() => string.Format(CultureInfo.InvariantCulture,
 			"{0:F5}\t{1:F5}\t{2:F5}\t{3:F5}\n{4:F5}\t{5:F5}\t{6:F5}\t{7:F5}\n{8:F5}\t{9:F5}\t{10:F5}\t{11:F5}\n{12:F5}\t{13:F5}\t{14:F5}\t{15:F5}\n",

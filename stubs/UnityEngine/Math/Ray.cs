@@ -7,6 +7,5 @@ namespace UnityEngine
 		Vector3 dir;
 		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; dir = direction.normalized; }
 		public Vector3 direction { get { return dir; } set { dir = value.normalized; } }
-		public Vector3 GetPoint(float distance) { return origin + dir * distance; }
 	}
 }

@@ -19,8 +19,6 @@ namespace UnityEngine
 		public float xMax => x + width;
 		public float yMax => y + height;
 
-		public bool Contains(Vector2 point) => point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-
 		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
 	}
 }
