@@ -134,24 +134,23 @@ public partial class BootScene
 	void StageGraph(string e)
 	{
 		Fsm fsm = SM.FSM.Fsm;
-		var close = new Dictionary<string, Action> { ["Inventory"] = UI.CloseInventory, ["Container"] = UI.CloseContainer,
-			["Craft"] = UI.CloseCraft, ["Research"] = UI.CloseResearch };
-		var open = new Dictionary<string, Action> { ["Inventory"] = UI.ShowInventory, ["Container"] = UI.ShowContainer,
-			["Craft"] = UI.ShowCraft, ["Research"] = UI.ShowResearch };
+		var states = new Dictionary<string, (Action open, Action close)> { ["Inventory"] = (UI.ShowInventory, UI.CloseInventory),
+			["Container"] = (UI.ShowContainer, UI.CloseContainer), ["Craft"] = (UI.ShowCraft, UI.CloseCraft),
+			["Research"] = (UI.ShowResearch, UI.CloseResearch) };
 		string state = fsm.ActiveStateName;
 		string layer = e == "INVENTORY" ? "Inventory" : fsm.Variables.GetFsmString("CurrentObjectLayer").Value;
-		if (e == "NEXT" && close.ContainsKey(state))
+		if (e == "NEXT" && states.ContainsKey(state))
 		{
 			fsm.ActiveStateName = "Input";
-			close[state]();
+			states[state].close();
 		}
 		else if (e == "DIALOGUE" || e == "RETURNTOINPUT")
 			fsm.ActiveStateName = e == "DIALOGUE" ? "DialogueEventNormal" : "Input";
 		else if (state != "Input" || e != "INVENTORY" && e != "INTERACTION") return;
-		else if (open.ContainsKey(layer))
+		else if (states.ContainsKey(layer))
 		{
 			fsm.ActiveStateName = layer;
-			open[layer]();
+			states[layer].open();
 		}
 		else if (layer == "Event")
 		{

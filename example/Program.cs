@@ -67,7 +67,7 @@ static class Program
 	{
 		float[] numbers = new float[words.Length - 1];
 		for (int i = 1; i < words.Length; i++)
-			if (!float.TryParse(words[i], NumberStyles.Float, CultureInfo.InvariantCulture, out numbers[i - 1])) return false;
+			if (!Number(words[i], out numbers[i - 1])) return false;
 		string name = words[0];
 		float value = numbers.Length > 1 ? numbers[0] : 1f, seconds = numbers.Length > 0 ? numbers[^1] : 0f;
 		if (Enum.TryParse(name, true, out StickDirection direction))
@@ -91,7 +91,7 @@ static class Program
 	// "wait <seconds>": the game runs on with no input.
 	static bool Wait(string[] words)
 	{
-		if (words.Length != 2 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) return false;
+		if (words.Length != 2 || !Number(words[1], out float seconds)) return false;
 		Run(seconds);
 		return true;
 	}
@@ -107,11 +107,12 @@ static class Program
 	// "mouse <x> <y>": the mouse at a place on the screen, 0 to 1 each way from the bottom left.
 	static bool Mouse(string[] words)
 	{
-		if (words.Length != 3 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
-			|| !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float y)) return false;
+		if (words.Length != 3 || !Number(words[1], out float x) || !Number(words[2], out float y)) return false;
 		Input.mousePosition = new Vector3(Screen.width * x, Screen.height * y, 0f);
 		return true;
 	}
+
+	static bool Number(string word, out float value) { return float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out value); }
 
 	// The input manager's buttons, and InControl's one-way stick controls.
 	static readonly string[] Buttons = { "Attack", "Quick" };

@@ -243,10 +243,7 @@ public class InventoryTests : EngineTest
 		Assert.All(Loot("Locker"), l => Assert.StartsWith("Canned food", l));
 
 		// The player faces the crate and uses it: the stage graph opens what the cursor names.
-		boot.Player.transform.position = crate.transform.position - new Vector3(0f, 0f, 0.8f);
-		Input.mousePosition = new Vector3(Screen.width * 0.5f, Screen.height, 0f);
-		Engine.Run(1f, Frame);
-		Press(InputControlType.Action1);
+		WorldTests.UseFacing(boot, crate);
 		ContCtrl panel = boot.UI.contCtrl;
 		Assert.True(panel.gameObject.activeSelf && boot.UI.invCtrl.gameObject.activeSelf);
 		Assert.Equal("Crate", Text(panel, "UpperBar/Name"));

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using InControl;
 using UnityEngine;
 using Xunit;
 
@@ -37,19 +36,6 @@ public class StationTests : EngineTest
 			.SelectMany(i => i.itemContainer).Where(c => c.item.itemName == name).Sum(c => c.count);
 	}
 
-	// The player faces the level's station ("Printer" or "BioLab") and uses it: the stage graph opens
-	// what the cursor names.
-	static void Open(BootScene boot, string station)
-	{
-		boot.Player.transform.position = GameObject.Find(station).transform.position - new Vector3(0f, 0f, 0.8f);
-		Input.mousePosition = new Vector3(Screen.width * 0.5f, Screen.height, 0f);
-		Engine.Run(1f, Frame);
-		InputManager.ActiveDevice.Action1.SetPressed(true);
-		Engine.Step(Frame);
-		InputManager.ActiveDevice.Action1.SetPressed(false);
-		Engine.Step(Frame);
-	}
-
 	static void Click(Component at, string path)
 	{
 		Assert.True(UICamera.Click(at.transform.Find(path).gameObject), path);
@@ -72,7 +58,7 @@ public class StationTests : EngineTest
 	public void PrinterOpensCraftAndRecycleBackReturnsAndCloseHidesThemAll()
 	{
 		BootScene boot = BootTests.StartSlot(0);
-		Open(boot, "Printer");
+		WorldTests.UseFacing(boot, GameObject.Find("Printer").transform);
 		PrintSystemCtrl printer = boot.UI.printCtrl;
 		Assert.True(printer.gameObject.activeSelf && boot.PlayerInfo.playerStatus.isInventory);
 		Click(printer, "Craft");
@@ -97,7 +83,7 @@ public class StationTests : EngineTest
 			Hold(p.playerInventory.playerInventory_Equipment);
 			p.playerShopInventory.itemContainer[0].isEquiped = true;
 		});
-		Open(boot, "Printer");
+		WorldTests.UseFacing(boot, GameObject.Find("Printer").transform);
 		Click(boot.UI.printCtrl, "Craft");
 		Transform blueprints = boot.UI.printCtrl.craftSystem.transform.Find("BlueprintBase");
 		Component bought = blueprints.Find("TabView/Page"), stock = blueprints.Find("TabView/Page1");
@@ -137,7 +123,7 @@ public class StationTests : EngineTest
 	public void ShopSellsTickedBlueprintsForCreditAndTheyTurnPrivate()
 	{
 		BootScene boot = BootTests.StartSlot(0);
-		Open(boot, "Printer");
+		WorldTests.UseFacing(boot, GameObject.Find("Printer").transform);
 		Click(boot.UI.printCtrl, "Craft");
 		Click(boot.UI.printCtrl.craftSystem, "BlueprintBase/LowerBar/Shop");
 		Transform shop = boot.UI.printCtrl.craftSystem.shopSystem.transform;
@@ -175,7 +161,7 @@ public class StationTests : EngineTest
 			Hold(p.playerInventory.playerInventory_Misc, "Material/Broken Radio*2");
 			Hold(p.playerInventory.playerInventory_Material, "Material/Metal Scrap*1");
 		});
-		Open(boot, "Printer");
+		WorldTests.UseFacing(boot, GameObject.Find("Printer").transform);
 		Click(boot.UI.printCtrl, "Recycle");
 		RecycleSystemCtrl recycle = boot.UI.printCtrl.recycleSystem;
 		Click(Slot<RecycleItemCtrl>(recycle, "Broken radio"), "Recycle");
@@ -194,7 +180,7 @@ public class StationTests : EngineTest
 	public void ResearchCountsOneSecondPerSecondAlsoWhileClosedThenMarksTheMaterialResearched()
 	{
 		BootScene boot = Continue(p => Hold(p.playerInventory.playerInventory_Material, "Material/Metal Scrap*3"));
-		Open(boot, "BioLab");
+		WorldTests.UseFacing(boot, GameObject.Find("BioLab").transform);
 		BioLabSystemCtrl lab = boot.UI.bioLabCtrl;
 		Click(lab, "Research");
 		ResearchSystemCtrl research = lab.researchSystem;
@@ -221,7 +207,7 @@ public class StationTests : EngineTest
 			Hold(p.playerInventory.playerInventory_Material, "Material/Metal Scrap*3", "Material/Copper Wire*1", "Material/Conductive Gel*1");
 			p.playerResearchInventory.itemContainer[0].isEquiped = p.playerResearchInventory.itemContainer[1].isEquiped = true;
 		});
-		Open(boot, "BioLab");
+		WorldTests.UseFacing(boot, GameObject.Find("BioLab").transform);
 		Click(boot.UI.bioLabCtrl, "Research");
 		Click(Slot<ResearchItemCtrl>(boot.UI.bioLabCtrl.researchSystem, "Metal scrap"), "Combine");
 		Transform formulas = boot.UI.bioLabCtrl.combineSystem.transform.Find("FormularBase");

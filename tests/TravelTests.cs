@@ -107,12 +107,7 @@ public class TravelTests : EngineTest
 		Assert.Equal("Metro_Control machine_off", control.controlSprite.spriteName);
 
 		// The player faces the control and uses it: the stage graph hands the Event layer's object its event, and the map opens.
-		boot.Player.transform.position = control.transform.position - new Vector3(0.8f, 0f, 0f);
-		Input.mousePosition = new Vector3(Screen.width, Screen.height * 0.5f, 0f);
-		Engine.Run(1f, Frame);
-		InputManager.ActiveDevice.Action1.SetPressed(true);
-		Engine.Step(Frame);
-		InputManager.ActiveDevice.Action1.SetPressed(false);
+		WorldTests.UseFacing(boot, control);
 		Assert.True(boot.UI.ui_LevelMap.gameObject.activeSelf);
 
 		// A Biomass passenger aboard keeps the car in.

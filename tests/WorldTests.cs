@@ -1,4 +1,5 @@
 using System.Linq;
+using InControl;
 using PathologicalGames;
 using UnityEngine;
 using Xunit;
@@ -16,6 +17,19 @@ public class WorldTests : EngineTest
 		var go = (GameObject)Object.Instantiate(Resources.Load("Prefabs/" + prefab), position, Quaternion.identity);
 		go.transform.parent = GameObject.Find("SerializeBase").transform;
 		return go;
+	}
+
+	// The player stands just south of a level object, faces it and presses Use (InControl's Action1):
+	// the stage graph acts on what the cursor names.
+	internal static void UseFacing(BootScene boot, Component target)
+	{
+		boot.Player.transform.position = target.transform.position - new Vector3(0f, 0f, 0.8f);
+		Input.mousePosition = new Vector3(Screen.width * 0.5f, Screen.height, 0f);
+		Engine.Run(1f, Frame);
+		InputManager.ActiveDevice.Action1.SetPressed(true);
+		Engine.Step(Frame);
+		InputManager.ActiveDevice.Action1.SetPressed(false);
+		Engine.Step(Frame);
 	}
 
 	internal const string Spitter = "Unit/Enemy/SpitterWalker/SpitterWalker_Normal", Guard = "Unit/Enemy/BitingWalker_TubeSecurity/BitingWalker_TubeSecurity";
