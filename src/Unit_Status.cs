@@ -32,7 +32,7 @@ public class Unit_Status : MonoBehaviour
 
 	/// <summary>
 	/// Each drop rolls its chance and, when it comes up, leaves its pickup prefab at position,
-	/// holding amount of the item at itemAssetPath in its first slot when the pickup is a container.
+	/// holding amount of the item at itemAssetPath in the first slot of the container it holds.
 	/// </summary>
 	public void DropItemNow(Vector3 position)
 	{
@@ -46,7 +46,7 @@ public class Unit_Status : MonoBehaviour
 			// Placed beside the unit, so it is saved with the scene after the dead body is removed.
 			pickup.transform.parent = transform.parent;
 
-			Container container = pickup.GetComponent<Container>();
+			Container container = pickup.GetComponentInChildren<Container>();
 			if (container != null && container.itemContainer != null && container.itemContainer.Count > 0 && !string.IsNullOrEmpty(dropItem.itemAssetPath))
 			{
 				container.itemContainer[0].Init(dropItem.itemAssetPath, Mathf.Max(1, dropItem.amount));

@@ -94,7 +94,7 @@ public class EnemyTests : EngineTest
 		Assert.False(status.isAlive || go.GetComponent<Collider>().enabled || go.GetComponent<AIPathSimple>().enabled);
 		Transform pass = go.transform.parent.Find("Tube security pass");
 		Assert.Equal(go.transform.position, pass.position);
-		Assert.Equal("Tube security", pass.GetComponent<Container>().itemContainer[0].item.itemName);
+		Assert.Equal("Tube security", pass.GetComponentInChildren<Container>().itemContainer[0].item.itemName);
 		Engine.Run(3.4f, WorldTests.Frame);
 		Assert.All(go.GetComponentsInChildren<tk2dSprite>(), s => Assert.True(s.renderer.material.GetFloat("_Cutoff") >= 1f));
 		Assert.Single(PoolManager.Pools["Fx"].prefabPools.Single(p => p.prefab.name == "FX_Particle_BurnAsh").spawned);

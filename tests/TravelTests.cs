@@ -10,18 +10,18 @@ public class TravelTests : EngineTest
 {
 	const float Frame = 1f / 30f;
 
-	// A new game, then the player stands at hub 01's station as arriving there by metro leaves them
-	// (the steps of MetroTrigger.StartLoadScene; arriving is tested below).
-	static BootScene AtStation(int slot)
+	// A new game, then the player stands at a hub's station (01 unless named) as arriving there by metro
+	// leaves them (the steps of MetroTrigger.StartLoadScene; arriving is tested below).
+	internal static BootScene AtStation(int slot, int index = 1)
 	{
 		BootScene boot = BootTests.StartSlot(slot);
-		HubBase hub = Hub(boot, 1);
+		HubBase hub = Hub(boot, index);
 		GameManager.currentScene = hub.hubSceneName;
 		GameManager.currentDataFile = hub.hubDataName;
 		GameManager.currentLevelName = hub.hubName;
 		GameManager.entryID = 100;
 		boot.LM.currentHub = hub;
-		boot.LM.currentHubIndex = 1;
+		boot.LM.currentHubIndex = index;
 		boot.SM.LoadScene(false);
 		Engine.Run(3f, Frame);
 		return boot;
