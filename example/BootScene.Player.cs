@@ -39,11 +39,16 @@ public partial class BootScene
 		foreach (Animation animation in new[] { Player.UpperBodyAnimation, Player.LowerBodyAnimation })
 			animation.gameObject.AddComponent<Sylelix_AnimationHandler>().movement = Player;
 
-		// The scan light that Q plays while it looks for object tips.
+		// The scan light that Q plays while it looks for object tips: its group raises the light's
+		// colour and lets it fade again, over about the scan's length.
 		GameObject scan = Player.player_ObjectTip.scanTween.gameObject;
 		scan.AddComponent<MeshFilter>();
 		scan.AddComponent<MeshRenderer>();
-		scan.AddComponent<PointLight2D>();
+		PointLight2D light = scan.AddComponent<PointLight2D>();
+		Color dark = new Color(0f, 0f, 0f, 0f), lit = new Color(0.6f, 0.8f, 1f, 1f);
+		Player.player_ObjectTip.scanTween.Mode = dfTweenGroup.TweenGroupMode.Sequence;
+		Player.player_ObjectTip.scanTween.Tweens.AddRange(new[] { ColorTween(light, "colorVolumetric", dark, lit, 0.3f),
+			ColorTween(light, "colorVolumetric", lit, dark, 0.6f) });
 		scan.SetActive(false);
 
 		// The main camera follows the player (StageManager sets the target), leaning toward the aim.

@@ -282,11 +282,16 @@ public partial class BootScene
 
 	static dfTweenColor FadeColor(GameObject go, float from, float to)
 	{
-		dfTweenColor tween = go.AddComponent<dfTweenColor>();
-		tween.Target = new dfComponentMemberInfo { Component = go.GetComponent<UISprite>(), MemberName = "color" };
-		tween.StartValue = new Color(0f, 0f, 0f, from);
-		tween.EndValue = new Color(0f, 0f, 0f, to);
-		tween.Length = 1f;
+		return ColorTween(go.GetComponent<UISprite>(), "color", new Color(0f, 0f, 0f, from), new Color(0f, 0f, 0f, to), 1f);
+	}
+
+	static dfTweenColor ColorTween(Component target, string member, Color from, Color to, float length)
+	{
+		dfTweenColor tween = target.gameObject.AddComponent<dfTweenColor>();
+		tween.Target = new dfComponentMemberInfo { Component = target, MemberName = member };
+		tween.StartValue = from;
+		tween.EndValue = to;
+		tween.Length = length;
 		return tween;
 	}
 

@@ -160,6 +160,9 @@ public class PlayerTests : EngineTest
 		Input.SetKey(KeyCode.Q, true);
 		Engine.Run(0.5f, Frame);
 		Assert.True(tip.isActive && player.player_ObjectTip.objectTips.Contains(tip));
+		// Its light is lit while the scan plays.
+		dfTweenGroup scan = player.player_ObjectTip.scanTween;
+		Assert.True(scan.IsPlaying && scan.GetComponent<PointLight2D>().colorVolumetric.a > 0.5f);
 
 		// Holding Drag at an object right in front pushes it along with the player.
 		UnityEngine.Object.Destroy(door.gameObject);

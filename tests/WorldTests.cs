@@ -133,49 +133,59 @@ public class WorldTests : EngineTest
 	}
 
 	[Fact]
-	public void HubSetupGivesOneGuardTheTubePassOnceAndSpawnPointsSpawnFromTheVirusPool()
+	public void HubSetupGivesOneGuardTheTubePassOnceItDropsItAtDeathAndUseTakesIt()
 	{
-		Level();
+		BootScene boot = Level();
 		// The first level is the start hub's scene: its one-time setup at the load (StageManager.LoadScene)
 		// gave its guard the tube pass; a second setup gives none.
 		var setting = GameObject.Find("SerializeBase").GetComponent<SceneSetting>();
 		Assert.Equal(SceneSetting.SceneType.Hub, setting.sceneType);
 		setting.SetupScene();
-		DropItem pass = Object.FindObjectsOfType<BitingWalker_TubeSecurity_AI>().SelectMany(g => g.unit_Status.dropItems).Single();
+		BitingWalker_TubeSecurity_AI guard = Object.FindObjectOfType<BitingWalker_TubeSecurity_AI>();
+		DropItem pass = guard.unit_Status.dropItems.Single();
 		Assert.Equal(("Key/Tube security pass", 100, "Tube security pass"), (pass.itemAssetPath, pass.chancePercentage, pass.prefab.name));
 
-		var spawn = new GameObject("SpawnPoint");
-		spawn.transform.parent = setting.transform;
-		spawn.AddComponent<SpawnPoint>().maxNumberOfSpawns = 3;
-		Engine.Run(2.5f, Frame);
-		Assert.Equal(3, PoolManager.Pools["Virus"].prefabPools[0].spawned.Count);
+		// Killed, it leaves the pass; the player faces it and uses it, and a right click takes it.
+		boot.Player.transform.position = guard.transform.position - new Vector3(0f, 0f, 2f);
+		FireAt(boot, Gun(boot, Velvelin.Weapon.DamageType.Instant, new Damage { damageMinValue = 200, damageMaxValue = 200 }), guard.transform);
+		Engine.Step(Frame);
+		UseFacing(boot, setting.transform.Find("Tube security pass"));
+		Assert.Equal("Container", boot.SM.FSM.ActiveStateName);
+		Assert.True(UICamera.Click(boot.UI.contCtrl.GetComponentInChildren<ContainerItemCtrl>().gameObject, 1));
+		Assert.Contains("Tube security", boot.PlayerInfo.playerInventory.playerInventory_Key._keys);
+	}
+
+	[Fact]
+	public void HaldensSpawnPointSpawnsItsVirusesFromThePool()
+	{
+		TravelTests.AtStation(0);
+		Engine.Run(10f, Frame);
+		Assert.Equal(5, PoolManager.Pools["Virus"].prefabPools[0].spawned.Count);
 	}
 
 	[Fact]
 	public void ColdZoneSetsTheSceneTemperatureWhileThePlayerIsInsideTintingTheLightAndTheConditions()
 	{
-		BootScene boot = Level();
-		var zone = new GameObject("ColdStore", typeof(BoxCollider));
-		zone.GetComponent<BoxCollider>().isTrigger = true;
-		zone.GetComponent<BoxCollider>().size = new Vector3(4, 2, 4);
-		zone.AddComponent<TemperatureControl>().temperatureTarget = 0.8f;
-		var lamp = new GameObject("Lamp", typeof(MeshFilter), typeof(MeshRenderer), typeof(PointLight2D)).GetComponent<PointLight2D>();
+		// Norvik's cold room, behind the red door, and its lamp.
+		BootScene boot = TravelTests.AtStation(0, 2);
+		var zone = GameObject.Find("ColdRoom");
+		var lamp = zone.transform.parent.GetComponentsInChildren<PointLight2D>().Single(l => l.transform.position == zone.transform.position);
 		Engine.Run(0.2f, Frame);
 		Assert.Equal(0f, GameManager.currentTemperatureLevel);
 
 		float body = boot.PlayerInfo.stats.temperature;
-		boot.Player.transform.position = new Vector3(1, 0, 1);
+		boot.Player.transform.position = zone.transform.position;
 		Engine.Run(0.2f, Frame);
 		Assert.Equal(0.8f, GameManager.currentTemperatureLevel);
 		Assert.True(boot.PlayerInfo.stats.temperature < body);
 		Color tint = GameManager.currentLevelLightColor;
 		Assert.Equal((0.68f, 0.84f, 1f), ((float)System.Math.Round(tint.r, 3), (float)System.Math.Round(tint.g, 3), tint.b));
-		// The main camera's light system draws the level's lights in the tint, 1.4 times as bright.
-		Assert.Equal(1.4f * tint.r, lamp.renderer.sharedMaterial.color.r, 3);
+		// The main camera's light system draws the level's lights in their colour and the tint, 1.4 times as bright.
+		Assert.Equal(1.4f * tint.r * lamp.colorVolumetric.r, lamp.renderer.sharedMaterial.color.r, 3);
 		Assert.Equal(0.2f, boot.UI.ui_EffectControl.Hypothermmia_Gauge.fillAmount, 3);
 		Assert.Equal(1f, boot.Player.player_FX.FX_Breath.startColor.a);
 
-		boot.Player.transform.position = new Vector3(-6, 0, -6);
+		boot.Player.transform.position = new Vector3(2, 0, 9);
 		Engine.Run(0.2f, Frame);
 		Assert.Equal(0f, GameManager.currentTemperatureLevel);
 		Assert.Equal(Color.white, GameManager.currentLevelLightColor);
