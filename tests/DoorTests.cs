@@ -83,30 +83,28 @@ public class DoorTests : EngineTest
 		use.SetPressed(false);
 	}
 
-	// The player turns toward the mouse: at the top of the screen he faces +z.
-	static BootScene FacingUp()
-	{
-		BootScene boot = WorldTests.Level();
-		Input.mousePosition = new Vector3(Screen.width * 0.5f, Screen.height, 0f);
-		Engine.Run(1f, WorldTests.Frame);
-		return boot;
-	}
+	// Norvik's slide door at this x.
+	static T NorvikDoor<T>(float x) where T : Door { return Object.FindObjectsOfType<T>().Single(d => d.transform.position.x == x); }
 
 	[Fact]
 	public void UseOpensALockedDoorWithItsKeyCardAndClosesItOnceNoBiomassStandsInIt()
 	{
-		BootScene boot = FacingUp();
-		var door = WorldTests.Place("Interior/03_Corridoor/SlideDoor", new Vector3(-6, 0, -5.5f)).GetComponent<SlideDoor>();
+		// Norvik's red door, and the red card in its desk.
+		BootScene boot = TravelTests.AtStation(0, 2);
+		SlideDoor door = NorvikDoor<SlideDoor>(-4f);
 		UILabel tip = boot.UI.ui_Cursor.objectInfoLabel;
-		Engine.Run(0.1f, WorldTests.Frame);
+		WorldTests.Face(boot, door, 0.5f);
 		Assert.Equal("Locked, require Red pass", tip.text);
 		Use();
 		Engine.Run(2f, WorldTests.Frame);
 		Assert.False(door.isOpen);
 
-		boot.UI.MoveToInventory("Key/Red keycard", 1);
+		WorldTests.UseFacing(boot, GameObject.Find("Desk").transform);
+		Assert.True(UICamera.Click(boot.UI.contCtrl.GetComponentInChildren<ContainerItemCtrl>().gameObject, 1));
+		Use();
 		ItemContainer slot = boot.PlayerInfo.playerInventory.playerInventory_Key.itemContainer[0];
-		Engine.Step(WorldTests.Frame);
+		Assert.Equal("Red", slot.item.itemName);
+		WorldTests.Face(boot, door, 0.5f);
 		Assert.Equal("Unlockable, use Red pass", tip.text);
 		Use();
 		Engine.Run(2f, WorldTests.Frame);
@@ -125,9 +123,8 @@ public class DoorTests : EngineTest
 		Assert.Equal(0f, door.door1.transform.localPosition.y, 3);
 
 		// The card is used up: another red door stays locked.
-		boot.Player.transform.position = new Vector3(0, 0, -6);
 		var other = WorldTests.Place("Interior/03_Corridoor/SlideDoor", new Vector3(0, 0, -5.5f)).GetComponent<SlideDoor>();
-		Engine.Run(0.1f, WorldTests.Frame);
+		WorldTests.Face(boot, other, 0.5f);
 		Assert.Equal("Locked, require Red pass", tip.text);
 		Use();
 		Engine.Run(2f, WorldTests.Frame);
@@ -135,20 +132,27 @@ public class DoorTests : EngineTest
 	}
 
 	[Fact]
-	public void BrokenDoorNeverOpensAndHitsDestroyADoor()
+	public void BrokenDoorNeverOpensAPlainOneDoesAndHitsDestroyADoor()
 	{
-		BootScene boot = FacingUp();
-		var broken = WorldTests.Place("Interior/03_Corridoor/SlideDoor_Broken", new Vector3(-6, 0, -5.5f)).GetComponent<Door>();
-		Engine.Run(0.1f, WorldTests.Frame);
+		// Norvik's broken and plain doors.
+		BootScene boot = TravelTests.AtStation(0, 2);
+		Door broken = NorvikDoor<SlideDoor_Broken>(12f);
+		WorldTests.Face(boot, broken, 0.5f);
 		Assert.Equal("Non-functional, can't open by key pass", boot.UI.ui_Cursor.objectInfoLabel.text);
 		Use();
 		Engine.Run(2f, WorldTests.Frame);
 		Assert.False(broken.isOpen);
 
-		var door = WorldTests.Place("Interior/03_Corridoor/SlideDoor", new Vector3(-4, 0, -6)).GetComponent<SlideDoor>();
+		SlideDoor door = NorvikDoor<SlideDoor>(6f);
+		WorldTests.Face(boot, door, 0.5f);
+		Use();
+		Engine.Run(2f, WorldTests.Frame);
+		Assert.True(door.isOpen);
+		Use();
+		Engine.Run(2f, WorldTests.Frame);
 		var gun = WorldTests.Gun(boot, Velvelin.Weapon.DamageType.Instant, new Damage { damageMinValue = 60, damageMaxValue = 60 });
 		WorldTests.FireAt(boot, gun, door.transform);
-		Assert.False(door.isDestroyed);
+		Assert.False(door.isDestroyed || door.isOpen);
 		WorldTests.FireAt(boot, gun, door.transform);
 		Assert.True(door.isDestroyed && door.isOpen);
 		Assert.False(door.collider.enabled || door.door1.activeSelf || door.doorTagObject.activeSelf || door.navMeshObs.enabled);

@@ -19,13 +19,19 @@ public class WorldTests : EngineTest
 		return go;
 	}
 
-	// The player stands just south of a level object, faces it and presses Use (InControl's Action1):
-	// the stage graph acts on what the cursor names.
-	internal static void UseFacing(BootScene boot, Component target)
+	// The player stands just south of a level object, that far from its middle, and faces it.
+	internal static void Face(BootScene boot, Component target, float away)
 	{
-		boot.Player.transform.position = target.transform.position - new Vector3(0f, 0f, 0.8f);
+		boot.Player.transform.position = target.transform.position - new Vector3(0f, 0f, away);
 		Input.mousePosition = new Vector3(Screen.width * 0.5f, Screen.height, 0f);
 		Engine.Run(1f, Frame);
+	}
+
+	// The player faces a level object and presses Use (InControl's Action1): the stage graph acts on
+	// what the cursor names.
+	internal static void UseFacing(BootScene boot, Component target)
+	{
+		Face(boot, target, 0.8f);
 		InputManager.ActiveDevice.Action1.SetPressed(true);
 		Engine.Step(Frame);
 		InputManager.ActiveDevice.Action1.SetPressed(false);
