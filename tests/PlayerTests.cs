@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 using Hand = Velvelin.Weapon.HandType;
 
-// The player in the first level of a new game, driven by the pad and the mouse as the desktop reads them.
+// The player in the first level of a new game (or a hub), driven by the pad and the mouse as the desktop reads them.
 public class PlayerTests : EngineTest
 {
 	const float Frame = 1f / 30f;
@@ -17,9 +17,10 @@ public class PlayerTests : EngineTest
 	PlayerStatus status;
 	static InputDevice Pad { get { return InputManager.ActiveDevice; } }
 
-	void Level()
+	// The first level, or a hub reached by metro (TravelTests.AtStation).
+	void Level(int hub = 0)
 	{
-		boot = BootTests.StartSlot(0);
+		boot = hub == 0 ? BootTests.StartSlot(0) : TravelTests.AtStation(0, hub);
 		player = boot.Player;
 		stats = boot.PlayerInfo.stats;
 		status = boot.PlayerInfo.playerStatus;
@@ -131,7 +132,7 @@ public class PlayerTests : EngineTest
 	[Fact]
 	public void FacedObjectShowsOnTheCursorAndUseInventoryScanAndDragActOnIt()
 	{
-		Level();
+		Level(2);
 		Aim(0.5f, 1f);
 		Vector3 at = player.transform.position;
 		Door door = Body<Door>("Door", at + new Vector3(0f, 0f, 0.5f), new Vector3(1f, 1f, 0.2f));
@@ -164,20 +165,17 @@ public class PlayerTests : EngineTest
 		dfTweenGroup scan = player.player_ObjectTip.scanTween;
 		Assert.True(scan.IsPlaying && scan.GetComponent<PointLight2D>().colorVolumetric.a > 0.5f);
 
-		// Holding Drag at an object right in front pushes it along with the player.
+		// Holding Drag at Norvik's table right in front pushes it along with the player.
 		UnityEngine.Object.Destroy(door.gameObject);
-		Rigidbody crate = Body<Rigidbody>("Funiture", at + new Vector3(0f, 0f, 0.4f), new Vector3(1f, 1f, 0.2f));
-		crate.gameObject.tag = "Object";
-		crate.isKinematic = true;
-		crate.drag = 10f;
-		crate.gameObject.SetActive(true);
+		GameObject table = GameObject.Find("Table");
+		player.transform.position = at = table.transform.position - new Vector3(0f, 0f, 0.8f);
 		Pad.Action3.SetPressed(true);
 		Engine.Run(3 * Frame, Frame);
-		Assert.Same(crate.gameObject, status.currentDragObject);
+		Assert.Same(table, status.currentDragObject);
 		Pad.LeftStickX.SetValue(1f);
 		Engine.Run(1f, Frame);
 		Assert.Equal(at.x + 2f, player.transform.position.x, 1);
-		Assert.Equal(player.transform.position.x, crate.transform.position.x, 3);
+		Assert.Equal(player.transform.position.x, table.transform.position.x, 3);
 	}
 
 	[Fact]
