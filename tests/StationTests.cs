@@ -79,10 +79,12 @@ public class StationTests : EngineTest
 	{
 		BootScene boot = Continue(p =>
 		{
-			Hold(p.playerInventory.playerInventory_Material, "Material/Metal Scrap*3", "Material/Copper Wire*1");
 			Hold(p.playerInventory.playerInventory_Equipment);
 			p.playerShopInventory.itemContainer[0].isEquiped = true;
 		});
+		// The shelf's materials: three scrap and two wire.
+		WorldTests.Loot(boot, "Shelf");
+		Assert.Equal((3, 2), (Held(boot, "Metal scrap"), Held(boot, "Copper wire")));
 		WorldTests.UseFacing(boot, GameObject.Find("Printer").transform);
 		Click(boot.UI.printCtrl, "Craft");
 		Transform blueprints = boot.UI.printCtrl.craftSystem.transform.Find("BlueprintBase");
@@ -93,12 +95,9 @@ public class StationTests : EngineTest
 		Assert.False(bought.gameObject.activeSelf);
 		Assert.Equal(new[] { "Grip", "Stock" }, Titles<BlueprintItemCtrl>(stock));
 
-		// Stock needs two wire: not enough. Grip: the bar runs; Back during it costs nothing.
-		Click(Slot<BlueprintItemCtrl>(stock, "Stock"), "Craft");
-		Transform view = boot.UI.printCtrl.craftSystem.transform.Find("CraftBase");
-		Assert.False(Enabled(view, "Process/Button"));
-		Click(view, "Back");
+		// Grip: the bar runs; Back during it costs nothing.
 		Click(Slot<BlueprintItemCtrl>(stock, "Grip"), "Craft");
+		Transform view = boot.UI.printCtrl.craftSystem.transform.Find("CraftBase");
 		Assert.True(Enabled(view, "Process/Button"));
 		Click(view, "Process/Button");
 		Engine.Run(1f, Frame);
@@ -112,10 +111,12 @@ public class StationTests : EngineTest
 		Engine.Run(2.9f, Frame);
 		Assert.Equal(0, Held(boot, "Grip"));
 		Engine.Run(0.2f, Frame);
-		Assert.Equal(1, Held(boot, "Metal scrap"));
-		Assert.Equal(0, Held(boot, "Copper wire"));
-		Assert.Equal(1, Held(boot, "Grip"));
+		Assert.Equal((1, 1, 1), (Held(boot, "Metal scrap"), Held(boot, "Copper wire"), Held(boot, "Grip")));
 		Assert.Equal("1", view.Find("Output/Qty").GetComponent<UILabel>().text);
+		Assert.False(Enabled(view, "Process/Button"));
+		// Stock needs two wire: not enough now.
+		Click(view, "Back");
+		Click(Slot<BlueprintItemCtrl>(stock, "Stock"), "Craft");
 		Assert.False(Enabled(view, "Process/Button"));
 	}
 
@@ -156,11 +157,9 @@ public class StationTests : EngineTest
 	[Fact]
 	public void RecycleTurnsEachUnitOfAStackIntoItsYieldsAndMovesThemToTheInventory()
 	{
-		BootScene boot = Continue(p =>
-		{
-			Hold(p.playerInventory.playerInventory_Misc, "Material/Broken Radio*2");
-			Hold(p.playerInventory.playerInventory_Material, "Material/Metal Scrap*1");
-		});
+		// The shelf's two radios, three scrap and two wire.
+		BootScene boot = BootTests.StartSlot(0);
+		WorldTests.Loot(boot, "Shelf");
 		WorldTests.UseFacing(boot, GameObject.Find("Printer").transform);
 		Click(boot.UI.printCtrl, "Recycle");
 		RecycleSystemCtrl recycle = boot.UI.printCtrl.recycleSystem;
@@ -169,22 +168,24 @@ public class StationTests : EngineTest
 		Assert.Equal(0, Held(boot, "Broken radio"));
 		Assert.Empty(Titles<RecycleItemCtrl>(recycle));
 		Assert.Equal(new[] { "Metal scrap 4", "Copper wire 2" }, recycle.GetComponentsInChildren<RecycleItemRCtrl>().Where(s => s.count > 0).Select(s => s.title + " " + s.count));
-		Assert.Equal(1, Held(boot, "Metal scrap"));
+		Assert.Equal(3, Held(boot, "Metal scrap"));
 		Engine.Run(2f, Frame);
 		Assert.Empty(Titles<RecycleItemRCtrl>(recycle));
-		Assert.Equal(5, Held(boot, "Metal scrap"));
-		Assert.Equal(2, Held(boot, "Copper wire"));
+		Assert.Equal(7, Held(boot, "Metal scrap"));
+		Assert.Equal(4, Held(boot, "Copper wire"));
 	}
 
 	[Fact]
 	public void ResearchCountsOneSecondPerSecondAlsoWhileClosedThenMarksTheMaterialResearched()
 	{
-		BootScene boot = Continue(p => Hold(p.playerInventory.playerInventory_Material, "Material/Metal Scrap*3"));
+		// The shelf's three scrap, two wire and a gel.
+		BootScene boot = BootTests.StartSlot(0);
+		WorldTests.Loot(boot, "Shelf");
 		WorldTests.UseFacing(boot, GameObject.Find("BioLab").transform);
 		BioLabSystemCtrl lab = boot.UI.bioLabCtrl;
 		Click(lab, "Research");
 		ResearchSystemCtrl research = lab.researchSystem;
-		Assert.Equal(new[] { "Metal scrap" }, Titles<ResearchItemCtrl>(research));
+		Assert.Equal(new[] { "Metal scrap", "Copper wire", "Conductive gel" }, Titles<ResearchItemCtrl>(research));
 		// Metal scrap needs two (general) and ten seconds (durability).
 		Click(Slot<ResearchItemCtrl>(research, "Metal scrap"), "Research");
 		Assert.Equal(1, Held(boot, "Metal scrap"));
@@ -202,11 +203,9 @@ public class StationTests : EngineTest
 	[Fact]
 	public void CombineListsFormulasOfResearchedItemsAndNeedsEveryIngredientHeldAndResearched()
 	{
-		BootScene boot = Continue(p =>
-		{
-			Hold(p.playerInventory.playerInventory_Material, "Material/Metal Scrap*3", "Material/Copper Wire*1", "Material/Conductive Gel*1");
-			p.playerResearchInventory.itemContainer[0].isEquiped = p.playerResearchInventory.itemContainer[1].isEquiped = true;
-		});
+		BootScene boot = Continue(p => p.playerResearchInventory.itemContainer[0].isEquiped = p.playerResearchInventory.itemContainer[1].isEquiped = true);
+		// The shelf's three scrap, two wire and a gel.
+		WorldTests.Loot(boot, "Shelf");
 		WorldTests.UseFacing(boot, GameObject.Find("BioLab").transform);
 		Click(boot.UI.bioLabCtrl, "Research");
 		Click(Slot<ResearchItemCtrl>(boot.UI.bioLabCtrl.researchSystem, "Metal scrap"), "Combine");

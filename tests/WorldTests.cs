@@ -38,6 +38,19 @@ public class WorldTests : EngineTest
 		Engine.Step(Frame);
 	}
 
+	// The player takes everything a level container gives into the inventory, with Use and right
+	// clicks, and closes it (a test seeds Random first, so the loot is known).
+	internal static void Loot(BootScene boot, string container)
+	{
+		UseFacing(boot, GameObject.Find(container).transform);
+		ContainerItemCtrl first;
+		while ((first = boot.UI.contCtrl.GetComponentInChildren<ContainerItemCtrl>()).count > 0) UICamera.Click(first.gameObject, 1);
+		InputManager.ActiveDevice.Action1.SetPressed(true);
+		Engine.Step(Frame);
+		InputManager.ActiveDevice.Action1.SetPressed(false);
+		Engine.Step(Frame);
+	}
+
 	internal const string Spitter = "Unit/Enemy/SpitterWalker/SpitterWalker_Normal", Guard = "Unit/Enemy/BitingWalker_TubeSecurity/BitingWalker_TubeSecurity";
 
 	// A weapon in the player's hand, firing the plain ammo prefab at enemies and doors.
