@@ -6,11 +6,14 @@
 // (e.g. "Escape", "Y"), an InControl control pressed on the device (e.g. "Menu", "Action1"), an
 // input button ("Attack", "Quick"), each optionally followed by a value and by seconds to hold it
 // (e.g. "LeftStickX -1 2", "LeftStickUp 1.5", "Attack 1"); "mouse <x> <y>" to move the mouse (0 to 1
-// across the screen from the bottom left); "click <object>" or "doubleclick <object>" on a button or
-// an item slot, by name or by the title the slot shows (e.g. "click start_button", "click Slot0",
-// "click Play", "click Yes", "doubleclick Stun gun"); or "wait <seconds>". The stage manager's graph
-// is played by the boot scene; after each line the start prints the state it entered and the sounds
-// played. It ends when the game quits or input ends.
+// across the screen from the bottom left); "click <object>", "doubleclick
+// <object>" or "rightclick <object>" on a button or an item slot, by name or by the title the slot
+// shows, also inside the window or slot named before a "/" (e.g. "click start_button", "click Slot0",
+// "click Play", "click Yes", "doubleclick Stun gun", "rightclick Container/Copper wire", "click
+// Stock/Craft"); "drag <object> <object>" from one onto the other (e.g. "drag Container/Medkit
+// Tactical/Empty"); or "wait <seconds>". The stage manager's graph is played by the boot scene; after
+// each line the start prints the state it entered and the sounds played. It ends when the game quits
+// or input ends.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -44,12 +47,10 @@ static class Program
 			string state = boot.SM.FSM.ActiveStateName;
 			int sounds = MasterAudio.playedSounds.Count;
 			Debug.Log("> " + name);
-			if (name.StartsWith("click ") || name.StartsWith("doubleclick "))
+			if (words.Length > 1 && Array.IndexOf(Pointer, words[0]) >= 0)
 			{
-				string what = name.Substring(name.IndexOf(' ') + 1).Trim();
-				GameObject target = GameObject.Find(what) ?? Slot(what);
-				if (target == null || !(name.StartsWith("click") ? UICamera.Click(target) : UICamera.DoubleClick(target)))
-					Debug.Log("Nothing to click: " + what);
+				string what = name.Substring(words[0].Length).Trim();
+				if (!Point(words[0], what)) Debug.Log("Nothing to " + words[0] + ": " + what);
 			}
 			else if (words.Length > 0 && !(words[0] == "mouse" ? Mouse(words) : words[0] == "wait" ? Wait(words) : Press(words)))
 				Debug.Log("Unknown input: " + name);
@@ -96,12 +97,37 @@ static class Program
 		return true;
 	}
 
-	// The item slot shown with this title (a slot is clicked by what it shows).
-	static GameObject Slot(string title)
+	// "click", "doubleclick" or "rightclick" <object> (the right button is NGUI's touch -2), or "drag <object> <object>":
+	// pressed on the first and released on the second (the names split at the first space where both are found).
+	static bool Point(string how, string what)
 	{
-		foreach (ItemCtrl slot in UnityEngine.Object.FindObjectsOfType<ItemCtrl>())
-			if (slot.title == title && slot.gameObject.activeInHierarchy) return slot.gameObject;
-		return null;
+		if (how != "drag")
+		{
+			GameObject go = Named(what);
+			return go != null && (how == "doubleclick" ? UICamera.DoubleClick(go) : UICamera.Click(go, how == "rightclick" ? 1 : 0));
+		}
+		for (int i = what.IndexOf(' '); i > 0; i = what.IndexOf(' ', i + 1))
+		{
+			GameObject source = Named(what.Substring(0, i)), target = Named(what.Substring(i + 1));
+			if (source != null && target != null) return UICamera.Drag(source, null, target);
+		}
+		return false;
+	}
+
+	// An active object by its name or path, or an item slot by the title it shows (a slot is clicked by what
+	// it shows); "<a>/<b>" is also b found inside a, e.g. "Container/Metal scrap" or "Stock/Craft".
+	static GameObject Named(string what, Transform under = null)
+	{
+		GameObject go = under == null ? GameObject.Find(what) : under.GetComponentsInChildren<Transform>().Select(t => t.Find(what))
+			.FirstOrDefault(t => t != null && t.gameObject.activeInHierarchy)?.gameObject;
+		go ??= (under == null ? UnityEngine.Object.FindObjectsOfType<ItemCtrl>() : under.GetComponentsInChildren<ItemCtrl>())
+			.FirstOrDefault(s => s.title == what && s.gameObject.activeInHierarchy)?.gameObject;
+		for (int i = what.IndexOf('/'); go == null && i > 0; i = what.IndexOf('/', i + 1))
+		{
+			GameObject scope = Named(what.Substring(0, i), under);
+			if (scope != null) go = Named(what.Substring(i + 1), scope.transform);
+		}
+		return go;
 	}
 
 	// "mouse <x> <y>": the mouse at a place on the screen, 0 to 1 each way from the bottom left.
@@ -114,8 +140,9 @@ static class Program
 
 	static bool Number(string word, out float value) { return float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out value); }
 
-	// The input manager's buttons, and InControl's one-way stick controls.
+	// The input manager's buttons, the lines that play the mouse on objects, and InControl's one-way stick controls.
 	static readonly string[] Buttons = { "Attack", "Quick" };
+	static readonly string[] Pointer = { "click", "doubleclick", "rightclick", "drag" };
 	enum StickDirection { LeftStickLeft, LeftStickRight, LeftStickUp, LeftStickDown }
 
 	static void Step()
