@@ -6,7 +6,7 @@
 // (e.g. "Escape", "Y"), an InControl control pressed on the device (e.g. "Menu", "Action1"), an
 // input button ("Attack", "Quick"), each optionally followed by a value and by seconds to hold it
 // (e.g. "LeftStickX -1 2", "LeftStickUp 1.5", "Attack 1"); "mouse <x> <y>" to move the mouse (0 to 1
-// across the screen from the bottom left); "click <object>", "doubleclick
+// across the screen from the bottom left), off the widget it hovered; "click <object>", "doubleclick
 // <object>" or "rightclick <object>" on a button or an item slot, by name or by the title the slot
 // shows, also inside the window or slot named before a "/" (e.g. "click start_button", "click Slot0",
 // "click Play", "click Yes", "doubleclick Stun gun", "rightclick Container/Copper wire", "click
@@ -130,11 +130,13 @@ static class Program
 		return go;
 	}
 
-	// "mouse <x> <y>": the mouse at a place on the screen, 0 to 1 each way from the bottom left.
+	// "mouse <x> <y>": the mouse at a place on the screen, 0 to 1 each way from the bottom left. It leaves the
+	// widget it hovered, which is hovered no more.
 	static bool Mouse(string[] words)
 	{
 		if (words.Length != 3 || !Number(words[1], out float x) || !Number(words[2], out float y)) return false;
 		Input.mousePosition = new Vector3(Screen.width * x, Screen.height * y, 0f);
+		if (UICamera.hoveredObject != null) UICamera.Hover(UICamera.hoveredObject, false);
 		return true;
 	}
 
