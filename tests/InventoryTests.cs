@@ -235,7 +235,7 @@ public class InventoryTests : EngineTest
 	[Fact]
 	public void ContainerFillsItsLootOnceByTheHubsDifficultyShowsInItsPanelAndKeepsItOverSaveAndLoad()
 	{
-		// Water is found from difficulty 0.6 up, canned food everywhere.
+		// Water is found from difficulty 0.6 up, materials where it is not, canned food everywhere.
 		BootScene boot = NewGame(1, 0.9f);
 		Container crate = GameObject.Find("Crate").GetComponent<Container>();
 		Assert.All(crate.itemContainer, c => Assert.True(c.item.itemName == "Water" && c.count >= 1 && c.count <= 3));
@@ -263,7 +263,7 @@ public class InventoryTests : EngineTest
 		Assert.Equal(rest, Loot("Crate"));
 		Engine.Reset();
 		BootTests.StartSlot(2);
-		Assert.All(Loot("Crate"), l => Assert.Equal("Empty0", l));
+		Assert.All(Loot("Crate"), l => Assert.Matches("^(Metal scrap|Copper wire|Conductive gel|Broken radio)[1-3]$", l));
 	}
 
 	[Fact]
