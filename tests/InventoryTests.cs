@@ -111,22 +111,25 @@ public class InventoryTests : EngineTest
 	[Fact]
 	public void RightAndDoubleClicksSendItemsToTheirGearSlotsOrTheQuickSlotsOrUseThem()
 	{
+		// A flashlight and two medkits from the first level's cabinet, a pipe and a lab coat from Norvik's wardrobe.
+		UnityEngine.Random.InitState(3);
 		BootScene boot = BootTests.StartSlot(0);
-		foreach (string item in new[] { "Weapon/Pipe", "FlashLight/Flashlight", "Wearable/Lab coat", "Medic/Medkit", "Medic/Medkit" })
-			boot.UI.MoveToInventory(item, 1);
+		WorldTests.Loot(boot, "Cabinet", "Flashlight", "Medkit", "Medkit");
+		TravelTests.ToHub(boot, 2);
+		WorldTests.Loot(boot, "Wardrobe", "Pipe", "Lab coat");
 		boot.UI.ShowInventory();
 		Engine.Step(Frame);
 		InvCtrl inv = boot.UI.invCtrl;
 		UICamera.Click(inv.transform.Find("TabStrip/Tab0").gameObject);
-		Assert.Equal(new[] { "Stun gun", "Pipe", "Flashlight", "Lab coat" }, Enumerable.Range(0, 4).Select(i => Slot(inv, 0, i).title));
+		Assert.Equal(new[] { "Stun gun", "Flashlight", "Pipe", "Lab coat" }, Enumerable.Range(0, 4).Select(i => Slot(inv, 0, i).title));
 
 		Assert.True(UICamera.DoubleClick(Slot(inv, 0, 0).gameObject));
 		Assert.Equal("Stun gun", Slot<WeaponItemCtrl>(boot.UI.weaponInvCtrl, 0).title);
+		UICamera.DoubleClick(Slot(inv, 0, 0).gameObject);
+		Assert.Equal("Flashlight", Slot<FlashItemCtrl>(boot.UI.flashInvCtrl, 0).title);
 		// The weapon slot is taken, so a right click puts the pipe on the sub-weapon bar.
 		Assert.True(UICamera.Click(Slot(inv, 0, 0).gameObject, 1));
 		Assert.Equal("Pipe", Slot<WeaponItemLCtrl>(boot.UI.weaponInvLCtrl, 0).title);
-		UICamera.DoubleClick(Slot(inv, 0, 0).gameObject);
-		Assert.Equal("Flashlight", Slot<FlashItemCtrl>(boot.UI.flashInvCtrl, 0).title);
 		// The lab coat is put on and the jumpsuit comes back.
 		UICamera.DoubleClick(Slot(inv, 0, 0).gameObject);
 		Assert.Equal("Lab coat", Slot<WearableItemCtrl>(boot.UI.wearInvCtrl, 0).title);

@@ -12,9 +12,10 @@ public class TravelTests : EngineTest
 
 	// A new game, then the player stands at a hub's station (01 unless named) as arriving there by metro
 	// leaves them (the steps of MetroTrigger.StartLoadScene; arriving is tested below).
-	internal static BootScene AtStation(int slot, int index = 1)
+	internal static BootScene AtStation(int slot, int index = 1) { return ToHub(BootTests.StartSlot(slot), index); }
+
+	internal static BootScene ToHub(BootScene boot, int index)
 	{
-		BootScene boot = BootTests.StartSlot(slot);
 		HubBase hub = Hub(boot, index);
 		GameManager.currentScene = hub.hubSceneName;
 		GameManager.currentDataFile = hub.hubDataName;

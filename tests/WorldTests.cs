@@ -38,13 +38,16 @@ public class WorldTests : EngineTest
 		Engine.Step(Frame);
 	}
 
-	// The player takes everything a level container gives into the inventory, with Use and right
-	// clicks, and closes it (a test seeds Random first, so the loot is known).
-	internal static void Loot(BootScene boot, string container)
+	// The player opens a level container with Use, takes into the inventory with right clicks the
+	// first slot showing each title (all it gives when none is named) and closes it (a test seeds
+	// Random first, so random loot is known).
+	internal static void Loot(BootScene boot, string container, params string[] titles)
 	{
 		UseFacing(boot, GameObject.Find(container).transform);
 		ContainerItemCtrl first;
-		while ((first = boot.UI.contCtrl.GetComponentInChildren<ContainerItemCtrl>()).count > 0) UICamera.Click(first.gameObject, 1);
+		foreach (string title in titles)
+			UICamera.Click(boot.UI.contCtrl.GetComponentsInChildren<ContainerItemCtrl>().First(s => s.title == title).gameObject, 1);
+		while (titles.Length == 0 && (first = boot.UI.contCtrl.GetComponentInChildren<ContainerItemCtrl>()).count > 0) UICamera.Click(first.gameObject, 1);
 		InputManager.ActiveDevice.Action1.SetPressed(true);
 		Engine.Step(Frame);
 		InputManager.ActiveDevice.Action1.SetPressed(false);
