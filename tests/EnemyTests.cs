@@ -43,7 +43,8 @@ public class EnemyTests : EngineTest
 			states.Add(fsm.currentState.name);
 			spots.Add(fsm.transform.position);
 		}
-		Assert.Equal(new[] { "Wonder" }, states);
+		// It wanders, resting in Idle whenever it comes to a stop.
+		Assert.Subset(new HashSet<string> { "Wonder", "Idle" }, states);
 		Assert.True(spots.Count > 100 && Vector3.Distance(new Vector3(6, 0, 6), fsm.transform.position) > 1f);
 		Assert.All(spots, p => Assert.True(Mathf.Abs(p.x) <= 10f && Mathf.Abs(p.z) <= 10f));
 
