@@ -5,7 +5,8 @@
 // the slot headers read and the log. Each line typed on standard input is a key name for Input
 // (e.g. "Escape", "Y"), an InControl control pressed on the device (e.g. "Menu", "Action1"), an
 // input button ("Attack", "Quick"), each optionally followed by a value and by seconds to hold it
-// (e.g. "LeftStickX -1 2", "LeftStickUp 1.5", "Attack 1"); "mouse <x> <y>" to move the mouse (0 to 1
+// (e.g. "LeftStickX -1 2", "LeftStickUp 1.5", "Attack 1"), several joined by "+" held together (e.g.
+// "Action3 + LeftStickRight 1" drags what is in front); "mouse <x> <y>" to move the mouse (0 to 1
 // across the screen from the bottom left), off the widget it hovered; "click <object>", "doubleclick
 // <object>" or "rightclick <object>" on a button or an item slot, by name or by the title the slot
 // shows, also inside the window or slot named before a "/" (e.g. "click start_button", "click Slot0",
@@ -52,7 +53,7 @@ static class Program
 				string what = name.Substring(words[0].Length).Trim();
 				if (!Point(words[0], what)) Debug.Log("Nothing to " + words[0] + ": " + what);
 			}
-			else if (words.Length > 0 && !(words[0] == "mouse" ? Mouse(words) : words[0] == "wait" ? Wait(words) : Press(words)))
+			else if (words.Length > 0 && !(words[0] == "mouse" ? Mouse(words) : words[0] == "wait" ? Wait(words) : Press(name)))
 				Debug.Log("Unknown input: " + name);
 			Run(0.5f);
 			if (boot.SM.FSM.ActiveStateName != state) Debug.Log("Stage: " + boot.SM.FSM.ActiveStateName);
@@ -64,29 +65,45 @@ static class Program
 
 	// "<key, control or button> [value] [seconds]": pressed at the value (1 if none) for the seconds (one
 	// frame if none). LeftStickLeft, LeftStickRight, LeftStickUp and LeftStickDown push the stick one way.
-	static bool Press(string[] words)
+	// Several joined by "+" are held together, for the longest of their seconds ("Action3 + LeftStickRight 1").
+	static bool Press(string line)
 	{
+		var controls = new List<Action<bool>>();
+		float seconds = 0f;
+		foreach (string part in line.Split('+'))
+		{
+			if (!Control(part.Split(' ', StringSplitOptions.RemoveEmptyEntries), out Action<bool> set, out float time)) return false;
+			controls.Add(set);
+			seconds = Math.Max(seconds, time);
+		}
+		controls.ForEach(set => set(true));
+		float end = Time.realtimeSinceStartup + seconds;
+		do Step(); while (!Application.quitRequested && Time.realtimeSinceStartup < end);
+		controls.ForEach(set => set(false));
+		return true;
+	}
+
+	static bool Control(string[] words, out Action<bool> set, out float seconds)
+	{
+		set = null;
+		seconds = 0f;
+		if (words.Length == 0) return false;
 		float[] numbers = new float[words.Length - 1];
 		for (int i = 1; i < words.Length; i++)
 			if (!Number(words[i], out numbers[i - 1])) return false;
 		string name = words[0];
-		float value = numbers.Length > 1 ? numbers[0] : 1f, seconds = numbers.Length > 0 ? numbers[^1] : 0f;
+		float value = numbers.Length > 1 ? numbers[0] : 1f;
+		seconds = numbers.Length > 0 ? numbers[^1] : 0f;
 		if (Enum.TryParse(name, true, out StickDirection direction))
 		{
 			name = direction <= StickDirection.LeftStickRight ? "LeftStickX" : "LeftStickY";
 			value *= direction == StickDirection.LeftStickLeft || direction == StickDirection.LeftStickDown ? -1f : 1f;
 		}
-		Action<bool> set;
 		if (Enum.TryParse(name, true, out InputControlType control))
 			set = on => InputManager.ActiveDevice.GetControl(control).SetValue(on ? value : 0f);
 		else if (Enum.TryParse(name, true, out KeyCode key)) set = on => Input.SetKey(key, on);
 		else if (Array.IndexOf(Buttons, name) >= 0) set = on => Input.SetButton(name, on);
-		else return false;
-		set(true);
-		float end = Time.realtimeSinceStartup + seconds;
-		do Step(); while (!Application.quitRequested && Time.realtimeSinceStartup < end);
-		set(false);
-		return true;
+		return set != null;
 	}
 
 	// "wait <seconds>": the game runs on with no input.
