@@ -1,7 +1,8 @@
 // The player's parts beyond the controller: the project's layers, the body collider, the turning
 // sprite that carries the body sprites, the aim and the throw point, the bare hands, the
-// animation-event relays and the throwable.
+// animation clips with their event relays and the throwable.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Velvelin;
 
@@ -26,7 +27,7 @@ public partial class BootScene
 		Weapon fist = PlayerInfo.playerStatus.defaultWeapon;
 		fist.damageType = Weapon.DamageType.Melee;
 		fist.shotsPerFire = 1;
-		fist.shotInterval = 0.5f;
+		fist.shotInterval = 0.2f;
 		fist.range = 0.6f;
 		fist.angle = 60f;
 		fist.ammoPrefab = Resources.Load<GameObject>("Prefabs/Weapon/Shot")?.transform;
@@ -35,9 +36,14 @@ public partial class BootScene
 		fist.damageList = new List<Damage> { new Damage { damageMinValue = 2f, damageMaxValue = 5f } };
 		fist.fireSound = "Player_Punch";
 
-		// The clips' animation events call the relay beside each animation.
+		// The clips' animation events call the relay beside each animation: a swing (on layer 1, over the pose) lands
+		// its blow and ends, each step of a walk is heard.
 		foreach (Animation animation in new[] { Player.UpperBodyAnimation, Player.LowerBodyAnimation })
 			animation.gameObject.AddComponent<Sylelix_AnimationHandler>().movement = Player;
+		foreach (string swing in new[] { "Fist_Attack01", "Fist_Attack02", "OneHand_Attack01", "OneHand_Attack02" })
+			Clip(Player.UpperBodyAnimation, "Upper_Melee_" + swing, 0.3f, WrapMode.Once, (0.15f, "Handle_Attack"), (0.3f, "Handle_AttackComplete")).layer = 1;
+		foreach (string way in new[] { "Forward", "Backward", "Left", "Right" })
+			Clip(Player.LowerBodyAnimation, "Lower_Walk_" + way + "_Normal", 0.8f, WrapMode.Loop, (0f, "Handle_FootStep"), (0.4f, "Handle_FootStep"));
 
 		// The scan light that Q plays while it looks for object tips.
 		GameObject scan = Player.player_ObjectTip.scanTween.gameObject;
@@ -52,5 +58,13 @@ public partial class BootScene
 
 		Player.player_Throw.objPrefab = Resources.Load<GameObject>("Prefabs/Weapon/Bottle");
 		Player.player_Throw.strength = 150f;
+	}
+
+	static AnimationState Clip(Animation animation, string name, float length, WrapMode wrapMode, params (float time, string function)[] events)
+	{
+		var clip = new AnimationClip { name = name, length = length, wrapMode = wrapMode,
+			events = events.Select(e => new AnimationEvent { time = e.time, functionName = e.function }).ToArray() };
+		animation.AddClip(clip, name);
+		return animation[name];
 	}
 }

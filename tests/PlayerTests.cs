@@ -96,7 +96,7 @@ public class PlayerTests : EngineTest
 	}
 
 	[Fact]
-	public void StickWalksSprintsAndIsSlowedByFractureAndWeightOnTheNavGraphAndTheAimFollowsTheMouse()
+	public void StickWalksWithStepsHeardSprintsAndIsSlowedByFractureAndWeightOnTheNavGraphAndTheAimFollowsTheMouse()
 	{
 		Level();
 		Aim(1f, 0.5f);
@@ -112,6 +112,8 @@ public class PlayerTests : EngineTest
 		}
 		Pad.LeftStickX.SetValue(1f);
 		Assert.Equal(2f, Walk(), 2);
+		// The walk clip's steps are heard.
+		Assert.Equal(3, MasterAudio.playedSounds.Count(s => s == "Player_walk_Foot step"));
 		Input.SetButton("Quick", true);
 		Assert.Equal(3f, Walk(), 1);
 		Assert.True(stats.stamina < 99f);
@@ -224,7 +226,7 @@ public class PlayerTests : EngineTest
 	}
 
 	[Fact]
-	public void MeleeSwingLandsOnTheAnimationEventCostsStaminaAndIsCriticalFromBehind()
+	public void MeleeSwingLandsAtItsClipsEventCostsStaminaIsCriticalFromBehindAndFreesTheWeaponAtItsEnd()
 	{
 		Level();
 		Aim(0.5f, 1f);
@@ -232,7 +234,6 @@ public class PlayerTests : EngineTest
 		PoolManager.Pools["Fx"].CreatePrefabPool(new PrefabPool(Engine.MakePrefab(new GameObject("CriticalHit_FX")).transform));
 		SpitterWalker_Normal_AI spitter = Spitter(player.transform.position + new Vector3(0f, 0f, 0.8f));
 		AIBehaviors fsm = spitter.GetComponent<AIBehaviors>();
-		var events = player.UpperBodyAnimation.GetComponent<Sylelix_AnimationHandler>();
 		bool Swing()
 		{
 			Input.SetButton("Attack", true);
@@ -242,16 +243,20 @@ public class PlayerTests : EngineTest
 		}
 		Assert.True(Swing());
 		Assert.Equal(100f, fsm.health);
-		events.Handle_Attack();
+		float stamina = stats.stamina;
+		Engine.Run(0.1f, Frame);
+		Assert.Equal(100f, fsm.health);
+		Engine.Run(0.1f, Frame);
 		Assert.Equal(80f, fsm.health);
-		Assert.Equal(95f, stats.stamina, 1);
-		events.Handle_AttackComplete();
+		Assert.True(stats.stamina < stamina - 4f);
+		Assert.False(player.FC.enabled);
+		Engine.Run(0.1f, Frame);
+		Assert.True(player.FC.enabled && !status.isAttack);
 
 		spitter.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
 		Engine.Run(0.6f, Frame);
 		Assert.True(Swing());
-		events.Handle_Attack();
-		events.Handle_AttackComplete();
+		Engine.Run(0.3f, Frame);
 		Assert.Equal(70f, fsm.health);
 		Engine.Run(0.6f, Frame);
 		stats.stamina = 10f;
@@ -364,8 +369,6 @@ public class PlayerTests : EngineTest
 		Assert.True(fx.FX_Bleeding.gameObject.activeSelf && fx.FX_Infected.gameObject.activeSelf);
 		Assert.Equal((3f, 0.5f), (fx.FX_Bleeding.emissionRate, fx.FX_Breath.startColor.a));
 		Assert.Equal(player.player_Sound.staminaVolumeCurve.Evaluate(stats.stamina / 100f), MasterAudio.groupVolumes["Player_stamina_short"]);
-		player.LowerBodyAnimation.GetComponent<Sylelix_AnimationHandler>().Handle_FootStep();
-		Assert.Contains("Player_walk_Foot step", MasterAudio.playedSounds);
 		boot.UI.ui_EffectControl.timeTick = 20f;
 		Engine.Step(Frame);
 		Assert.Equal("Thirsty!", boot.UI.ui_EffectControl.warningLabel.text);

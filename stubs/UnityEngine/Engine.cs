@@ -48,6 +48,7 @@ namespace UnityEngine
 			RunStarts();
 			Call("Update");
 			Resume(y => !(y is WaitForFixedUpdate) && !(y is WaitForEndOfFrame));
+			foreach (Animation animation in Object.FindObjectsOfType<Animation>()) animation.Advance(Time.deltaTime);
 			Call("LateUpdate");
 			// Every enabled camera of an active object renders once a frame, in depth order.
 			foreach (Camera camera in Object.FindObjectsOfType<Camera>().OrderBy(c => c.depth)) camera.Render();
