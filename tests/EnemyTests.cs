@@ -47,8 +47,8 @@ public class EnemyTests : EngineTest
 		Assert.True(spots.Count > 100 && Vector3.Distance(new Vector3(6, 0, 6), fsm.transform.position) > 1f);
 		Assert.All(spots, p => Assert.True(Mathf.Abs(p.x) <= 10f && Mathf.Abs(p.z) <= 10f));
 
-		// The player comes into its sight, then goes out of it.
-		boot.Player.transform.position = fsm.transform.position + new Vector3(1.5f, 0, 0);
+		// The player comes into its sight (beyond its weapon's range), then goes out of it.
+		boot.Player.transform.position = fsm.transform.position + new Vector3(-5.5f, 0, 0);
 		Engine.Run(0.5f, WorldTests.Frame);
 		Assert.Equal("Followonattacked", fsm.currentState.name);
 		boot.Player.transform.position = fsm.transform.position + new Vector3(0, 0, -7f);
@@ -107,22 +107,25 @@ public class EnemyTests : EngineTest
 	}
 
 	[Fact]
-	public void AttackClipEventsLightTheHeadAndSpitAtThePlayerWhoLosesHp()
+	public void AttackClipEventsOfAnEnemyWithThePlayerInItsWeaponsRangeLightTheHeadAndSpitAtThePlayerWhoLosesHp()
 	{
+		Random.InitState(5);
 		BootScene boot = WorldTests.Level();
-		GameObject go = WorldTests.Place(WorldTests.Spitter, new Vector3(-6, 0, -4f));
-		go.transform.rotation = Quaternion.Euler(0, 180, 0);
-		var handler = go.GetComponentInChildren<Unit_AnimationHandler>();
+		GameObject go = WorldTests.Place(WorldTests.Spitter, boot.Player.transform.position + new Vector3(0, 0, 2.5f));
+		var fsm = go.GetComponent<AIBehaviors>();
 		tk2dSprite head = go.GetComponent<SpitterWalker_Normal_AI>().head_lit;
 		GameStats stats = boot.PlayerInfo.stats;
 		float hp = stats.hp;
-		// The attack clip's two events.
-		handler.Handle_Attack_Begin();
-		handler.Handle_Attack();
-		Engine.Run(0.3f, WorldTests.Frame);
+		Engine.Run(0.5f, WorldTests.Frame);
+		Assert.Equal("Attack", fsm.currentState.name);
 		Assert.Equal(1f, head.color.a, 3);
-		Engine.Run(0.7f, WorldTests.Frame);
+		Engine.Run(1f, WorldTests.Frame);
 		Assert.Equal(0f, head.color.a, 3);
 		Assert.Equal(hp - 10f, stats.hp, 1);
+
+		// Out of its range it leaves the attack.
+		boot.Player.transform.position = go.transform.position + new Vector3(0, 0, -5.5f);
+		Engine.Run(0.1f, WorldTests.Frame);
+		Assert.NotEqual("Attack", fsm.currentState.name);
 	}
 }

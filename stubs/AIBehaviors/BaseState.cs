@@ -55,7 +55,7 @@ namespace AIBehavior
 			if (Reason(fsm)) Action(fsm);
 		}
 
-		static Component FindUnitAIBase(AIBehaviors fsm)
+		internal static Component FindUnitAIBase(AIBehaviors fsm)
 		{
 			foreach (Component c in fsm.GetComponents<Component>())
 				for (Type t = c.GetType(); t != null; t = t.BaseType)

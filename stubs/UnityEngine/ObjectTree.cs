@@ -1,5 +1,5 @@
 // Stand-in-only: one plain JSON format for a GameObject tree (Unity's own file formats are not available here).
-// It serves prefab files (Assets/Resources/<path>.prefab), ScriptableObject asset files
+// It serves prefab files (Assets/Resources/<path>.prefab), ScriptableObject and animation clip asset files
 // (Assets/Resources/<path>.asset: {"type": "<class name>", "fields": {...}}) and the Unity Serializer stand-in's save files.
 // An object: {"name", "active", "layer", "tag", "id" (its UniqueIdentifier id, save files), "prefab" (Resources path of
 // the registered prefab it came from, save files), "position", "rotation", "scale" (local; a rotation is a quaternion
@@ -65,16 +65,16 @@ namespace UnityEngine
 			return root;
 		}
 
-		public static ScriptableObject LoadAsset(string json)
+		public static Object LoadAsset(string json)
 		{
 			JsonObject node = (JsonObject)JsonNode.Parse(json);
 			Type type = FindType((string)node["type"]);
-			if (type == null || !typeof(ScriptableObject).IsAssignableFrom(type))
+			if (type == null || !typeof(ScriptableObject).IsAssignableFrom(type) && type != typeof(AnimationClip))
 			{
-				Debug.LogError("Asset file: unknown ScriptableObject type " + node["type"]);
+				Debug.LogError("Asset file: unknown asset type " + node["type"]);
 				return null;
 			}
-			ScriptableObject asset = ScriptableObject.CreateInstance(type);
+			Object asset = (Object)Activator.CreateInstance(type, true);
 			new Reader(unity).SetFields(asset, node["fields"] as JsonObject);
 			return asset;
 		}
