@@ -86,8 +86,8 @@ public class DamageBase : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// True when the ray meets a collider of hitLayers or targetLayers; a target takes the hit and
-	/// the impact FX plays either way.
+	/// True when the ray meets a collider of hitLayers or targetLayers; a target takes the hit, so
+	/// does a Targetable (a window), and the impact FX plays either way.
 	/// </summary>
 	bool Shot(Vector3 from, Vector3 dir, float distance)
 	{
@@ -97,6 +97,9 @@ public class DamageBase : MonoBehaviour {
 
 		if(((1 << hit.collider.gameObject.layer) & weapon.targetLayers) != 0)
 			Hit(hit.collider);
+		Targetable targetable = hit.collider.GetComponent<Targetable>();
+		if(targetable != null)
+			targetable.OnHit(new HitEffectList(), new Target { transform = hit.transform });
 		ShowFX(hit.point, -dir, hit.collider, dir);
 		return true;
 	}

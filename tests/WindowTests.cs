@@ -1,22 +1,28 @@
-using PathologicalGames;
 using UnityEngine;
 using Xunit;
 
 public class WindowTests : EngineTest
 {
-	[Fact]
-	public void HitWindowBreaksAndOpensItsPassage()
-	{
-		var go = new GameObject("Window", typeof(BoxCollider), typeof(Targetable), typeof(OffMeshLink), typeof(MeshRenderer), typeof(tk2dSprite));
-		var link = go.GetComponent<OffMeshLink>();
-		link.activated = false;
-		go.AddComponent<Window>();
-		Engine.Step();
-		Assert.True(go.GetComponent<Renderer>().enabled);
+	const float Frame = 1f / 30f;
 
-		go.GetComponent<Targetable>().OnHit(new HitEffectList(), new Target());
-		Assert.False(go.GetComponent<Collider>().enabled);
+	[Fact]
+	public void APunchBreaksTheHubsWindowAndOpensItsPassage()
+	{
+		BootScene boot = TravelTests.AtStation(0, 2);
+		Window window = Object.FindObjectOfType<Window>();
+		var link = window.GetComponent<OffMeshLink>();
+		Assert.False(link.activated);
+
+		// The player stands just south of it, faces it and punches.
+		boot.Player.transform.position = window.transform.position - new Vector3(0f, 0f, 0.6f);
+		Input.mousePosition = new Vector3(Screen.width * 0.5f, Screen.height, 0f);
+		Engine.Run(1f, Frame);
+		Input.SetButton("Attack", true);
+		Engine.Step(Frame);
+		Input.SetButton("Attack", false);
+		Engine.Run(0.3f, Frame);
+		Assert.False(window.GetComponent<Collider>().enabled);
 		Assert.True(link.activated);
-		Assert.False(go.GetComponent<Renderer>().enabled);
+		Assert.False(window.GetComponent<Renderer>().enabled);
 	}
 }
