@@ -43,7 +43,9 @@ public class DamageBase : MonoBehaviour {
 			return;
 		}
 
-		shotsInFlight = shots;
+		// One count is this loop's own, so a projectile that lands in its first step does not
+		// despawn the shot before the loop does it again.
+		shotsInFlight = shots + 1;
 		for(int i = 0; i < shots; i++)
 		{
 			// Three shots over 30 degrees go out at -15, 0 and +15.
@@ -59,7 +61,7 @@ public class DamageBase : MonoBehaviour {
 				ShowFX(startPos + dir * weapon.range, -dir, null, dir);
 			shotsInFlight--;
 		}
-		if(shotsInFlight == 0)
+		if(--shotsInFlight == 0)
 			Despawn();
 	}
 
