@@ -43,7 +43,9 @@ public class DamageBase : MonoBehaviour {
 			return;
 		}
 
-		shotsInFlight = shots;
+		// One count is this loop's own, so a projectile that lands in its first step does not
+		// despawn the shot before the loop does it again.
+		shotsInFlight = shots + 1;
 		for(int i = 0; i < shots; i++)
 		{
 			// Three shots over 30 degrees go out at -15, 0 and +15.
@@ -59,7 +61,7 @@ public class DamageBase : MonoBehaviour {
 				ShowFX(startPos + dir * weapon.range, -dir, null, dir);
 			shotsInFlight--;
 		}
-		if(shotsInFlight == 0)
+		if(--shotsInFlight == 0)
 			Despawn();
 	}
 
@@ -86,8 +88,8 @@ public class DamageBase : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// True when the ray meets a collider of hitLayers or targetLayers; a target takes the hit and
-	/// the impact FX plays either way.
+	/// True when the ray meets a collider of hitLayers or targetLayers; a target takes the hit, so
+	/// does a Targetable (a window), and the impact FX plays either way.
 	/// </summary>
 	bool Shot(Vector3 from, Vector3 dir, float distance)
 	{
@@ -97,6 +99,9 @@ public class DamageBase : MonoBehaviour {
 
 		if(((1 << hit.collider.gameObject.layer) & weapon.targetLayers) != 0)
 			Hit(hit.collider);
+		Targetable targetable = hit.collider.GetComponent<Targetable>();
+		if(targetable != null)
+			targetable.OnHit(new HitEffectList(), new Target { transform = hit.transform });
 		ShowFX(hit.point, -dir, hit.collider, dir);
 		return true;
 	}
