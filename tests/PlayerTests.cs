@@ -267,21 +267,19 @@ public class PlayerTests : EngineTest
 	[Fact]
 	public void BatteryOfTheGunsTypeReloadsAfterTheReloadTimeAnotherDoesNothingAndCancelStopsIt()
 	{
+		// Two stun batteries and laser ones from the first level's cabinet, used from the inventory's slots
+		// as its double-click uses them.
+		UnityEngine.Random.InitState(1);
 		Level();
+		WorldTests.Loot(boot, "Cabinet", "Stun battery", "Stun battery", "Laser battery");
 		Weapon("Weapon/Stun Pistol", 5f);
-		// Slots holding batteries, as the inventory's double-click uses them.
-		ItemCtrl Slot(string path, int count)
-		{
-			var container = new ItemContainer();
-			container.Init(path, count);
-			ItemCtrl slot = Add<ItemCtrl>(path);
-			slot.AddItem(container);
-			return slot;
-		}
-		ItemCtrl stun = Slot("Ammo/Stun Battery", 2), laser = Slot("Ammo/Laser Battery", 1);
+		boot.UI.ShowInventory();
+		ItemCtrl Slot(string title) { return boot.UI.invCtrl.GetComponentsInChildren<InventoryItemCtrl>().First(s => s.title == title); }
+		ItemCtrl stun = Slot("Stun battery"), laser = Slot("Laser battery");
+		int lasers = laser.itemInfo.count;
 		laser.UseItem();
 		Engine.Run(1.5f, Frame);
-		Assert.Equal((5, 1), (player.BB_Ammo, laser.itemInfo.count));
+		Assert.Equal((5, lasers), (player.BB_Ammo, laser.itemInfo.count));
 
 		stun.UseItem();
 		Assert.True(status.currentWeapon.isReloading);
