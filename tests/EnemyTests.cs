@@ -72,12 +72,12 @@ public class EnemyTests : EngineTest
 	[Fact]
 	public void HitsHurtTheEnemyMeleeFromBehindDoublesAndAtZeroItBurnsDropsItsItemsAndIsNotSaved()
 	{
-		BootScene boot = WorldTests.Level();
-		GameObject go = WorldTests.Place(WorldTests.Spitter, new Vector3(-6, 0, -4.5f));
+		// Norvik's spitter, the player just south of it.
+		BootScene boot = TravelTests.AtStation(0, 2);
+		GameObject go = Object.FindObjectOfType<SpitterWalker_Normal_AI>().gameObject;
 		var fsm = go.GetComponent<AIBehaviors>();
 		var status = go.GetComponent<Unit_Status>();
-		status.AddItem(new DropItem(DropItem.DropType.Material, 1, 1, 100, "Key/Tube security pass")
-			{ prefab = (GameObject)Resources.Load("Prefabs/Pickups/Tube security pass") });
+		boot.Player.transform.position = go.transform.position - new Vector3(0, 0, 1.5f);
 		Engine.Step(WorldTests.Frame);
 		var knife = WorldTests.Gun(boot, Velvelin.Weapon.DamageType.Melee, new Damage { damageMinValue = 10, damageMaxValue = 10 });
 		knife.handType = Velvelin.Weapon.HandType.Melee_OneHand;
@@ -93,17 +93,18 @@ public class EnemyTests : EngineTest
 		WorldTests.FireAt(boot, WorldTests.Gun(boot, Velvelin.Weapon.DamageType.Instant, new Damage { damageMinValue = 70, damageMaxValue = 70 }), go.transform);
 		Engine.Step(WorldTests.Frame);
 		Assert.False(status.isAlive || go.GetComponent<Collider>().enabled || go.GetComponent<AIPathSimple>().enabled);
-		Transform pass = go.transform.parent.Find("Tube security pass");
-		Assert.Equal(go.transform.position, pass.position);
-		Assert.Equal("Tube security", pass.GetComponentInChildren<Container>().itemContainer[0].item.itemName);
+		// It drops its conductive gel.
+		Transform drop = go.transform.parent.Find("Dropped item");
+		Assert.Equal(go.transform.position, drop.position);
+		Assert.Equal(("Conductive gel", 2), (drop.GetComponentInChildren<Container>().itemContainer[0].item.itemName, drop.GetComponentInChildren<Container>().itemContainer[0].count));
 		Engine.Run(3.4f, WorldTests.Frame);
 		Assert.All(go.GetComponentsInChildren<tk2dSprite>(), s => Assert.True(s.renderer.material.GetFloat("_Cutoff") >= 1f));
 		Assert.Single(PoolManager.Pools["Fx"].prefabPools.Single(p => p.prefab.name == "FX_Particle_BurnAsh").spawned);
 
 		boot.SM.SaveGame(GameManager.currentDataFile, false);
 		Assert.True(go == null);
-		string saved = System.IO.File.ReadAllText(System.IO.Path.Combine(persistent, "Data/Slot0/Maintenance.dat"));
-		Assert.Contains("Prefabs/Pickups/Tube security pass", saved);
+		string saved = System.IO.File.ReadAllText(System.IO.Path.Combine(persistent, "Data/Slot0/Terminal.dat"));
+		Assert.Contains("Prefabs/Pickups/Dropped item", saved);
 		Assert.DoesNotContain("SpitterWalker", saved);
 	}
 
@@ -111,8 +112,10 @@ public class EnemyTests : EngineTest
 	public void AttackClipEventsOfAnEnemyWithThePlayerInItsWeaponsRangeLightTheHeadAndSpitAtThePlayerWhoLosesHp()
 	{
 		Random.InitState(5);
-		BootScene boot = WorldTests.Level();
-		GameObject go = WorldTests.Place(WorldTests.Spitter, boot.Player.transform.position + new Vector3(0, 0, 2.5f));
+		// Norvik's spitter, the player 2.5 south of it.
+		BootScene boot = TravelTests.AtStation(0, 2);
+		GameObject go = Object.FindObjectOfType<SpitterWalker_Normal_AI>().gameObject;
+		boot.Player.transform.position = go.transform.position - new Vector3(0, 0, 2.5f);
 		var fsm = go.GetComponent<AIBehaviors>();
 		tk2dSprite head = go.GetComponent<SpitterWalker_Normal_AI>().head_lit;
 		GameStats stats = boot.PlayerInfo.stats;
