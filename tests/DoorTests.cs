@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using InControl;
 using UnityEngine;
 using Xunit;
 
@@ -74,15 +73,6 @@ public class DoorTests : EngineTest
 		Assert.False(detect.isTriggered);
 	}
 
-	// The Use key as the player presses it (InControl's Action1).
-	static void Use()
-	{
-		InputControl use = InputManager.ActiveDevice.GetControl(InputControlType.Action1);
-		use.SetPressed(true);
-		Engine.Step(WorldTests.Frame);
-		use.SetPressed(false);
-	}
-
 	// Norvik's slide door at this x.
 	static T NorvikDoor<T>(float x) where T : Door { return Object.FindObjectsOfType<T>().Single(d => d.transform.position.x == x); }
 
@@ -95,18 +85,18 @@ public class DoorTests : EngineTest
 		UILabel tip = boot.UI.ui_Cursor.objectInfoLabel;
 		WorldTests.Face(boot, door, 0.5f);
 		Assert.Equal("Locked, require Red pass", tip.text);
-		Use();
+		WorldTests.Use();
 		Engine.Run(2f, WorldTests.Frame);
 		Assert.False(door.isOpen);
 
 		WorldTests.UseFacing(boot, GameObject.Find("Desk").transform);
 		Assert.True(UICamera.Click(boot.UI.contCtrl.GetComponentInChildren<ContainerItemCtrl>().gameObject, 1));
-		Use();
+		WorldTests.Use();
 		ItemContainer slot = boot.PlayerInfo.playerInventory.playerInventory_Key.itemContainer[0];
 		Assert.Equal("Red", slot.item.itemName);
 		WorldTests.Face(boot, door, 0.5f);
 		Assert.Equal("Unlockable, use Red pass", tip.text);
-		Use();
+		WorldTests.Use();
 		Engine.Run(2f, WorldTests.Frame);
 		Assert.True(door.isOpen && !door.isLocked);
 		Assert.Equal(0, slot.count);
@@ -114,7 +104,7 @@ public class DoorTests : EngineTest
 
 		// A walker in the doorway keeps it from closing.
 		GameObject walker = WorldTests.Place(WorldTests.Guard, door.transform.position);
-		Use();
+		WorldTests.Use();
 		Engine.Run(1f, WorldTests.Frame);
 		Assert.True(door.isOpen);
 		walker.transform.position = new Vector3(5, 0, 5);
@@ -126,7 +116,7 @@ public class DoorTests : EngineTest
 		var other = WorldTests.Place("Interior/03_Corridoor/SlideDoor", new Vector3(0, 0, -5.5f)).GetComponent<SlideDoor>();
 		WorldTests.Face(boot, other, 0.5f);
 		Assert.Equal("Locked, require Red pass", tip.text);
-		Use();
+		WorldTests.Use();
 		Engine.Run(2f, WorldTests.Frame);
 		Assert.True(other.isLocked && !other.isOpen);
 	}
@@ -139,16 +129,16 @@ public class DoorTests : EngineTest
 		Door broken = NorvikDoor<SlideDoor_Broken>(12f);
 		WorldTests.Face(boot, broken, 0.5f);
 		Assert.Equal("Non-functional, can't open by key pass", boot.UI.ui_Cursor.objectInfoLabel.text);
-		Use();
+		WorldTests.Use();
 		Engine.Run(2f, WorldTests.Frame);
 		Assert.False(broken.isOpen);
 
 		SlideDoor door = NorvikDoor<SlideDoor>(6f);
 		WorldTests.Face(boot, door, 0.5f);
-		Use();
+		WorldTests.Use();
 		Engine.Run(2f, WorldTests.Frame);
 		Assert.True(door.isOpen);
-		Use();
+		WorldTests.Use();
 		Engine.Run(2f, WorldTests.Frame);
 		var gun = WorldTests.Gun(boot, Velvelin.Weapon.DamageType.Instant, new Damage { damageMinValue = 60, damageMaxValue = 60 });
 		WorldTests.FireAt(boot, gun, door.transform);

@@ -27,15 +27,20 @@ public class WorldTests : EngineTest
 		Engine.Run(1f, Frame);
 	}
 
-	// The player faces a level object and presses Use (InControl's Action1): the stage graph acts on
-	// what the cursor names.
-	internal static void UseFacing(BootScene boot, Component target)
+	// The Use key as the player presses it (InControl's Action1), for a frame.
+	internal static void Use()
 	{
-		Face(boot, target, 0.8f);
 		InputManager.ActiveDevice.Action1.SetPressed(true);
 		Engine.Step(Frame);
 		InputManager.ActiveDevice.Action1.SetPressed(false);
 		Engine.Step(Frame);
+	}
+
+	// The player faces a level object and presses Use: the stage graph acts on what the cursor names.
+	internal static void UseFacing(BootScene boot, Component target)
+	{
+		Face(boot, target, 0.8f);
+		Use();
 	}
 
 	// The player opens a level container with Use, takes into the inventory with right clicks the
@@ -48,10 +53,7 @@ public class WorldTests : EngineTest
 		foreach (string title in titles)
 			UICamera.Click(boot.UI.contCtrl.GetComponentsInChildren<ContainerItemCtrl>().First(s => s.title == title).gameObject, 1);
 		while (titles.Length == 0 && (first = boot.UI.contCtrl.GetComponentInChildren<ContainerItemCtrl>()).count > 0) UICamera.Click(first.gameObject, 1);
-		InputManager.ActiveDevice.Action1.SetPressed(true);
-		Engine.Step(Frame);
-		InputManager.ActiveDevice.Action1.SetPressed(false);
-		Engine.Step(Frame);
+		Use();
 	}
 
 	internal const string Spitter = "Unit/Enemy/SpitterWalker/SpitterWalker_Normal", Guard = "Unit/Enemy/BitingWalker_TubeSecurity/BitingWalker_TubeSecurity";
