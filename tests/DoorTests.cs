@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using InControl;
 using UnityEngine;
 using Xunit;
 
@@ -88,6 +89,11 @@ public class DoorTests : EngineTest
 		WorldTests.Use();
 		Engine.Run(2f, WorldTests.Frame);
 		Assert.False(door.isOpen);
+		// The stick pushes him into the shut door: he stays outside the cold room.
+		Transform player = boot.Player.transform;
+		void WalkUp() { InputManager.ActiveDevice.LeftStickY.SetValue(1f); Engine.Run(1.5f, WorldTests.Frame); InputManager.ActiveDevice.LeftStickY.SetValue(0f); }
+		WalkUp();
+		Assert.Equal(12.8f, player.position.z, 3);
 
 		WorldTests.UseFacing(boot, GameObject.Find("Desk").transform);
 		Assert.True(UICamera.Click(boot.UI.contCtrl.GetComponentInChildren<ContainerItemCtrl>().gameObject, 1));
@@ -101,8 +107,11 @@ public class DoorTests : EngineTest
 		Assert.True(door.isOpen && !door.isLocked);
 		Assert.Equal(0, slot.count);
 		Assert.Equal(1f, door.door1.transform.localPosition.y, 3);
+		WalkUp();
+		Assert.True(player.position.z > 14.5f);
 
 		// A walker in the doorway keeps it from closing.
+		WorldTests.Face(boot, door, 0.5f);
 		GameObject walker = WorldTests.Place(WorldTests.Guard, door.transform.position);
 		WorldTests.Use();
 		Engine.Run(1f, WorldTests.Frame);

@@ -1,8 +1,10 @@
 // Stand-in for the A* Pathfinding Project's AstarPath, AstarData, NNInfo, NNConstraint and PathLog (A* is not available here):
-// the loaded graph is a set of walkable rectangles on the ground plane (x, z), and GetNearest clamps a point onto it.
+// the loaded graph is a set of walkable rectangles on the ground plane (x, z), less the enabled NavmeshCuts' footprints, and
+// GetNearest clamps a point onto it.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Text;
 using Pathfinding;
 using UnityEngine;
@@ -61,18 +63,35 @@ namespace Pathfinding
 
 		static float Parse(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
+		// The nearest walkable point that no enabled cut covers (a cut's edge is walkable). It lies where p's x or z, or the x
+		// or z of an area's or a cut's edge, meet, so only those points are tried.
 		internal Vector3 ClosestPoint(Vector3 p)
 		{
 			if (walkable.Count == 0) return p;
+			List<Rect> cuts = new List<Rect>();
+			NavmeshCut.enabledCuts.RemoveAll(cut => cut == null);
+			foreach (NavmeshCut cut in NavmeshCut.enabledCuts)
+				if (cut.GetFootprint(out Rect footprint)) cuts.Add(footprint);
+			List<float> xs = new List<float> { p.x }, zs = new List<float> { p.z };
+			foreach (Rect r in walkable.Concat(cuts)) { xs.Add(r.xMin); xs.Add(r.xMax); zs.Add(r.yMin); zs.Add(r.yMax); }
 			Vector3 best = p;
 			float bestDist = float.MaxValue;
-			foreach (Rect r in walkable)
-			{
-				float x = Mathf.Clamp(p.x, r.xMin, r.xMax), z = Mathf.Clamp(p.z, r.yMin, r.yMax);
-				float d = (x - p.x) * (x - p.x) + (z - p.z) * (z - p.z);
-				if (d < bestDist) { bestDist = d; best = new Vector3(x, p.y, z); }
-			}
+			foreach (float x in xs)
+				foreach (float z in zs)
+				{
+					float d = (x - p.x) * (x - p.x) + (z - p.z) * (z - p.z);
+					if (d < bestDist && Holds(walkable, x, z, true) && !Holds(cuts, x, z, false)) { bestDist = d; best = new Vector3(x, p.y, z); }
+				}
 			return best;
+		}
+
+		// True when one of the rects holds (x, z), also on its edge where edges is set.
+		static bool Holds(List<Rect> rects, float x, float z, bool edges)
+		{
+			foreach (Rect r in rects)
+				if (edges ? x >= r.xMin && x <= r.xMax && z >= r.yMin && z <= r.yMax : x > r.xMin && x < r.xMax && z > r.yMin && z < r.yMax)
+					return true;
+			return false;
 		}
 	}
 }
