@@ -70,6 +70,18 @@ public class EnemyTests : EngineTest
 	}
 
 	[Fact]
+	public void NorviksSpitterLoadedFromTheSlotsSaveStillSeesThePlayer()
+	{
+		Random.InitState(5);
+		// Norvik, the first level, Norvik again: now its spitter and its current state come from the slot's save.
+		BootScene boot = TravelTests.ToHub(TravelTests.ToHub(TravelTests.AtStation(0, 2), 0), 2);
+		var fsm = Object.FindObjectOfType<SpitterWalker_Normal_AI>().GetComponent<AIBehaviors>();
+		boot.Player.transform.position = fsm.transform.position + new Vector3(-5.5f, 0, 0);
+		Engine.Run(0.5f, WorldTests.Frame);
+		Assert.Equal("Followonattacked", fsm.currentState.name);
+	}
+
+	[Fact]
 	public void HitsHurtTheEnemyMeleeFromBehindDoublesAndAtZeroItBurnsDropsItsItemsAndIsNotSaved()
 	{
 		// Norvik's spitter, the player just south of it.

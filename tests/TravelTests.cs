@@ -85,7 +85,9 @@ public class TravelTests : EngineTest
 	[Fact]
 	public void MetroComesOpensLeavesOnlyWithoutPassengersAndArrivalLoadsTheHubAtEntry100()
 	{
-		BootScene boot = AtStation(1);
+		// From Norvik (its spitter's wander seeded) to the first level.
+		Random.InitState(5);
+		BootScene boot = AtStation(0, 2);
 		Metro metro = Find<Metro>("Metro");
 		EventHandler_Metro control = metro.eventHandler;
 		// Until the car has come, the doors are locked and the control can't be used.
@@ -119,7 +121,7 @@ public class TravelTests : EngineTest
 		Engine.Step(Frame);
 		Assert.Same(metro.transform, boot.Player.transform.parent);
 		Tube tube = Find<Tube>("Tube");
-		tube.hubBase = Hub(boot, 2);
+		tube.hubBase = Hub(boot, 0);
 		tube.Depart();
 		Engine.Step(Frame);
 		Assert.Contains("Unauthorized passenger detected", boot.UI.playerChat.chatLables.Select(l => l.text));
@@ -135,11 +137,12 @@ public class TravelTests : EngineTest
 		Assert.False(metro.navObsBase.activeSelf);
 		Assert.Contains("Env_Subway_Depart", MasterAudio.playedSounds);
 		Engine.Run(12f, Frame);
-		Assert.Equal("Terminal", Application.loadedLevelName);
+		// Back at the first level, beside its platform.
+		Assert.Equal("Maintenance", Application.loadedLevelName);
 		Assert.Equal(100, GameManager.entryID);
-		Assert.Equal("Norvik", GameManager.currentLevelName);
-		Assert.Same(Hub(boot, 2), boot.LM.currentHub);
-		Assert.Equal(2, boot.LM.currentHubIndex);
+		Assert.Equal(Hub(boot, 0).hubName, GameManager.currentLevelName);
+		Assert.Same(Hub(boot, 0), boot.LM.currentHub);
+		Assert.Equal(0, boot.LM.currentHubIndex);
 		Assert.Equal(new Vector3(2f, 0f, 9f), boot.Player.transform.position);
 		Assert.Equal("Managers", boot.Player.transform.parent.name);
 		Assert.False(boot.PlayerInfo.playerStatus.isPaused || boot.PlayerInfo.playerStatus.isLoading);

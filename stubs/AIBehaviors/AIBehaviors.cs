@@ -30,9 +30,10 @@ namespace AIBehavior
 		// Without a states list, the BaseState components under this object are the states.
 		BaseState[] AllStates { get { return states != null && states.Length > 0 ? states : GetComponentsInChildren<BaseState>(true); } }
 
+		// A current state restored from a save is initialised again, as a new one is.
 		void Start()
 		{
-			if (m_CurrentState != null) return;
+			if (m_CurrentState != null) { m_CurrentState.InitState(this); return; }
 			BaseState[] all = AllStates;
 			BaseState first = initialState != null ? initialState : all.Length > 0 ? all[0] : null;
 			if (first != null) ChangeActiveState(first);
