@@ -89,9 +89,10 @@ public class DoorTests : EngineTest
 		WorldTests.Use();
 		Engine.Run(2f, WorldTests.Frame);
 		Assert.False(door.isOpen);
-		// The stick pushes him into the shut door: he stays outside the cold room.
+		// The stick pushes him into the shut door just beside its left side: he stays outside the cold room.
 		Transform player = boot.Player.transform;
 		void WalkUp() { InputManager.ActiveDevice.LeftStickY.SetValue(1f); Engine.Run(1.5f, WorldTests.Frame); InputManager.ActiveDevice.LeftStickY.SetValue(0f); }
+		player.position = new Vector3(-5.03f, 0f, 12.5f);
 		WalkUp();
 		Assert.Equal(12.8f, player.position.z, 3);
 
