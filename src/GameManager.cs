@@ -290,7 +290,19 @@ public class GameManager : MonoBehaviour {
 		string path = "/Data/Default/";
 		string fullPath = Application.streamingAssetsPath + path;
 		
-		if (Directory.Exists(fullPath))
+		// Android streaming assets are inside the package, where System.IO cannot see them.
+		if (Application.platform == RuntimePlatform.Android)
+		{
+			WWW wwwLoader = new WWW(fullPath + "Header.dat");
+			while (!wwwLoader.isDone)
+			{	
+			}
+			if (string.IsNullOrEmpty (wwwLoader.error))
+			{
+				return true;
+			}
+		}
+		else if (Directory.Exists(fullPath))
 		{
 			return true;
 		}
