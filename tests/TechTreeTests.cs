@@ -8,7 +8,7 @@ using Xunit;
 public class TechTreeTests : EngineTest
 {
 	[Fact]
-	public void ResourceIsTakenOnlyWhileInStockGivenAndReplenishedOverTime()
+	public void ResourceIsTakenOnlyWhileInStockGivenAndReplenishedOverTimeUpToItsCapacity()
 	{
 		var ore = ScriptableObject.CreateInstance<Resource>();
 		ore.autoReplenishRate = 2f;
@@ -25,6 +25,15 @@ public class TechTreeTests : EngineTest
 		ore.autoReplenish = true;
 		stock.Update();
 		Assert.Equal(1f, stock.qty, 4);
+
+		ore.hasMaximumCapacity = true;
+		ore.maximumCapacity = 1.5f;
+		stock.Update();
+		stock.Update();
+		Assert.Equal(1.5f, stock.qty, 4);
+		stock.Give(1f);
+		stock.Update();
+		Assert.Equal(2.5f, stock.qty, 4);
 	}
 
 	static Blueprint Print(string id, bool factory = false)

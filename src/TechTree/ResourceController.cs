@@ -31,13 +31,16 @@ namespace TechTree
             this.qty += qty;
         }
         /// <summary>
-        /// Call once per frame; e.g. rate 2 over 0.5 s adds 1.
+        /// Call once per frame; e.g. rate 2 over 0.5 s adds 1. Replenishing stops at
+        /// maximumCapacity when the resource has one.
         /// </summary>
         public void Update()
         {
-            if(resource.autoReplenish)
+            if(resource.autoReplenish && (!resource.hasMaximumCapacity || this.qty < resource.maximumCapacity))
             {
                 this.qty += resource.autoReplenishRate * Time.deltaTime;
+                if(resource.hasMaximumCapacity)
+                    this.qty = Mathf.Min(this.qty, resource.maximumCapacity);
             }
         }
 	}
