@@ -38,13 +38,13 @@ public class PointLight2D : Light2DX {
             flag_distance = true;
             return;
         }
-        // Halves the stored field itself, so on Android the value halves on every call until the
-        // 32 floor applies.
+        // A copy of the field, so on Android each call halves the set resolution once.
+        int resolution = this.resolution;
         if (Application.platform == RuntimePlatform.Android) resolution = resolution / 2;
         flag_distance = false;
         if (!isStatic && fakeBloom < 1)
         {
-            // The 32 floor also keeps Android halving from reaching zero.
+            // The 32 floor also applies to the halved Android resolution.
             resolution = Mathf.Max(32, resolution);
             if (!texture_final || texture_final.height != resolution)
             {
