@@ -154,9 +154,6 @@ public class LightSystem2D : MonoBehaviour {
         }
     }
 
-    /// <summary>
-    /// texture_perception is not released here.
-    /// </summary>
     void Clear()
     {
 		if(texture_mask)
@@ -172,6 +169,13 @@ public class LightSystem2D : MonoBehaviour {
                     RenderTexture.active = null;
 			texture_shadow.Release();
 			DestroyImmediate(texture_shadow, false);
+		}
+		if (texture_perception)
+		{
+			if (texture_perception == RenderTexture.active)
+				RenderTexture.active = null;
+			texture_perception.Release();
+			DestroyImmediate(texture_perception, false);
 		}
 		DestroyImmediate(blur_material);
     }

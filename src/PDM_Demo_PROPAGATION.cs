@@ -276,8 +276,8 @@ public class PDM_Demo_PROPAGATION : MonoBehaviour {
 			HERO_CAM = HERO.GetComponent("ThirdPersonCameraPDM") as ThirdPersonCameraPDM;
 			
 			Phoenix_Spline = Phoenix.GetComponent("SplinerP") as SplinerP;
-       			 // Starts as the placer under Phoenix. A later spawn may retarget it to a placer
-       			 // inside the spawned clone.
+       			 // Starts as the placer under Phoenix, as each spawn does again before it may
+       			 // retarget it to a placer inside the spawned clone.
        			 SplineParticlePlacer = Phoenix.GetComponentInChildren(typeof(PlaceParticleOnSpline)) as PlaceParticleOnSpline;
 			
 			Camera_init_transform_position = Camera.main.transform.position;
@@ -619,6 +619,8 @@ private bool Settings_mounted = true;
 					//SKinned mesh			
 	     		   SKINNED = SPHERE.GetComponentInChildren(typeof(SKinnedGAmeobjEmit)) as SKinnedGAmeobjEmit;
 
+					Phoenix_Spline = Phoenix.GetComponent("SplinerP") as SplinerP;
+					SplineParticlePlacer = Phoenix.GetComponentInChildren(typeof(PlaceParticleOnSpline)) as PlaceParticleOnSpline;
 				   //Add spline to arrow particles!
 					ProceduralNoisePDM ARROW_SPAWNED_Flight = SPHERE.GetComponentInChildren(typeof(ProceduralNoisePDM)) as ProceduralNoisePDM;
 							  if(ARROW_SPAWNED_Flight != null)
@@ -796,6 +798,8 @@ private bool Settings_mounted = true;
 						//SKinned mesh			
 	         			SKINNED = SPHERE.GetComponentInChildren(typeof(SKinnedGAmeobjEmit)) as SKinnedGAmeobjEmit;
 					   
+					Phoenix_Spline = Phoenix.GetComponent("SplinerP") as SplinerP;
+					SplineParticlePlacer = Phoenix.GetComponentInChildren(typeof(PlaceParticleOnSpline)) as PlaceParticleOnSpline;
 					   //Add spline to arrow particles!
 					ProceduralNoisePDM ARROW_SPAWNED_Flight = SPHERE.GetComponentInChildren(typeof(ProceduralNoisePDM)) as ProceduralNoisePDM;
 							  if(ARROW_SPAWNED_Flight != null)
@@ -952,6 +956,8 @@ private bool Settings_mounted = true;
 					//SKinned mesh			
 	         		SKINNED = SPHERE.GetComponentInChildren(typeof(SKinnedGAmeobjEmit)) as SKinnedGAmeobjEmit;
 
+					Phoenix_Spline = Phoenix.GetComponent("SplinerP") as SplinerP;
+					SplineParticlePlacer = Phoenix.GetComponentInChildren(typeof(PlaceParticleOnSpline)) as PlaceParticleOnSpline;
 				   //Add spline to arrow particles!
 					ProceduralNoisePDM ARROW_SPAWNED_Flight = SPHERE.GetComponentInChildren(typeof(ProceduralNoisePDM)) as ProceduralNoisePDM;
 							  if(ARROW_SPAWNED_Flight != null)

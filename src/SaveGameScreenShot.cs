@@ -13,6 +13,7 @@ public static class SaveGameScreenShot
         cam.gameObject.SetActive(false);
 
         RenderTexture.active = cam.targetTexture;
+        Object.Destroy(texture);
         texture = new Texture2D(386, 526, TextureFormat.RGB24, false);
 
         // Reads a 386x526 area centred on the screen; the active render texture must be at least

@@ -35,6 +35,7 @@ public class TitleUIManager : MonoBehaviour
 
     public UIWidget playDelete;
     public UITexture slotImage;
+    private Texture2D slotShot;
 
     public UISprite[] slots;
 
@@ -178,7 +179,11 @@ public class TitleUIManager : MonoBehaviour
         WWW www = new WWW("file:///" + path + "/SaveShot.png");
         yield return www;
 
-        slotImage.mainTexture = www.texture;
+        // Each load makes a new texture, so the one shown before is destroyed.
+        Destroy(slotShot);
+        slotShot = www.texture;
+        slotImage.mainTexture = slotShot;
+        www.Dispose();
     }
 
     public void CloseReleaseNote()
