@@ -231,7 +231,7 @@ public class PlayerTests : EngineTest
 	{
 		Level();
 		Aim(0.5f, 1f);
-		Weapon("Weapon/Pipe", 100f);
+		ItemCtrl pipe = Weapon("Weapon/Pipe", 100f);
 		PoolManager.Pools["Fx"].CreatePrefabPool(new PrefabPool(Engine.MakePrefab(new GameObject("CriticalHit_FX")).transform));
 		SpitterWalker_Normal_AI spitter = Spitter(player.transform.position + new Vector3(0f, 0f, 0.8f));
 		AIBehaviors fsm = spitter.GetComponent<AIBehaviors>();
@@ -260,8 +260,10 @@ public class PlayerTests : EngineTest
 		Engine.Run(0.3f, Frame);
 		Assert.Equal(70f, fsm.health);
 		Engine.Run(0.6f, Frame);
+		// Too tired to swing: nothing is left locked.
 		stats.stamina = 10f;
 		Assert.False(Swing());
+		Assert.False(status.isAttack || pipe.isLock);
 	}
 
 	[Fact]
