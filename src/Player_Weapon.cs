@@ -251,12 +251,11 @@ public class Player_Weapon
             // The battery's type must match the weapon's battery type.
             if (playerStatus.currentWeapon.batteryType == tempBattery.batteryType && this.playerMovement.BB_Ammo < playerStatus.currentWeapon.energyMax)
             {
-                playerMovement.FC.enabled = false;
-                batteryControl.Lock();
-
                 // isReloading prevents a second reload coroutine while one runs.
                 if (batteryControl.itemInfo.count > 0 && !playerStatus.currentWeapon.isReloading)
                 {
+                    playerMovement.FC.enabled = false;
+                    batteryControl.Lock();
                     StageManager.UI_control.playerChat.AddChat("Reloading", Color.white);
 
                     reload = this.OnReload(batteryControl);

@@ -298,6 +298,17 @@ public class PlayerTests : EngineTest
 		player.player_Weapon.Cancel_Reload();
 		Engine.Run(1f, Frame);
 		Assert.Equal((25, 1, false), (player.BB_Ammo, stun.itemInfo.count, stun.isLock));
+
+		// Five more picked up fill a second stack; used while the first reloads, it is left usable.
+		boot.UI.MoveToInventory("Ammo/Stun Battery", 5);
+		boot.UI.ShowInventory();
+		ItemCtrl more = boot.UI.invCtrl.GetComponentsInChildren<InventoryItemCtrl>().Last(s => s.title == "Stun battery");
+		Assert.NotSame(stun, more);
+		stun.UseItem();
+		Engine.Run(0.5f, Frame);
+		more.UseItem();
+		Engine.Run(1f, Frame);
+		Assert.Equal((30, false, false), (player.BB_Ammo, stun.isLock, more.isLock));
 	}
 
 	[Fact]
