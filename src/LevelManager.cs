@@ -151,14 +151,15 @@ public class LevelManager : MonoBehaviour
 		Transform[] tt = transform.GetComponentsInChildren<Transform>();
 
 		// DestroyImmediate is used because this runs in edit mode, where Destroy is not allowed.
-		for(int i = 1 ; i < tt.Length; i++)
+		// Children go before their parents, whose destruction would take them along.
+		for(int i = tt.Length - 1 ; i > 0; i--)
 		{
 			DestroyImmediate(tt[i].gameObject); 
 		}
 
 		tt = hubUIParent.GetComponentsInChildren<Transform>();
 
-		for(int i = 1 ; i < tt.Length; i++)
+		for(int i = tt.Length - 1 ; i > 0; i--)
 		{
 			DestroyImmediate(tt[i].gameObject); 
 		}

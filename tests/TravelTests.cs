@@ -82,6 +82,19 @@ public class TravelTests : EngineTest
 		Assert.False(map.gameObject.activeSelf);
 	}
 
+	// The map's hubs and their buttons, links and indicators nested under them, all removed for new ones.
+	[Fact]
+	public void RegeneratingTheHubsRemovesEveryHubAndItsNestedButtons()
+	{
+		BootScene boot = BootTests.StartSlot(0);
+		Assert.NotEmpty(boot.LM.hubUIParent.Find("Link 00-02/Spline").GetComponentsInChildren<CurvySplineSegment>(true));
+		boot.UI.Show_LevelMap();
+		boot.LM.GenerateNewHubs();
+		Assert.Equal(new[] { boot.LM.transform }, boot.LM.GetComponentsInChildren<Transform>(true));
+		Assert.Equal(new[] { boot.LM.hubUIParent }, boot.LM.hubUIParent.GetComponentsInChildren<Transform>(true));
+		Assert.Empty(boot.LM.hubObjects);
+	}
+
 	[Fact]
 	public void MetroComesOpensLeavesOnlyWithoutPassengersAndArrivalLoadsTheHubAtEntry100()
 	{

@@ -11,7 +11,7 @@ namespace UnityEngine
 		internal GameObject owner;
 		internal bool awoken;
 
-		public GameObject gameObject { get { return owner; } }
+		public GameObject gameObject { get { if (destroyed) throw new MissingReferenceException("The object of type " + GetType().Name + " has been destroyed but you are still trying to access it."); return owner; } }
 		public Transform transform { get { return owner.transform; } }
 		public override string name { get { return owner.name; } set { owner.name = value; } }
 		public string tag { get { return owner.tag; } set { owner.tag = value; } }

@@ -258,7 +258,7 @@ namespace UnityEngine
 			if (c is MonoBehaviour m) m.StopAllCoroutines();
 			if (c.awoken) CallOne(c, "OnDestroy");
 			c.destroyed = true;
-			c.gameObject.components.Remove(c);
+			c.owner.components.Remove(c);
 		}
 
 		static void LoadLevelNow()

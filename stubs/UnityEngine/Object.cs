@@ -74,4 +74,10 @@ namespace UnityEngine
 		}
 		public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 	}
+
+	// Thrown, as in Unity, when a destroyed component is still used.
+	public class MissingReferenceException : Exception
+	{
+		public MissingReferenceException(string message) : base(message) { }
+	}
 }
