@@ -16,8 +16,8 @@ public class TemperatureControl : MonoBehaviour {
 
 		GameObject navigationManager = GameObject.Find ("NavigationManager");
 
-		// Without a NavigationManager sceneInformation stays unset and the trigger handlers have
-		// no scene to change.
+		// Without a NavigationManager sceneInformation stays unset and the trigger handlers do
+		// nothing.
 		if (navigationManager != null) {
 			sceneInformation = navigationManager.GetComponent<SceneInformation> ();
 			originalSceneTemperature = sceneInformation.temperature;
@@ -25,12 +25,12 @@ public class TemperatureControl : MonoBehaviour {
 	}
 
 	void OnTriggerEnter (Collider other) {
-		if (other.gameObject.layer == LayerMask.NameToLayer ("Player"))
+		if (sceneInformation != null && other.gameObject.layer == LayerMask.NameToLayer ("Player"))
 			sceneInformation.temperature = temperatureTarget;
 	}
 	
 	void OnTriggerExit (Collider other) {
-		if (other.gameObject.layer == LayerMask.NameToLayer ("Player"))
+		if (sceneInformation != null && other.gameObject.layer == LayerMask.NameToLayer ("Player"))
 			sceneInformation.temperature = originalSceneTemperature;
 	}
 }

@@ -126,6 +126,7 @@ public class TouchCameraControl : MonoBehaviour {
     void OnDisable()
     {
         StopCoroutine("CalculateAverage");
+        UnsubscribeEvent();
     }
     void OnDestroy()
     {
