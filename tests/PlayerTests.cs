@@ -231,7 +231,7 @@ public class PlayerTests : EngineTest
 	{
 		Level();
 		Aim(0.5f, 1f);
-		Weapon("Weapon/Pipe", 100f);
+		ItemCtrl pipe = Weapon("Weapon/Pipe", 100f);
 		PoolManager.Pools["Fx"].CreatePrefabPool(new PrefabPool(Engine.MakePrefab(new GameObject("CriticalHit_FX")).transform));
 		SpitterWalker_Normal_AI spitter = Spitter(player.transform.position + new Vector3(0f, 0f, 0.8f));
 		AIBehaviors fsm = spitter.GetComponent<AIBehaviors>();
@@ -260,8 +260,10 @@ public class PlayerTests : EngineTest
 		Engine.Run(0.3f, Frame);
 		Assert.Equal(70f, fsm.health);
 		Engine.Run(0.6f, Frame);
+		// Too tired to swing: nothing is left locked.
 		stats.stamina = 10f;
 		Assert.False(Swing());
+		Assert.False(status.isAttack || pipe.isLock);
 	}
 
 	[Fact]
@@ -296,6 +298,17 @@ public class PlayerTests : EngineTest
 		player.player_Weapon.Cancel_Reload();
 		Engine.Run(1f, Frame);
 		Assert.Equal((25, 1, false), (player.BB_Ammo, stun.itemInfo.count, stun.isLock));
+
+		// Five more picked up fill a second stack; used while the first reloads, it is left usable.
+		boot.UI.MoveToInventory("Ammo/Stun Battery", 5);
+		boot.UI.ShowInventory();
+		ItemCtrl more = boot.UI.invCtrl.GetComponentsInChildren<InventoryItemCtrl>().Last(s => s.title == "Stun battery");
+		Assert.NotSame(stun, more);
+		stun.UseItem();
+		Engine.Run(0.5f, Frame);
+		more.UseItem();
+		Engine.Run(1f, Frame);
+		Assert.Equal((30, false, false), (player.BB_Ammo, stun.isLock, more.isLock));
 	}
 
 	[Fact]
