@@ -662,10 +662,12 @@ public class UI_Control : MonoBehaviour
 		
 		dropItem.AddItem(itemContainer);	//give icon a new data
 		// The inventory is shown briefly so UpdateItem can place the item, then hidden again in
-		// the same frame.
+		// the same frame unless it was open already.
+		bool isOpen = invCtrl.gameObject.activeSelf;
 		invCtrl.Show();						//show item inventory ui
 		invCtrl.UpdateItem(dropItem);		//put item in doll
-		invCtrl.Hide();						//remove item inventory ui from screen
+		if(!isOpen)
+			invCtrl.Hide();					//remove item inventory ui from screen
 	}
 	
 	///<summary>

@@ -57,6 +57,8 @@ public class InventoryTests : EngineTest
 	{
 		BootScene boot = Game(out InvCtrl inv);
 		boot.UI.MoveToInventory("Food/Canned Food", 4);
+		// The open window stays open, on the page the item went to.
+		Assert.True(inv.gameObject.activeSelf);
 		Assert.Equal((5, 1), (Slot(inv, 2, 0).count, Slot(inv, 2, 1).count));
 		Assert.Equal(new[] { 5, 1, 0 }, boot.PlayerInfo.playerInventory.playerInventory_Food.itemContainer.Take(3).Select(c => c.count));
 		Assert.Equal("Food", Text(inv, "TabStrip/TabNameBg/TabName"));
@@ -84,7 +86,7 @@ public class InventoryTests : EngineTest
 		Assert.Equal(0, Slot(inv, 2, 0).count);
 		Assert.Equal(0, boot.PlayerInfo.playerInventory.playerInventory_Food.itemContainer[0].count);
 
-		// A pick-up closes the window; 4 more on the 2 there: the slot holds 5 at most, 1 stays behind.
+		// 4 more on the 2 there: the slot holds 5 at most, 1 stays behind.
 		boot.UI.MoveToInventory("Food/Canned Food", 4);
 		boot.UI.ShowInventory();
 		UICamera.Drag(Slot(inv, 2, 0).gameObject, null, quick);
