@@ -144,6 +144,11 @@ public class DragItemCtrl : MonoBehaviour
     void CheckDrag()
     {
         if (!Input.GetMouseButton(0))
-            itemCtrl.OnDragCancel();
+        {
+            if (itemCtrl == null)
+                Hide();
+            else
+                itemCtrl.OnDragCancel();
+        }
     }
 }

@@ -108,6 +108,11 @@ public class InventoryTests : EngineTest
 		Assert.Equal(0, weapon.GetComponent<ItemCtrl>().count);
 		Assert.Equal(("Canned food", 1), (Slot(inv, 2, 0).title, Slot(inv, 2, 0).count));
 		Assert.False(DragItemCtrl.isDrag);
+
+		// The cursor shown with an icon and a count alone hides when the left button is up.
+		DragItemCtrl.Show("Canned_food", 2, Item.Category.Food, Vector2.zero);
+		Engine.Step(Frame);
+		Assert.False(GameObject.Find("Drag").GetComponent<UISprite>().enabled);
 	}
 
 	[Fact]
