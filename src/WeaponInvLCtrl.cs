@@ -204,13 +204,14 @@ public class WeaponInvLCtrl : MonoBehaviour {
 
 
     private void LockMove() {
+        StopCoroutine("DelayMove");
         StartCoroutine("DelayMove");
     }
 
 
     /// <summary>
-    /// Slots are locked before the wait and unlocked after it; the string form of StartCoroutine is
-    /// used, so overlapping calls each run their own timer.
+    /// Slots are locked before the wait and unlocked after it; LockMove restarts it by name, so the
+    /// slots unlock 0.2 s after the last wheel input.
     /// </summary>
     IEnumerator DelayMove() {
         foreach( ItemCtrl item in itemList ) {

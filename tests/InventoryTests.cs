@@ -185,10 +185,10 @@ public class InventoryTests : EngineTest
 		Assert.Equal("Labcoat", boot.Player.player_Wear.wearName);
 	}
 
-	static void Wheel(float turn)
+	static void Wheel(float turn, float seconds = Frame)
 	{
 		Input.SetAxis("Mouse ScrollWheel", turn);
-		Engine.Step(Frame);
+		Engine.Run(seconds, Frame);
 		Input.SetAxis("Mouse ScrollWheel", 0f);
 		Engine.Run(0.3f, Frame);
 	}
@@ -225,6 +225,9 @@ public class InventoryTests : EngineTest
 		Assert.Equal(("Empty", "Stun gun", "Pipe"), (upper.title, lower.title, status.currentWeapon.gunName));
 		Assert.True(gear.transform.Find("MeleeInfo").gameObject.activeSelf);
 		Assert.Equal("80", Text(gear, "MeleeInfo/Percent"));
+		// The wheel turned on for half a second swaps once.
+		Wheel(-0.1f, 0.5f);
+		Assert.Equal(("Pipe", "Empty", "Stun gun"), (upper.title, lower.title, status.currentWeapon.gunName));
 	}
 
 	// A new game on a slot, the hub at the given difficulty.
