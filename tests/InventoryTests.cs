@@ -57,6 +57,8 @@ public class InventoryTests : EngineTest
 	{
 		BootScene boot = Game(out InvCtrl inv);
 		boot.UI.MoveToInventory("Food/Canned Food", 4);
+		// The open window stays open, on the page the item went to.
+		Assert.True(inv.gameObject.activeSelf);
 		Assert.Equal((5, 1), (Slot(inv, 2, 0).count, Slot(inv, 2, 1).count));
 		Assert.Equal(new[] { 5, 1, 0 }, boot.PlayerInfo.playerInventory.playerInventory_Food.itemContainer.Take(3).Select(c => c.count));
 		Assert.Equal("Food", Text(inv, "TabStrip/TabNameBg/TabName"));
@@ -84,7 +86,7 @@ public class InventoryTests : EngineTest
 		Assert.Equal(0, Slot(inv, 2, 0).count);
 		Assert.Equal(0, boot.PlayerInfo.playerInventory.playerInventory_Food.itemContainer[0].count);
 
-		// A pick-up closes the window; 4 more on the 2 there: the slot holds 5 at most, 1 stays behind.
+		// 4 more on the 2 there: the slot holds 5 at most, 1 stays behind.
 		boot.UI.MoveToInventory("Food/Canned Food", 4);
 		boot.UI.ShowInventory();
 		UICamera.Drag(Slot(inv, 2, 0).gameObject, null, quick);
@@ -106,6 +108,11 @@ public class InventoryTests : EngineTest
 		Assert.Equal(0, weapon.GetComponent<ItemCtrl>().count);
 		Assert.Equal(("Canned food", 1), (Slot(inv, 2, 0).title, Slot(inv, 2, 0).count));
 		Assert.False(DragItemCtrl.isDrag);
+
+		// The cursor shown with an icon and a count alone hides when the left button is up.
+		DragItemCtrl.Show("Canned_food", 2, Item.Category.Food, Vector2.zero);
+		Engine.Step(Frame);
+		Assert.False(GameObject.Find("Drag").GetComponent<UISprite>().enabled);
 	}
 
 	[Fact]
@@ -178,10 +185,10 @@ public class InventoryTests : EngineTest
 		Assert.Equal("Labcoat", boot.Player.player_Wear.wearName);
 	}
 
-	static void Wheel(float turn)
+	static void Wheel(float turn, float seconds = Frame)
 	{
 		Input.SetAxis("Mouse ScrollWheel", turn);
-		Engine.Step(Frame);
+		Engine.Run(seconds, Frame);
 		Input.SetAxis("Mouse ScrollWheel", 0f);
 		Engine.Run(0.3f, Frame);
 	}
@@ -218,6 +225,9 @@ public class InventoryTests : EngineTest
 		Assert.Equal(("Empty", "Stun gun", "Pipe"), (upper.title, lower.title, status.currentWeapon.gunName));
 		Assert.True(gear.transform.Find("MeleeInfo").gameObject.activeSelf);
 		Assert.Equal("80", Text(gear, "MeleeInfo/Percent"));
+		// The wheel turned on for half a second swaps once.
+		Wheel(-0.1f, 0.5f);
+		Assert.Equal(("Pipe", "Empty", "Stun gun"), (upper.title, lower.title, status.currentWeapon.gunName));
 	}
 
 	// A new game on a slot, the hub at the given difficulty.
