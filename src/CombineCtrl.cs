@@ -125,7 +125,7 @@ public class CombineCtrl : MonoBehaviour
 	
 	private void AddItem(ItemContainer item)
 	{	
-		GameObject go = (GameObject)Instantiate(itemPrefab);
+		GameObject go = Instantiate(itemPrefab);
 		itemGrid.AddChild(go.transform);
 		go.transform.localScale = Vector3.one;
 		go.transform.localRotation = Quaternion.Euler(Vector3.zero);

@@ -179,7 +179,7 @@ public class CraftCtrl : MonoBehaviour {
 	
 	private void AddItem(ItemContainer item)
 	{
-		GameObject o = (GameObject)Instantiate(itemPrefab);
+		GameObject o = Instantiate(itemPrefab);
 
 		itemGrid.AddChild(o.transform);
 		

@@ -19,7 +19,7 @@ public class FmTabPageCtrl : MonoBehaviour
 	void Update()
 	{
 		// The wheel scrolls only while the pointer is over a recipe entry.
-		if (NGUITools.FindInParents<FormularItemCtrl>((UICamera.hoveredObject as GameObject)) ==  null) {
+		if (NGUITools.FindInParents<FormularItemCtrl>(UICamera.hoveredObject) ==  null) {
 			return;
 		}
 		

@@ -127,7 +127,7 @@ public class InstallSystemCtrl : MonoBehaviour
 
     void AddItem(ItemContainer item, Item.InstallType type, int index)
     {
-        GameObject go = (GameObject)Instantiate(itemPrefab);
+        GameObject go = Instantiate(itemPrefab);
 
         itemGrid.AddChild(go.transform);
         go.transform.localScale = Vector3.one;

@@ -142,7 +142,7 @@ public class RecycleSystemCtrl : MonoBehaviour {
 
     private void AddItem(ItemContainer item)
     {
-        GameObject itemObject = (GameObject)Instantiate(itemPrefab);
+        GameObject itemObject = Instantiate(itemPrefab);
 
         itemGrid.AddChild(itemObject.transform);
         itemObject.transform.localScale = Vector3.one;
@@ -154,7 +154,7 @@ public class RecycleSystemCtrl : MonoBehaviour {
 
     private void AddItemR(ItemContainer item)
     {
-        GameObject itemObject = (GameObject)Instantiate(itemPrefabR);
+        GameObject itemObject = Instantiate(itemPrefabR);
 
         itemGridR.AddChild(itemObject.transform);
         itemObject.transform.localScale = Vector3.one;

@@ -248,7 +248,7 @@ public class ResearchSystemCtrl : MonoBehaviour, ITimerNotify
 
     void AddItem(ItemContainer item, bool done)
     {
-        GameObject itemPrefabClone = (GameObject)Instantiate(itemPrefab);
+        GameObject itemPrefabClone = Instantiate(itemPrefab);
         itemGrid.AddChild(itemPrefabClone.transform);
         itemPrefabClone.transform.localScale = Vector3.one;
         itemPrefabClone.transform.localRotation = Quaternion.Euler(Vector3.zero);
