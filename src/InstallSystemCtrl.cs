@@ -11,7 +11,7 @@ public class InstallSystemCtrl : MonoBehaviour
     /// Number of part slots; gun.installSlotTypeList and itemContainerSub must each hold at least
     /// this many entries.
     /// </summary>
-    private const int maxMemory = 3;
+    private const int partSlotCount = 3;
 
     public GameObject itemPrefab;
 
@@ -98,7 +98,7 @@ public class InstallSystemCtrl : MonoBehaviour
         // Slots are first created empty with their install type and index, then filled from the
         // weapon's stored parts, so itemList and typeList stay index-aligned with
         // itemContainerSub.
-        for (int ix=0; ix<maxMemory; ++ix)
+        for (int ix=0; ix<partSlotCount; ++ix)
         {
             ItemContainer equipItem = new ItemContainer();
             equipItem.InitEmpty();
@@ -162,7 +162,7 @@ public class InstallSystemCtrl : MonoBehaviour
 
     void UpdateEffectsView(ItemContainer item)
     {
-        for (int ix=0; ix<maxMemory; ++ix)
+        for (int ix=0; ix<partSlotCount; ++ix)
         {
             // A count of zero marks an empty slot, whose effect row is hidden.
             if (item.itemContainerSub[ix].count == 0)

@@ -14,7 +14,7 @@ public class RecycleItemCtrl : ItemCtrl {
 
     private UISprite progress;
 
-    private RecycleSystemCtrl container;
+    private RecycleSystemCtrl recycleSystem;
     
     public bool isRecycle { get; private set; }
     public float recycleProgressTime { get; private set; }
@@ -42,7 +42,7 @@ public class RecycleItemCtrl : ItemCtrl {
 
     private void Start()
     {
-        container = GetComponentInParent<RecycleSystemCtrl>();
+        recycleSystem = GetComponentInParent<RecycleSystemCtrl>();
     }
 
     protected override void UpdateView(ItemContainer item)
@@ -92,7 +92,7 @@ public class RecycleItemCtrl : ItemCtrl {
         
     public void OnClickBtn()
     {
-        container.StartRecycle(this);
+        recycleSystem.StartRecycle(this);
     }
 
     private List<ItemContainer> RecycleItem()
@@ -165,7 +165,7 @@ public class RecycleItemCtrl : ItemCtrl {
         
         isRecycle = false;
 
-        container.FinishRecycle(this);
+        recycleSystem.FinishRecycle(this);
     }
 
     /// <summary>
@@ -208,7 +208,7 @@ public class RecycleItemCtrl : ItemCtrl {
     {
         base.ShowItemDetail();
 
-        Vector2 pos = container.gameObject.transform.localPosition;
+        Vector2 pos = recycleSystem.gameObject.transform.localPosition;
         // Tooltip is placed at a fixed offset from the station panel, not from this slot.
         ItemDetailCtrl.Show(itemInfo, pos.x - 293, pos.y + 85);
     }

@@ -21,7 +21,7 @@ public class ResearchItemCtrl : ItemCtrl
     UIButton research;
     UIButton combine;
 
-    ResearchSystemCtrl container;
+    ResearchSystemCtrl researchSystem;
 
     int reqTime;
 
@@ -65,7 +65,7 @@ public class ResearchItemCtrl : ItemCtrl
 
     void Start()
     {
-        container = GetComponentInParent<ResearchSystemCtrl>();
+        researchSystem = GetComponentInParent<ResearchSystemCtrl>();
     }
 
     public void AddItem(ItemContainer item, bool done)
@@ -166,18 +166,18 @@ public class ResearchItemCtrl : ItemCtrl
     }
 
     /// <summary>
-    /// The container deducts the materials first, then the bar starts from zero.
+    /// The research system deducts the materials first, then the bar starts from zero.
     /// </summary>
     public void OnRearchClick()
     {
-        container.OnResearch(this);
+        researchSystem.OnResearch(this);
 
         StartResearch(0.0f);
     }
 
     public void OnCombineClick()
     {
-        container.OnCombine(this);
+        researchSystem.OnCombine(this);
     }
 
     /// <summary>
@@ -253,7 +253,7 @@ public class ResearchItemCtrl : ItemCtrl
 
     void FinishResearch()
     {
-        container.FinishResearch(this);
+        researchSystem.FinishResearch(this);
     }
 
     public void SetQty(int qty)

@@ -6,13 +6,13 @@ using UnityEngine;
 public class TimerCtrl : MonoBehaviour
 {
   private ITimerNotify control;
-  private float timer;
+  private float interval;
   private int count;
 
-  public void Init(ITimerNotify control, float timer)
+  public void Init(ITimerNotify control, float interval)
   {
     this.control = control;
-    this.timer = timer;
+    this.interval = interval;
   }
   
   public void StartTimer()
@@ -33,7 +33,7 @@ public class TimerCtrl : MonoBehaviour
     count = 0;
     while (true)
     {
-      yield return new WaitForSeconds(timer);
+      yield return new WaitForSeconds(interval);
       count++;
       control.OnTimer(count);
     }
