@@ -95,9 +95,9 @@ public class CombineCtrl : MonoBehaviour
 		
 		// Slots are filled from the front, so filled slots always come before empty ones.
 		int emptyOffset = 0;
-		foreach (string title in item.CR_Key) {
+		foreach (string assetPath in item.CR_Key) {
 			ItemContainer container = new ItemContainer();
-			container.Init(title, item.CR_Value[emptyOffset]);
+			container.Init(assetPath, item.CR_Value[emptyOffset]);
 			itemList[emptyOffset].UpdateItem(container);
 			emptyOffset++;
 		}
@@ -266,10 +266,10 @@ public class CombineCtrl : MonoBehaviour
 	{
 		// A new container is built from item, so the recipe container itself is not handed to the
 		// inventory.
-		ItemContainer temp = new ItemContainer();
-		temp.InitEmpty();
-		temp.Copy(item);
-		this.temp.AddItem(temp);
+		ItemContainer output = new ItemContainer();
+		output.InitEmpty();
+		output.Copy(item);
+		this.temp.AddItem(output);
 	}
 	
 	private void MoveOutput()

@@ -126,9 +126,9 @@ public class CraftCtrl : MonoBehaviour {
 		// init item
 		int j = 0;
 		// CR_Value is read by the same index as CR_Key, so it must be at least as long.
-		foreach (string s in item.CR_Key) {
+		foreach (string assetPath in item.CR_Key) {
 			ItemContainer tempItem = new ItemContainer();
-			tempItem.Init(s, item.CR_Value[j]);
+			tempItem.Init(assetPath, item.CR_Value[j]);
 			itemList[j].UpdateItem(tempItem);
 			j++;
 		}
@@ -220,9 +220,9 @@ public class CraftCtrl : MonoBehaviour {
 	
 	private void UpdateInputQty()
 	{
-		foreach (CraftItemCtrl crtl in itemList) {
-			if (crtl.count == 0) { continue; }
-			crtl.UpdateQty(craftSystem.QueryItem(crtl.itemInfo));
+		foreach (CraftItemCtrl ctrl in itemList) {
+			if (ctrl.count == 0) { continue; }
+			ctrl.UpdateQty(craftSystem.QueryItem(ctrl.itemInfo));
 		}
 	}
 	
@@ -235,10 +235,10 @@ public class CraftCtrl : MonoBehaviour {
 	private bool CheckInput()
 	{
 		// if less than the required qty, then return false;
-		foreach (CraftItemCtrl crtl in itemList) {
+		foreach (CraftItemCtrl ctrl in itemList) {
 			// Empty slots are ignored, so a recipe with no ingredients is always ready.
-			if (crtl.count == 0) { continue; }
-			if (!crtl.IsReady()) { return false; }
+			if (ctrl.count == 0) { continue; }
+			if (!ctrl.IsReady()) { return false; }
 		}
 		return true;
 	}
@@ -262,10 +262,10 @@ public class CraftCtrl : MonoBehaviour {
 	// consume craft items
 	private void ConsumeInput()
 	{
-		foreach (CraftItemCtrl crtl in itemList) {
-			if (crtl.count == 0) { continue; }
-			crtl.UpdateQty();
-			craftSystem.UpdateQty(crtl);
+		foreach (CraftItemCtrl ctrl in itemList) {
+			if (ctrl.count == 0) { continue; }
+			ctrl.UpdateQty();
+			craftSystem.UpdateQty(ctrl);
 		}
 	}
 	

@@ -121,24 +121,24 @@ public class FmTabViewCtrl : MonoBehaviour
 			selectedIndex = 1;
 		}
 		
-		foreach (var i in pageList)
+		foreach (var tabPage in pageList)
 		{
-			i.Hide();
+			tabPage.Hide();
 		}
 		pageList[selectedIndex].Show();
 	}
 
-	private bool IsFormular(Item item, string title)
+	private bool IsFormular(Item item, string assetPath)
 	{
-		// A formula matches when its CR_Key contains the title as a substring, so one formula can
-		// match several items.
-		if (item.CR_Key.Contains(title))
+		// A formula matches when its CR_Key contains the asset path, so one formula can match
+		// several items.
+		if (item.CR_Key.Contains(assetPath))
 			return true;
 
 		return false;
 	}
 
-	private void CheckFormular(string title, List<ItemContainer> formularList)
+	private void CheckFormular(string assetPath, List<ItemContainer> formularList)
 	{
 		foreach (var item in container.itemContainer)
 		{
@@ -150,7 +150,7 @@ public class FmTabViewCtrl : MonoBehaviour
 			if (formularList.Contains(item))
 				continue;
 
-			if (IsFormular(item.item, title))
+			if (IsFormular(item.item, assetPath))
 			{
 				formularList.Add(item);
 			}
