@@ -89,9 +89,9 @@ public class BpTabPageCtrl : MonoBehaviour {
 		}
 
 		int j = 0;
-		foreach (ItemCtrl crtl in itemList) {
-			if (crtl.count == 0) { continue; }
-			temp[j].Copy(crtl.itemInfo);
+		foreach (ItemCtrl ctrl in itemList) {
+			if (ctrl.count == 0) { continue; }
+			temp[j].Copy(ctrl.itemInfo);
 			j++;
 		}
 		
@@ -115,15 +115,15 @@ public class BpTabPageCtrl : MonoBehaviour {
 		}
 
 		// hide zero item
-		int j = 0;
-		// j counts the empty slots hidden past the first page of six.
+		int hiddenCount = 0;
+		// Counts the empty slots hidden past the first page of six.
 		for (int i = page; i < itemList.Count; i++) {
-			if (itemList[i].count == 0) { itemList[i].Hide(); j++; }
+			if (itemList[i].count == 0) { itemList[i].Hide(); hiddenCount++; }
 		}
 		
 		// Passes count instead of count + 1 once any slot past the first page is hidden. 10 slots
 		// with 7 filled gives count 7, hides slots 7 to 9 and adjusts to 7.
-		if (j > 0) { scrollBar.Adjust(count); }
+		if (hiddenCount > 0) { scrollBar.Adjust(count); }
 		else { scrollBar.Adjust(count + 1); }
 		
 	}

@@ -89,7 +89,7 @@ public class InstallSystemCtrl : MonoBehaviour
         // Children are detached from the grid as well as destroyed, because destruction is
         // deferred to the end of the frame and the grid would otherwise still count and position
         // them.
-        foreach (Transform obj in itemGrid.GetChildList()) obj.parent = null;
+        foreach (Transform child in itemGrid.GetChildList()) child.parent = null;
 
         itemList.Clear();
 
@@ -107,9 +107,9 @@ public class InstallSystemCtrl : MonoBehaviour
 
         int index = 0;
 
-        foreach(ItemCtrl item1 in itemList)
+        foreach(ItemCtrl slot in itemList)
         {
-            item1.UpdateItem(item.itemContainerSub[index].ToItemContainer());
+            slot.UpdateItem(item.itemContainerSub[index].ToItemContainer());
             ++index;
         }
 

@@ -46,11 +46,11 @@ public class RecycleSystemCtrl : MonoBehaviour {
         if (NGUITools.FindInParents<RecycleItemCtrl>(UICamera.hoveredObject) == null)
             return;
 
-        float _scroll = Input.GetAxis("Mouse ScrollWheel");
+        float scroll = Input.GetAxis("Mouse ScrollWheel");
 
-        if (_scroll != 0)
+        if (scroll != 0)
         {
-            if (_scroll > 0)
+            if (scroll > 0)
                 scrollBar.Up();
             else
                 scrollBar.Down();
@@ -265,17 +265,17 @@ public class RecycleSystemCtrl : MonoBehaviour {
                 break;            
         }
 
-        int totalIndex = 0;
+        int hiddenCount = 0;
         for (int i = page; i < itemList.Count; i++)
         {
             if (itemList[i].count == 0)
             {
                 itemList[i].Hide();
-                totalIndex++;
+                hiddenCount++;
             }
         }
 
-        if (totalIndex > 0)
+        if (hiddenCount > 0)
         {
             scrollBar.Adjust(extraSlot);
         }

@@ -316,18 +316,18 @@ public class ResearchSystemCtrl : MonoBehaviour, ITimerNotify
             }
         }
 
-        int delta = 0;
+        int hiddenCount = 0;
         // Empty slots past the first page are hidden so they do not add length to scrolling.
         for(int i=page; i<itemList.Count; i++)
         {
             if(itemList[i].count == 0)
             {
                 itemList[i].Hide();
-                delta++;
+                hiddenCount++;
             }
         }
 
-        if(delta > 0)
+        if(hiddenCount > 0)
         {
             scrollBar.Adjust(count);
         }

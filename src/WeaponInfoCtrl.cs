@@ -176,10 +176,10 @@ public class WeaponInfoCtrl : MonoBehaviour
     {
         // Coroutines are started by name so StopCoroutine can find them; each slot has its own
         // routine so animating one slot does not cancel another.
-        string mtd = "ShowStats" + (index+1).ToString();
-        StopCoroutine(mtd);
-        StartCoroutine(mtd, statsProgress[indexList[index]]);
-        StartCoroutine(mtd, statsProgressEx[indexList[index]]);
+        string coroutineName = "ShowStats" + (index+1).ToString();
+        StopCoroutine(coroutineName);
+        StartCoroutine(coroutineName, statsProgress[indexList[index]]);
+        StartCoroutine(coroutineName, statsProgressEx[indexList[index]]);
     }
 
     IEnumerator ShowStats1(UISprite progress)
