@@ -60,11 +60,11 @@ public class DragItemCtrl : MonoBehaviour
         }
     }
 
-    public static void Show(string title, int count, Item.Category itemCategory, Vector2 pos)
+    public static void Show(string iconName, int count, Item.Category itemCategory, Vector2 pos)
     {
         SetPosition(pos);
 
-        icon.spriteName = title;
+        icon.spriteName = iconName;
         qty.text = count.ToString();
         category = itemCategory;
         // The quantity label appears only for stacks above one.

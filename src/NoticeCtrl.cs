@@ -44,10 +44,10 @@ public class NoticeCtrl : MonoBehaviour {
     /// Font size set here stays on the context label for later calls to the short Show, which sets
     /// no size.
     /// </summary>
-    public static void Show(string id, string text, int size, NoticeHandler callback)
+    public static void Show(string titleText, string text, int size, NoticeHandler callback)
     {
         notice.gameObject.SetActive(true);
-        title.text = id;
+        title.text = titleText;
         context.text = text;
         context.fontSize = size;
         handler = callback;
