@@ -78,8 +78,8 @@ public class ContCtrl : MonoBehaviour
 		itemList = new List<ItemCtrl>();
 		
 		// init item
-		foreach (ItemContainer ct in container.itemContainer) {
-			AddItem(ct);
+		foreach (ItemContainer itemInfo in container.itemContainer) {
+			AddItem(itemInfo);
 		}
 		
 		itemGrid.repositionNow = true;
@@ -94,17 +94,17 @@ public class ContCtrl : MonoBehaviour
 	
 	public void AddItem(ItemContainer item)
 	{
-		GameObject o = (GameObject)Instantiate(itemPrefab);
-		itemGrid.AddChild(o.transform);
+		GameObject itemObj = (GameObject)Instantiate(itemPrefab);
+		itemGrid.AddChild(itemObj.transform);
 		
 		// Reset after parenting so each slot keeps the prefab's size and orientation inside the
 		// grid.
-		o.transform.localScale = Vector3.one;
-		o.transform.localRotation = Quaternion.Euler(Vector3.zero);
+		itemObj.transform.localScale = Vector3.one;
+		itemObj.transform.localRotation = Quaternion.Euler(Vector3.zero);
 
-		o.GetComponent<ContainerItemCtrl>().AddItem(item);
+		itemObj.GetComponent<ContainerItemCtrl>().AddItem(item);
 		
-		itemList.Add(o.GetComponent<ContainerItemCtrl>());
+		itemList.Add(itemObj.GetComponent<ContainerItemCtrl>());
 	}
 	
 	
@@ -179,9 +179,9 @@ public class ContCtrl : MonoBehaviour
 		}
 
 		int j = 0;
-		foreach (ItemCtrl crtl in itemList) {
-			if (crtl.count == 0) { continue; }
-			temp[j].Copy(crtl.itemInfo);
+		foreach (ItemCtrl ctrl in itemList) {
+			if (ctrl.count == 0) { continue; }
+			temp[j].Copy(ctrl.itemInfo);
 			j++;
 		}
 

@@ -168,7 +168,7 @@ public class ContainerItemCtrl : ItemCtrl {
 	}
 
 	private float GetPartsWeight(ItemContainer item) {
-		float hWeight = 0.0f;
+		float partsWeight = 0.0f;
 
 		// for all parts
 		foreach(SubItemContainer parts in item.itemContainerSub) {
@@ -179,11 +179,11 @@ public class ContainerItemCtrl : ItemCtrl {
 			}
 
 			// count
-			hWeight += parts.item.weight;
+			partsWeight += parts.item.weight;
 		}
 
 		// return 
-		return hWeight;
+		return partsWeight;
 	}
 
 	private void OnClick() {

@@ -53,10 +53,10 @@ public class DragItemCtrl : MonoBehaviour
         // sprite pixel-aligned.
         if (UICamera.mainCamera.isOrthoGraphic)
         {
-            Vector3 pos2 = dragItem.transform.localPosition;
-            pos2.x = Mathf.Round(pos2.x);
-            pos2.y = Mathf.Round(pos2.y);
-            dragItem.transform.localPosition = pos2;
+            Vector3 localPos = dragItem.transform.localPosition;
+            localPos.x = Mathf.Round(localPos.x);
+            localPos.y = Mathf.Round(localPos.y);
+            dragItem.transform.localPosition = localPos;
         }
     }
 

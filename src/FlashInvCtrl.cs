@@ -97,15 +97,15 @@ public class FlashInvCtrl : MonoBehaviour
 
     public void AddItem(ItemContainer item)
     {
-        GameObject obj = (GameObject)Instantiate(itemPrefab);
+        GameObject itemObj = (GameObject)Instantiate(itemPrefab);
 
-        itemGrid.AddChild(obj.transform);
-        obj.transform.localScale = Vector3.one;
+        itemGrid.AddChild(itemObj.transform);
+        itemObj.transform.localScale = Vector3.one;
 
-        obj.transform.localRotation = Quaternion.Euler(Vector3.zero);
+        itemObj.transform.localRotation = Quaternion.Euler(Vector3.zero);
 
-        obj.GetComponent<FlashItemCtrl>().AddItem(item);
-        itemList.Add(obj.GetComponent<FlashItemCtrl>());
+        itemObj.GetComponent<FlashItemCtrl>().AddItem(item);
+        itemList.Add(itemObj.GetComponent<FlashItemCtrl>());
     }
 
     public void UpdateItem(ItemCtrl itemCtrl)

@@ -333,13 +333,13 @@ public class InventoryItemCtrl : ItemCtrl
         // Copying onto itself must not reset the source, which is this entry.
         if (this == item) return;
 
-        InventoryItemCtrl _item = item as InventoryItemCtrl;
+        InventoryItemCtrl source = item as InventoryItemCtrl;
 
-        isInstall = _item.isInstall;
+        isInstall = source.isInstall;
 
         // The source entry is cleared after its state is moved here, so only one entry is left in
         // install mode.
-        _item.Reset();
+        source.Reset();
     }
 
     public override void Reset()

@@ -364,13 +364,13 @@ public class ItemCtrl : MonoBehaviour
 	{
 		if(item.item is Item_GunWeapon)
 		{
-			var temp = item.item as Item_GunWeapon;
-			temp.ForceFist(item);
+			var gun = item.item as Item_GunWeapon;
+			gun.ForceFist(item);
 		}
 		else if(item.item is Item_MeleeWeapon)
 		{
-			var temp = item.item as Item_MeleeWeapon;
-			temp.ForceFist(item);
+			var melee = item.item as Item_MeleeWeapon;
+			melee.ForceFist(item);
 		}
 	}
 

@@ -414,14 +414,14 @@ public class TabPageCtrl : MonoBehaviour
 	
 	public int QueryItem(ItemContainer query)
 	{
-		var _count = 0;
+		var count = 0;
 		
 		foreach(InventoryItemCtrl item in itemList)
 		{
-			_count += item.QueryItem(query);
+			count += item.QueryItem(query);
 		}
 		
-		return _count;
+		return count;
 	}
 	
 	/// <summary>

@@ -53,54 +53,54 @@ public class UI_EffectControl : MonoBehaviour {
 	
 	public void Update_Thirst()
 	{
-		float Temp = GetNormalizedValue_Thirst();
-		Color tempColor = ui_Control.condition_Gradient1.Evaluate(Temp);
+		float level = GetNormalizedValue_Thirst();
+		Color tempColor = ui_Control.condition_Gradient1.Evaluate(level);
 		Thirst.color = tempColor;
 		Thirst_Gauge.color = tempColor;
-		// Gauge stays full until the need passes 0.2, then empties linearly: Temp 0.6 gives 1 -
-		// 0.4*1.25 = 0.5, and Temp 1.0 gives 0.
-		Thirst_Gauge.fillAmount = 1 - (Mathf.Clamp01(Temp - 0.2f) * 1.25f);
+		// Gauge stays full until the need passes 0.2, then empties linearly: level 0.6 gives 1 -
+		// 0.4*1.25 = 0.5, and level 1.0 gives 0.
+		Thirst_Gauge.fillAmount = 1 - (Mathf.Clamp01(level - 0.2f) * 1.25f);
 		
 		
 	}
 	
 	public void Update_Hunger()
 	{
-		float Temp = GetNormalizedValue_Hunger();
+		float level = GetNormalizedValue_Hunger();
 		
-		Color tempColor = ui_Control.condition_Gradient1.Evaluate(Temp);
+		Color tempColor = ui_Control.condition_Gradient1.Evaluate(level);
 		Hunger.color = tempColor;
 		Hunger_Gauge.color = tempColor;
-		Hunger_Gauge.fillAmount = 1 - (Mathf.Clamp01(Temp - 0.2f) * 1.25f);
+		Hunger_Gauge.fillAmount = 1 - (Mathf.Clamp01(level - 0.2f) * 1.25f);
 		
 	}
 	
 	public void Update_Hypothermia()
 	{
-		float Temp = GetNormalizedValue_Hypothermia();
-		Color tempColor = ui_Control.condition_Gradient2.Evaluate(Temp);
+		float level = GetNormalizedValue_Hypothermia();
+		Color tempColor = ui_Control.condition_Gradient2.Evaluate(level);
 		
 		Hypothermmia.color = tempColor;
 		Hypothermmia_Gauge.color = tempColor;
-		Hypothermmia_Gauge.fillAmount = 1 - Temp;
+		Hypothermmia_Gauge.fillAmount = 1 - level;
 	}
 	
 	public void Update_Bleed()
 	{
 		if(gameStats.bleeding > 0)
 		{			
-			float Temp = GetNormalizedValue_Bleed();
+			float level = GetNormalizedValue_Bleed();
 			
-			Color tempColor = ui_Control.condition_Gradient2.Evaluate(Temp);
+			Color tempColor = ui_Control.condition_Gradient2.Evaluate(level);
 			
 			Bleed.color = tempColor;
 			Bleed_Gauge.color = tempColor;
 			// Bleeding is used directly as the normalized value, so the gauge reads correctly only
 			// while it stays within 0..1.
-			Bleed_Gauge.fillAmount = (1 - Temp);
+			Bleed_Gauge.fillAmount = (1 - level);
 			
 			GameManager.playerMovement_Cache.player_FX.ShowFX_Bleeding();
-			GameManager.playerMovement_Cache.player_FX.SetFX_BleedingRate(Temp);
+			GameManager.playerMovement_Cache.player_FX.SetFX_BleedingRate(level);
 		}
 		else
 		{						

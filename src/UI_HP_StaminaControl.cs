@@ -45,8 +45,8 @@ public class UI_HP_StaminaControl : MonoBehaviour {
 	{
 		// Max stamina 100 gives 180 degrees and no rotation; 50 gives 90, so the marker turns -90
 		// degrees.
-		float fTemp = 180f * (gameStats.maxStamina * 0.01f);
-		MaxStamina.transform.localRotation = Quaternion.Euler(new Vector3(0f,0f, -(180 - fTemp)));
+		float maxAngle = 180f * (gameStats.maxStamina * 0.01f);
+		MaxStamina.transform.localRotation = Quaternion.Euler(new Vector3(0f,0f, -(180 - maxAngle)));
 	}
 	
 	public void Update_Hp()

@@ -49,9 +49,9 @@ public class UI_KeyCardInventory : MonoBehaviour {
 			
 			foreach(Transform t in keyItems)
 			{
-				UILabel l = t.GetComponent<UILabel>();
+				UILabel label = t.GetComponent<UILabel>();
 				
-				if(l.text == key)
+				if(label.text == key)
 				{
 					exist = true;
 					break;
@@ -61,13 +61,13 @@ public class UI_KeyCardInventory : MonoBehaviour {
 			//Add new key if it doesnt exist
 			if(!exist)
 			{
-				GameObject t = (GameObject) Instantiate(keyCardTemplet);
+				GameObject keyCard = (GameObject) Instantiate(keyCardTemplet);
 				
-				UILabel l = t.GetComponent<UILabel>();
-				l.text = key;
+				UILabel label = keyCard.GetComponent<UILabel>();
+				label.text = key;
 				
-				keyCard_Panel.AddChild(t.transform);
-				t.transform.localScale = Vector3.one;
+				keyCard_Panel.AddChild(keyCard.transform);
+				keyCard.transform.localScale = Vector3.one;
 			}
 		}
 

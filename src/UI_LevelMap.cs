@@ -45,10 +45,10 @@ public class UI_LevelMap : MonoBehaviour {
 		//Activate indicators for linked hubs (the hubs player is allowed to move)
 		foreach(Transform linkedHub in cHub.hubLinkTransform)
 		{
-			HubBase _hub = linkedHub.GetComponent<HubBase>();
-			HubBaseUI uiData_cHub = _hub.hubUI.GetComponent<HubBaseUI>();
+			HubBase linkedHubBase = linkedHub.GetComponent<HubBase>();
+			HubBaseUI uiData_linkedHub = linkedHubBase.hubUI.GetComponent<HubBaseUI>();
 			
-			uiData_cHub.Show_ActiveHubIndicator();
+			uiData_linkedHub.Show_ActiveHubIndicator();
 		}
 		
 		
@@ -107,10 +107,10 @@ public class UI_LevelMap : MonoBehaviour {
 		//Activate indicators for linked hubs (the hubs player is allowed to move)
 		foreach(Transform linkedHub in cHub.hubLinkTransform)
 		{
-			HubBase _hub = linkedHub.GetComponent<HubBase>();
-			HubBaseUI uiData_cHub = _hub.hubUI.GetComponent<HubBaseUI>();
+			HubBase linkedHubBase = linkedHub.GetComponent<HubBase>();
+			HubBaseUI uiData_linkedHub = linkedHubBase.hubUI.GetComponent<HubBaseUI>();
 			
-			uiData_cHub.Show_ActiveHubIndicator();
+			uiData_linkedHub.Show_ActiveHubIndicator();
 		}
 		
 		background.collider.enabled = true;
