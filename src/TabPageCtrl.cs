@@ -140,14 +140,12 @@ public class TabPageCtrl : MonoBehaviour
 					
 				foreach(var item in itemList)
 				{
-					var temp = item;
-					
-					temp.AddCategory(Item.Category.Weapon);
-					temp.AddCategory(Item.Category.Ammo);
-					temp.AddCategory(Item.Category.FlashLight);
-					temp.AddCategory(Item.Category.Parts);
-					temp.AddCategory(Item.Category.Usable);
-					temp.AddCategory(Item.Category.Wearable);
+					item.AddCategory(Item.Category.Weapon);
+					item.AddCategory(Item.Category.Ammo);
+					item.AddCategory(Item.Category.FlashLight);
+					item.AddCategory(Item.Category.Parts);
+					item.AddCategory(Item.Category.Usable);
+					item.AddCategory(Item.Category.Wearable);
 				}
 				
 				break;
@@ -157,9 +155,7 @@ public class TabPageCtrl : MonoBehaviour
 				
 				foreach(var item in itemList)
 				{
-					var temp = item;
-					
-					temp.AddCategory(Item.Category.Medic);
+					item.AddCategory(Item.Category.Medic);
 				}
 				
 				break;
@@ -169,10 +165,8 @@ public class TabPageCtrl : MonoBehaviour
 					
 				foreach(var item in itemList)
 				{
-					var temp = item;
-
-					temp.AddCategory(Item.Category.Food);
-					temp.AddCategory(Item.Category.Drink);
+					item.AddCategory(Item.Category.Food);
+					item.AddCategory(Item.Category.Drink);
 				}
 			
 				break;
@@ -182,9 +176,7 @@ public class TabPageCtrl : MonoBehaviour
 				
 				foreach(var item in itemList)
 				{
-					var temp = item;
-					
-					temp.AddCategory(Item.Category.Misc);
+					item.AddCategory(Item.Category.Misc);
 				}
 				
 				break;
@@ -194,9 +186,7 @@ public class TabPageCtrl : MonoBehaviour
 				
 				foreach(var item in itemList)
 				{
-					var temp = item;
-					
-					temp.AddCategory(Item.Category.Basic_material);
+					item.AddCategory(Item.Category.Basic_material);
 				}
 					
 				break;
@@ -206,10 +196,8 @@ public class TabPageCtrl : MonoBehaviour
 				
 				foreach(var item in itemList)
 				{
-					var temp = item;
-					
-					temp.AddCategory(Item.Category.Key);
-					temp.AddCategory(Item.Category.UsableInstant);
+					item.AddCategory(Item.Category.Key);
+					item.AddCategory(Item.Category.UsableInstant);
 				}
 				
 				break;

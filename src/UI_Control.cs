@@ -394,8 +394,7 @@ public class UI_Control : MonoBehaviour
 		screenDamage.alpha -= Time.deltaTime*0.5f;
 		// Clamping after the add keeps large or repeated hits from pushing alpha past 1, so the
 		// fade time never grows beyond 2 seconds.
-		float getValue = Mathf.Clamp01(screenDamage.alpha);
-		screenDamage.alpha = getValue;	//clamp between 0-1 value
+		screenDamage.alpha = Mathf.Clamp01(screenDamage.alpha);	//clamp between 0-1 value
 	}
 	
 	

@@ -129,7 +129,7 @@ public class WeaponInvLCtrl : MonoBehaviour {
         newObj.transform.localScale = Vector3.one;
         newObj.transform.localRotation = Quaternion.Euler(Vector3.zero);
         newObj.GetComponent<WeaponItemLCtrl>().AddItem(item);
-        itemList.Add((ItemCtrl)newObj.GetComponent<WeaponItemLCtrl>());
+        itemList.Add(newObj.GetComponent<WeaponItemLCtrl>());
     }
 
 
