@@ -72,18 +72,18 @@ public class Player_Weapon
     /// Stats go into currentWeapon before LoadGunProperty adds mods to currentWeapon. The sprites
     /// are set up before the model is parented to the right hand.
     /// </summary>
-    private void SetUpWeapon(Velvelin.Weapon gunClass)
+    private void SetUpWeapon(Velvelin.Weapon weapon)
     {
-        playerStatus.currentWeapon.Copy(gunClass);
+        playerStatus.currentWeapon.Copy(weapon);
 
         if (playerStatus.currentWeapon.handType != Velvelin.Weapon.HandType.Fist)
         {
             playerMovement.isSprite_Active = true;
         }
 
-        if (gunClass.gameObject != playerStatus.gameObject)
+        if (weapon.gameObject != playerStatus.gameObject)
         {
-            playerStatus.currentWeaponGameObject = gunClass.gameObject;
+            playerStatus.currentWeaponGameObject = weapon.gameObject;
         }
         else
         {
@@ -113,50 +113,50 @@ public class Player_Weapon
 
         // Applies every mod in slot 0 with count above 0. Each Effect_Type entry pairs with the
         // Effect_Value at the same index.
-        foreach (SubItemContainer subContiner in playerInfo.playerWeaponInventory.itemContainer[0].itemContainerSub)
+        foreach (SubItemContainer subContainer in playerInfo.playerWeaponInventory.itemContainer[0].itemContainerSub)
         {
-            if (subContiner.count > 0)
+            if (subContainer.count > 0)
             {
-                for(int i = 0; i < subContiner.item.Effect_Type.Count; i ++)
+                for(int i = 0; i < subContainer.item.Effect_Type.Count; i ++)
                 {
-                    Item.Effect effectType = subContiner.item.Effect_Type[i];
+                    Item.Effect effectType = subContainer.item.Effect_Type[i];
 
                     switch (effectType)
                     {
                         case Item.Effect.StunDuration:
-                            HandleMod_StunDuration(subContiner, i);
+                            HandleMod_StunDuration(subContainer, i);
                             break;
 
                         case Item.Effect.EnergyCapacity:
-                            HandleMod_EnergyCapacity(subContiner, i);
+                            HandleMod_EnergyCapacity(subContainer, i);
                             break;
 
                         case Item.Effect.EnergyEfficiency:
-                            HandleMod_EnergyEfficiency(subContiner, i);
+                            HandleMod_EnergyEfficiency(subContainer, i);
                             break;
 
                         case Item.Effect.Range:
-                            HandleMod_Range(subContiner, i);
+                            HandleMod_Range(subContainer, i);
                             break;
 
                         case Item.Effect.Accuracy:
-                            HandleMod_Accuracy(subContiner, i);
+                            HandleMod_Accuracy(subContainer, i);
                             break;
 
                         case Item.Effect.ExtraDamage:
-                            HandleMod_ExtraDamage(subContiner, i);
+                            HandleMod_ExtraDamage(subContainer, i);
                             break;
 
                         case Item.Effect.RateOfFire:
-                            HandleMod_RateOfFire(subContiner, i);
+                            HandleMod_RateOfFire(subContainer, i);
                             break;
 
                         case Item.Effect.NumberOfShots:
-                            HandleMod_NumberOfShots(subContiner, i);
+                            HandleMod_NumberOfShots(subContainer, i);
                             break;
 
                         case Item.Effect.AngleOfShots:
-                            HandleMod_AngleOfShots(subContiner, i);
+                            HandleMod_AngleOfShots(subContainer, i);
                             break;
 
                         default:
@@ -246,10 +246,10 @@ public class Player_Weapon
 
         if (!playerStatus.currentWeapon.isMeleeWeapon())
         {
-            Item_Battery tempBattery = batteryControl.itemInfo.item as Item_Battery;
+            Item_Battery battery = batteryControl.itemInfo.item as Item_Battery;
 
             // The battery's type must match the weapon's battery type.
-            if (playerStatus.currentWeapon.batteryType == tempBattery.batteryType && this.playerMovement.BB_Ammo < playerStatus.currentWeapon.energyMax)
+            if (playerStatus.currentWeapon.batteryType == battery.batteryType && this.playerMovement.BB_Ammo < playerStatus.currentWeapon.energyMax)
             {
                 // isReloading prevents a second reload coroutine while one runs.
                 if (batteryControl.itemInfo.count > 0 && !playerStatus.currentWeapon.isReloading)
@@ -342,66 +342,66 @@ public class Player_Weapon
     /// <summary>
     /// Only the stun maximum is raised, not the minimum.
     /// </summary>
-    private void HandleMod_StunDuration(SubItemContainer subContiner, int index)
+    private void HandleMod_StunDuration(SubItemContainer subContainer, int index)
     {
         Damage damage = playerStatus.currentWeapon.GetDamageOfType(Damage.DamageType.Stun);
 
         if (damage != null)
         {
-            damage.damageMaxValue += subContiner.item.Effect_Value[index];
+            damage.damageMaxValue += subContainer.item.Effect_Value[index];
         }
     }
 
-    private void HandleMod_EnergyCapacity(SubItemContainer subContiner, int index)
+    private void HandleMod_EnergyCapacity(SubItemContainer subContainer, int index)
     {
         // Value is in hundredths: 340 adds 3 to energyMax.
-        playerStatus.currentWeapon.energyMax += Mathf.RoundToInt(subContiner.item.Effect_Value[index] / 100f);
+        playerStatus.currentWeapon.energyMax += Mathf.RoundToInt(subContainer.item.Effect_Value[index] / 100f);
     }
 
-    private void HandleMod_EnergyEfficiency(SubItemContainer subContiner, int index)
+    private void HandleMod_EnergyEfficiency(SubItemContainer subContainer, int index)
     {
         // Percent multiplier: cost 10 with value 80 gives 8, clamped to 1–999 so a shot never
         // costs 0.
-        playerStatus.currentWeapon.energyCost = Mathf.RoundToInt(playerStatus.currentWeapon.energyCost * (subContiner.item.Effect_Value[index] / 100f));
+        playerStatus.currentWeapon.energyCost = Mathf.RoundToInt(playerStatus.currentWeapon.energyCost * (subContainer.item.Effect_Value[index] / 100f));
         playerStatus.currentWeapon.energyCost = Mathf.Clamp(playerStatus.currentWeapon.energyCost, 1, 999);
     }
 
-    private void HandleMod_Range(SubItemContainer subContiner, int index)
+    private void HandleMod_Range(SubItemContainer subContainer, int index)
     {
-        playerStatus.currentWeapon.range += (int)subContiner.item.Effect_Value[index];
+        playerStatus.currentWeapon.range += (int)subContainer.item.Effect_Value[index];
     }
 
-    private void HandleMod_Accuracy(SubItemContainer subContiner, int index)
+    private void HandleMod_Accuracy(SubItemContainer subContainer, int index)
     {
         // Replaces rather than adds, so with several Accuracy mods the last one wins.
-        playerStatus.currentWeapon.critialChance = (int)subContiner.item.Effect_Value[index];
+        playerStatus.currentWeapon.critialChance = (int)subContainer.item.Effect_Value[index];
     }
 
-    private void HandleMod_ExtraDamage(SubItemContainer subContiner, int index)
+    private void HandleMod_ExtraDamage(SubItemContainer subContainer, int index)
     {
         Damage damage = playerStatus.currentWeapon.GetDamageOfType(Damage.DamageType.Normal);
 
         if (damage != null)
         {
-            damage.damageMinValue += subContiner.item.Effect_Value[index];
-            damage.damageMaxValue += subContiner.item.Effect_Value[index];
+            damage.damageMinValue += subContainer.item.Effect_Value[index];
+            damage.damageMaxValue += subContainer.item.Effect_Value[index];
         }
     }
 
-    private void HandleMod_RateOfFire(SubItemContainer subContiner, int index)
+    private void HandleMod_RateOfFire(SubItemContainer subContainer, int index)
     {
         // Value 100 halves the interval and value 50 multiplies it by 0.75.
-        playerStatus.currentWeapon.shotInterval *= (1f - 0.5f * (subContiner.item.Effect_Value[index] * 0.01f));
+        playerStatus.currentWeapon.shotInterval *= (1f - 0.5f * (subContainer.item.Effect_Value[index] * 0.01f));
     }
 
-    private void HandleMod_NumberOfShots(SubItemContainer subContiner, int index)
+    private void HandleMod_NumberOfShots(SubItemContainer subContainer, int index)
     {
-        playerStatus.currentWeapon.shotsPerFire += subContiner.item.Effect_Value[index];
+        playerStatus.currentWeapon.shotsPerFire += subContainer.item.Effect_Value[index];
     }
 
-    private void HandleMod_AngleOfShots(SubItemContainer subContiner, int index)
+    private void HandleMod_AngleOfShots(SubItemContainer subContainer, int index)
     {
         // Percent increase: angle 10 with value 20 becomes 12.
-        playerStatus.currentWeapon.angle += playerStatus.currentWeapon.angle * (subContiner.item.Effect_Value[index] / 100f);
+        playerStatus.currentWeapon.angle += playerStatus.currentWeapon.angle * (subContainer.item.Effect_Value[index] / 100f);
     }
 }
