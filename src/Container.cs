@@ -57,25 +57,25 @@ public class Container : Inventory
 							{
 								if(GameManager.itemTags.Tags[indexID].Items.Count > 0)
 								{
-									string tmpAssertPath = GameManager.itemTags.Tags[indexID].Items[UnityEngine.Random.Range(0, GameManager.itemTags.Tags[indexID].Items.Count)];
-									Item tmpItem = Resources.Load("Unity_Asset_Files/"+tmpAssertPath) as Item;
+									string tmpAssetPath = GameManager.itemTags.Tags[indexID].Items[UnityEngine.Random.Range(0, GameManager.itemTags.Tags[indexID].Items.Count)];
+									Item tmpItem = Resources.Load("Unity_Asset_Files/"+tmpAssetPath) as Item;
 
 									// A jitter of up to 0.005 spreads picks around the hub
 									// difficulty, then is clamped to the curve range 0 to 1.
-									float difficulityMod = GameManager.LM_Cache.currentHub.difficulityLevel + UnityEngine.Random.Range(-0.005f,0.005f);
-									difficulityMod = Mathf.Clamp01(difficulityMod);
+									float difficultyMod = GameManager.LM_Cache.currentHub.difficulityLevel + UnityEngine.Random.Range(-0.005f,0.005f);
+									difficultyMod = Mathf.Clamp01(difficultyMod);
 
 									if(tmpItem != null)
 									{
 										if(tmpItem.levelCurve != null)
 										{
-											float modifier = tmpItem.levelCurve.Evaluate(difficulityMod);
+											float modifier = tmpItem.levelCurve.Evaluate(difficultyMod);
 											
 											// The level curve gives the chance to keep the item,
 											// so a curve value of 0 drops it at that difficulty.
 											if(UnityEngine.Random.Range(0f,1f) <= modifier)
 											{
-												itemContainer[i].assetPath = tmpAssertPath;
+												itemContainer[i].assetPath = tmpAssetPath;
 												itemContainer[i].count = 1;
 												itemContainer[i].InitEmptySub();
 												itemContainer[i].Load();
@@ -107,7 +107,7 @@ public class Container : Inventory
 									}
 									else
 									{
-										Debug.LogWarning("Null Item Found! : "+tmpAssertPath);
+										Debug.LogWarning("Null Item Found! : "+tmpAssetPath);
 									}
 								}
 							}

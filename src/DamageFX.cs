@@ -38,7 +38,7 @@ public class DamageFX : MonoBehaviour {
 
 	public void SpawnFX()
 	{
-		SpawnFX_Tractory();
+		SpawnFX_Trajectory();
 		// With no collider, only the tracer is drawn. The collider's physic material name decides
 		// between enemy and wall effects.
 		if(hitCollider != null)
@@ -69,7 +69,7 @@ public class DamageFX : MonoBehaviour {
 		MasterAudio.PlaySound3DAtVector3AndForget(damageBase.meleeHitSoundName, hitPosition);
 	}
 	
-	void SpawnFX_Tractory()
+	void SpawnFX_Trajectory()
 	{
 		if(weaponTrailMaterial!=null)
 			DrawBulletTrajectory(damageBase.startPos, hitPosition, damageBase.weapon.fxDuration);

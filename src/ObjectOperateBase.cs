@@ -12,5 +12,5 @@ public abstract class ObjectOperateBase : MonoBehaviour
 	/// <summary>
 	/// True once the operation started last has finished.
 	/// </summary>
-	public abstract bool IsCommplete();
+	public abstract bool IsComplete();
 }

@@ -74,8 +74,8 @@ public class Player_Flash {
 		{
 			// Intensity follows a curve of the battery fraction: 30 of a 60 maximum evaluates at
 			// 0.5.
-			float evaluteValue = lightObject.flashLightModifier.Evaluate(playerInfo.playerFlashInventory.itemContainer[0].value / item_FlashLight.maxBattery);
-			spotLight0.intensity = evaluteValue;
+			float intensity = lightObject.flashLightModifier.Evaluate(playerInfo.playerFlashInventory.itemContainer[0].value / item_FlashLight.maxBattery);
+			spotLight0.intensity = intensity;
 			
 			HandleBattery();
 		}

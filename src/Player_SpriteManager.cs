@@ -22,7 +22,7 @@ public class Player_SpriteManager : MonoBehaviour
 
     public dfTweenGroup tweenGroup;
 
-    private tk2dSpriteAnimator DeathAnimatior;
+    private tk2dSpriteAnimator deathAnimator;
     private static int maxLayerOrder = 0;
     private string oldName;
     private string oldHandName;

@@ -592,7 +592,7 @@ public class UI_Control : MonoBehaviour
 				objectOperate.OperateOn ();
 				// This waits each frame until the object reports complete; if it never does, the
 				// panel never opens and Close stays blocked.
-				while(!objectOperate.IsCommplete())
+				while(!objectOperate.IsComplete())
 				{
 					yield return null;
 				}
@@ -613,7 +613,7 @@ public class UI_Control : MonoBehaviour
 			{
 				//call operate off and wait for complete
 				objectOperate.OperateOff ();
-				while(!objectOperate.IsCommplete())
+				while(!objectOperate.IsComplete())
 				{
 					yield return null;
 				}
