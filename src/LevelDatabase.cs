@@ -65,11 +65,11 @@ public class LevelDatabase : ScriptableObject
 
 		if(count > 0)
 		{
-			string str = levelCollection[slot].randomLevels[Random.Range(0, levelCollection[slot].randomLevels.Count)];
+			string level = levelCollection[slot].randomLevels[Random.Range(0, levelCollection[slot].randomLevels.Count)];
 			
-			levelCollection[slot].randomLevels.Remove(str);
+			levelCollection[slot].randomLevels.Remove(level);
 			
-			return str;
+			return level;
 		}
 		else
 		{

@@ -148,20 +148,20 @@ public class LevelManager : MonoBehaviour
 		linkObjects = new List<GameObject>();
 
 		numberOfHubBase = 0;
-		Transform[] tt = transform.GetComponentsInChildren<Transform>();
+		Transform[] children = transform.GetComponentsInChildren<Transform>();
 
 		// DestroyImmediate is used because this runs in edit mode, where Destroy is not allowed.
 		// Children go before their parents, whose destruction would take them along.
-		for(int i = tt.Length - 1 ; i > 0; i--)
+		for(int i = children.Length - 1 ; i > 0; i--)
 		{
-			DestroyImmediate(tt[i].gameObject); 
+			DestroyImmediate(children[i].gameObject); 
 		}
 
-		tt = hubUIParent.GetComponentsInChildren<Transform>();
+		children = hubUIParent.GetComponentsInChildren<Transform>();
 
-		for(int i = tt.Length - 1 ; i > 0; i--)
+		for(int i = children.Length - 1 ; i > 0; i--)
 		{
-			DestroyImmediate(tt[i].gameObject); 
+			DestroyImmediate(children[i].gameObject); 
 		}
 
 		hubDataLive =  ScriptableObject.CreateInstance<LevelDatabase>();

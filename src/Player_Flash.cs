@@ -101,10 +101,10 @@ public class Player_Flash {
 					flash.Remove(lightRangeObject.transform);
 					Object.Destroy(lightRangeObject);
 				}
-				Item_FlashLight fl = playerInfo.playerFlashInventory.itemContainer[0].item as Item_FlashLight;
+				Item_FlashLight flashItem = playerInfo.playerFlashInventory.itemContainer[0].item as Item_FlashLight;
 				if(playerInfo.playerFlashInventory.itemContainer[0].count > 0)
 				{
-					playerInfo.playerFlashInventory.itemContainer[0].value = fl.maxBattery;
+					playerInfo.playerFlashInventory.itemContainer[0].value = flashItem.maxBattery;
 				}
 			}
 

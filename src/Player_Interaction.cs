@@ -43,14 +43,14 @@ public class Player_Interaction
         // count as close.
         Vector3 position = this.playerMovement.transform.position + new Vector3(0f, 1f, 0f);
         Vector3 forward = this.playerMovement.TC.transform.forward;
-        bool flag = Physics.Raycast(position, forward, out raycastHit, 0.8f, LayerMask.GetMask(new string[]
+        bool hasHit = Physics.Raycast(position, forward, out raycastHit, 0.8f, LayerMask.GetMask(new string[]
         {
             "Solid",
             "SolidNoNav",
             "Funiture"
         }));
 
-        if (flag)
+        if (hasHit)
         {
             if (raycastHit.distance < 0.7f)
             {
@@ -82,7 +82,7 @@ public class Player_Interaction
         this.playerStatus.currentInteractingObject.go = null;
         this.playerStatus.currentInteractingObject.tip = null;
         position = this.playerMovement.transform.position + new Vector3(0f, 0.25f, 0f);
-        flag = Physics.Raycast(position, forward, out raycastHit, 0.6f, LayerMask.GetMask(new string[]
+        hasHit = Physics.Raycast(position, forward, out raycastHit, 0.6f, LayerMask.GetMask(new string[]
 		{
 			"Door",
 			"Solid",
@@ -93,7 +93,7 @@ public class Player_Interaction
 		}));
         Debug.DrawLine(position, position + forward * 0.6f, Color.yellow);
 
-        if (flag)
+        if (hasHit)
         {
             // A solid hit is the nearest thing in front, so nothing behind it can be picked and
             // the pick stays null.
@@ -114,15 +114,15 @@ public class Player_Interaction
                 "Funiture"
             }) & 1 << raycastHit.collider.gameObject.layer) != 0)
             {
-                ObjectTip componentInChildren = raycastHit.collider.transform.GetComponentInChildren<ObjectTip>();
+                ObjectTip tip = raycastHit.collider.transform.GetComponentInChildren<ObjectTip>();
 
-                if (componentInChildren != null)
+                if (tip != null)
                 {
-                    componentInChildren.ForceHighLight();
+                    tip.ForceHighLight();
                 }
 
                 this.playerStatus.currentInteractingObject.go = raycastHit.collider.gameObject;
-                this.playerStatus.currentInteractingObject.tip = componentInChildren;
+                this.playerStatus.currentInteractingObject.tip = tip;
                 this.playerStatus.currentInteractingObject.distanceToPlayer = raycastHit.distance;
                 this.playerStatus.currentInteractingObject.canInteract = true;
 
@@ -143,11 +143,11 @@ public class Player_Interaction
     {
         if (this.playerStatus.currentInteractingObject.go != null)
         {
-            Door component = this.playerStatus.currentInteractingObject.go.GetComponent<Door>();
+            Door door = this.playerStatus.currentInteractingObject.go.GetComponent<Door>();
 
-            if (component != null)
+            if (door != null)
             {
-                component.HandleInteraction();
+                door.HandleInteraction();
             }
         }
     }

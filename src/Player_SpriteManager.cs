@@ -40,11 +40,11 @@ public class Player_SpriteManager : MonoBehaviour
     /// </summary>
     public void SetupSprite(string baseName, string wearName, Velvelin.Weapon.HandType handType, bool isPunch)
     {
-        string text = baseName + "_" + wearName + "_";
-        string text2 = baseName;
+        string spritePrefix = baseName + "_" + wearName + "_";
+        string armPrefix = baseName;
         handName = GameManager.playerMovement_Cache.player_Wear.handName;
 		
-        if (this.oldName == text && this.oldArmName == text2)
+        if (this.oldName == spritePrefix && this.oldArmName == armPrefix)
         {
             return;
         }
@@ -96,7 +96,7 @@ public class Player_SpriteManager : MonoBehaviour
         // with idle shoulders shown, and walking hands replace the fist hands set above.
         if (this.isArmUp)
         {
-            text2 = text;
+            armPrefix = spritePrefix;
             this.L_arm.SortingOrder = 16;
             this.R_arm.SortingOrder = 16;
             this.L_IdleShoulder.gameObject.SetActive(false);
@@ -104,7 +104,7 @@ public class Player_SpriteManager : MonoBehaviour
         }
         else
         {
-            text2 = text + "Idle_";
+            armPrefix = spritePrefix + "Idle_";
             this.L_arm.SortingOrder = 14;
             this.R_arm.SortingOrder = 14;
             this.L_IdleShoulder.gameObject.SetActive(true);
@@ -113,22 +113,22 @@ public class Player_SpriteManager : MonoBehaviour
             this.R_hand.SetSprite(handName + "hand_walk_R");
         }
 
-        this.head.SetSprite(text + "head");
-        this.body.SetSprite(text + "body");
-        this.shoulderPad.SetSprite(text + "shoulder");
-        this.L_IdleShoulder.SetSprite(text + "Idle_shoulder");
-        this.R_IdleShoulder.SetSprite(text + "Idle_shoulder");
-        this.L_arm.SetSprite(text2 + "upper arm");
-        this.L_arm2.SetSprite(text2 + "lower arm");
-        this.R_arm.SetSprite(text2 + "upper arm");
-        this.R_arm2.SetSprite(text2 + "lower arm");
-        this.L_leg.SetSprite(text + "leg");
-        this.R_leg.SetSprite(text + "leg");
-        this.L_foot.SetSprite(text + "foot");
-        this.R_foot.SetSprite(text + "foot");
+        this.head.SetSprite(spritePrefix + "head");
+        this.body.SetSprite(spritePrefix + "body");
+        this.shoulderPad.SetSprite(spritePrefix + "shoulder");
+        this.L_IdleShoulder.SetSprite(spritePrefix + "Idle_shoulder");
+        this.R_IdleShoulder.SetSprite(spritePrefix + "Idle_shoulder");
+        this.L_arm.SetSprite(armPrefix + "upper arm");
+        this.L_arm2.SetSprite(armPrefix + "lower arm");
+        this.R_arm.SetSprite(armPrefix + "upper arm");
+        this.R_arm2.SetSprite(armPrefix + "lower arm");
+        this.L_leg.SetSprite(spritePrefix + "leg");
+        this.R_leg.SetSprite(spritePrefix + "leg");
+        this.L_foot.SetSprite(spritePrefix + "foot");
+        this.R_foot.SetSprite(spritePrefix + "foot");
         // Stored so the next call can compare against them.
-        this.oldName = text;
-        this.oldArmName = text2;
+        this.oldName = spritePrefix;
+        this.oldArmName = armPrefix;
     }
 
     public void Equip_Backpack(string name)

@@ -59,13 +59,13 @@ public class SpitterWalker_Normal_AI : UnitAIBase {
 		{
 			if(damage.damageType == Damage.DamageType.Normal)
 			{
-				float d = damage.GetRandomDamage();
+				float damageAmount = damage.GetRandomDamage();
 				// A back hit with a real melee weapon ignores the random roll: a max of 10 deals
 				// 20.
 				if(damageBase.weapon.isMeleeWeapon_ExcludingFist() && damageBase.isBack)
 				{
 					Debug.Log("Critical hit! - Enemy");
-					d = damage.GetMaxDamage() * 2f;
+					damageAmount = damage.GetMaxDamage() * 2f;
 					PoolManager.Pools["Fx"].Spawn("CriticalHit_FX", transform.position, Quaternion.Euler(Vector3.zero));
 				}
 				// A stunned zombie stays stunned; only otherwise does a hit switch it to chasing.
@@ -75,12 +75,12 @@ public class SpitterWalker_Normal_AI : UnitAIBase {
 				}
 
 				// Health is mirrored into unit_Status right away so both read the same value.
-				fsm.health -= d;
+				fsm.health -= damageAmount;
 				unit_Status.health = fsm.health;
 			}
 			if(damage.damageType == Damage.DamageType.Stun)
 			{
-				float d = damage.GetMaxDamage();
+				float stunDuration = damage.GetMaxDamage();
 				// The stun length comes from the weapon, so every timer trigger on the Stun state
 				// is rewritten before entering it.
 				foreach(AIBehavior.BaseTrigger trigger in fsm.GetStateByName("Stun").triggers)
@@ -88,7 +88,7 @@ public class SpitterWalker_Normal_AI : UnitAIBase {
 					if(trigger.GetType() == typeof(AIBehavior.TimerTrigger))
 					{
 						AIBehavior.TimerTrigger timerTrigger = trigger as AIBehavior.TimerTrigger;
-						timerTrigger.duration = d;
+						timerTrigger.duration = stunDuration;
 					}
 				}
 				fsm.ChangeActiveStateByName("Stun");
@@ -96,7 +96,7 @@ public class SpitterWalker_Normal_AI : UnitAIBase {
 				Transform stunEffect = PoolManager.Pools["Fx"].Spawn("StunEffect", transform.position, Quaternion.Euler(Vector3.zero));
 				FX_Manager fx = stunEffect.GetComponent<FX_Manager>();
 				// The stun effect lives as long as the stun and follows the zombie.
-				fx.delayTimeBeforeDespawn = d;
+				fx.delayTimeBeforeDespawn = stunDuration;
 				fx.parentTransform = transform;
 				fx.ForceStartFX();
 			}
@@ -141,19 +141,19 @@ public class SpitterWalker_Normal_AI : UnitAIBase {
 	{
 		Transform tempTransform = PoolManager.Pools["Fx"].Spawn("FX_Particle_BurnAsh", transform.position, Quaternion.Euler(new Vector3(90f,0f,0f)));
 		
-		float value = 0f;
+		float cutoff = 0f;
 		foreach(tk2dSprite sprite in allSprite)
 		{
 			sprite.ignoreMaterialChange = true;
 			sprite.renderer.material = burnMaterial;
 		}
-		while(value < 1f)
+		while(cutoff < 1f)
 		{
 			// Cutoff rises at 0.3 per second, so the burn takes about 3.3 seconds.
-			value += Time.deltaTime * 0.3f;
+			cutoff += Time.deltaTime * 0.3f;
 			foreach(tk2dSprite sprite in allSprite)
 			{
-				sprite.renderer.material.SetFloat("_Cutoff", value);
+				sprite.renderer.material.SetFloat("_Cutoff", cutoff);
 			}
 			yield return new WaitForEndOfFrame();
 		}

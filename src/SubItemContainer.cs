@@ -47,12 +47,12 @@ public class SubItemContainer {
     /// into it.
     /// </summary>
     public ItemContainer ToItemContainer() {
-        ItemContainer t = new ItemContainer();
-        t.InitEmpty();
+        ItemContainer container = new ItemContainer();
+        container.InitEmpty();
 
-        t.Copy(this);
+        container.Copy(this);
 
-        return t;
+        return container;
     }
 
     public void Copy(ItemContainer source) {

@@ -316,10 +316,10 @@ public class Sylelix_Normal_Movement : UnitMovement_Player {
 			adjustSpeed *= 0.5f;
 		}
 
-		Player_Stats_Effect stats = gameStats.GetEffect(Item.Effect.Adrenalin);
-		if(stats != null)
+		Player_Stats_Effect adrenalin = gameStats.GetEffect(Item.Effect.Adrenalin);
+		if(adrenalin != null)
 		{
-			adjustSpeed = adjustSpeed * (1f + stats.effectValue * 0.01f);
+			adjustSpeed = adjustSpeed * (1f + adrenalin.effectValue * 0.01f);
 		}
 
 		// Infection adds speed: infection 20 of hp 100 gives +0.4, capped at +1.

@@ -101,10 +101,10 @@ public class UnitMovement_Player : UnitMovement {
 				continue;
 			}
 
-			float d = damage.GetRandomDamage() * (1f - Mathf.Clamp01(gameStats.shield_Physical * 0.01f));
-			gameStats.hp = Mathf.Max(gameStats.hp - d, 0f);
+			float damageTaken = damage.GetRandomDamage() * (1f - Mathf.Clamp01(gameStats.shield_Physical * 0.01f));
+			gameStats.hp = Mathf.Max(gameStats.hp - damageTaken, 0f);
 
-			float infection = d * (1f - Mathf.Clamp01(gameStats.shield_Infection * 0.01f));
+			float infection = damageTaken * (1f - Mathf.Clamp01(gameStats.shield_Infection * 0.01f));
 			if(!gameStats.isInfectionImmune && infection > 0f)
 			{
 				gameStats.isInfection = true;
