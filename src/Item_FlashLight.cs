@@ -39,6 +39,6 @@ public class Item_FlashLight : Item
 		if(flash.lightRangeObject != null)
 			Destroy(flash.lightRangeObject);
 
-		flash.SetupFlash((GameObject)Instantiate(worldPrefab));
+		flash.SetupFlash(Instantiate(worldPrefab));
 	}
 }

@@ -202,7 +202,7 @@ public class LevelManager : MonoBehaviour
 	{
 		// The hub UI is moved under hubUIParent so the map UI and the hub objects live in separate
 		// trees.
-		GameObject hubOBJ = (GameObject) Instantiate(hubBasePrefab);
+		GameObject hubOBJ = Instantiate(hubBasePrefab);
 		hubOBJ.transform.parent = this.transform;
 		
 		HubBase tmpHub = hubOBJ.GetComponent<HubBase>();
@@ -297,7 +297,7 @@ public class LevelManager : MonoBehaviour
 			return;
 		}
 		
-		GameObject newLinkBase =  (GameObject) Instantiate(linkBasePrefab);
+		GameObject newLinkBase =  Instantiate(linkBasePrefab);
 		
 		newLinkBase.transform.parent = hubUIParent;
 		newLinkBase.transform.localScale = Vector3.one;
