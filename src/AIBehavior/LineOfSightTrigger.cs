@@ -11,9 +11,7 @@ namespace AIBehavior {
 
         protected override bool Evaluate(AIBehaviors fsm) {
             // True when any player among the found transforms is within sight.
-            bool result = (fsm.GetClosestPlayerWithinSight(objectFinder.GetTransforms(), true) != null);
-
-            return result;
+            return (fsm.GetClosestPlayerWithinSight(objectFinder.GetTransforms(), true) != null);
         }
 
 
