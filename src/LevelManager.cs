@@ -148,20 +148,20 @@ public class LevelManager : MonoBehaviour
 		linkObjects = new List<GameObject>();
 
 		numberOfHubBase = 0;
-		Transform[] tt = transform.GetComponentsInChildren<Transform>();
+		Transform[] children = transform.GetComponentsInChildren<Transform>();
 
 		// DestroyImmediate is used because this runs in edit mode, where Destroy is not allowed.
 		// Children go before their parents, whose destruction would take them along.
-		for(int i = tt.Length - 1 ; i > 0; i--)
+		for(int i = children.Length - 1 ; i > 0; i--)
 		{
-			DestroyImmediate(tt[i].gameObject); 
+			DestroyImmediate(children[i].gameObject); 
 		}
 
-		tt = hubUIParent.GetComponentsInChildren<Transform>();
+		children = hubUIParent.GetComponentsInChildren<Transform>();
 
-		for(int i = tt.Length - 1 ; i > 0; i--)
+		for(int i = children.Length - 1 ; i > 0; i--)
 		{
-			DestroyImmediate(tt[i].gameObject); 
+			DestroyImmediate(children[i].gameObject); 
 		}
 
 		hubDataLive =  ScriptableObject.CreateInstance<LevelDatabase>();
@@ -202,7 +202,7 @@ public class LevelManager : MonoBehaviour
 	{
 		// The hub UI is moved under hubUIParent so the map UI and the hub objects live in separate
 		// trees.
-		GameObject hubOBJ = (GameObject) Instantiate(hubBasePrefab);
+		GameObject hubOBJ = Instantiate(hubBasePrefab);
 		hubOBJ.transform.parent = this.transform;
 		
 		HubBase tmpHub = hubOBJ.GetComponent<HubBase>();
@@ -297,7 +297,7 @@ public class LevelManager : MonoBehaviour
 			return;
 		}
 		
-		GameObject newLinkBase =  (GameObject) Instantiate(linkBasePrefab);
+		GameObject newLinkBase =  Instantiate(linkBasePrefab);
 		
 		newLinkBase.transform.parent = hubUIParent;
 		newLinkBase.transform.localScale = Vector3.one;

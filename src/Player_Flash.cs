@@ -74,8 +74,8 @@ public class Player_Flash {
 		{
 			// Intensity follows a curve of the battery fraction: 30 of a 60 maximum evaluates at
 			// 0.5.
-			float evaluteValue = lightObject.flashLightModifier.Evaluate(playerInfo.playerFlashInventory.itemContainer[0].value / item_FlashLight.maxBattery);
-			spotLight0.intensity = evaluteValue;
+			float intensity = lightObject.flashLightModifier.Evaluate(playerInfo.playerFlashInventory.itemContainer[0].value / item_FlashLight.maxBattery);
+			spotLight0.intensity = intensity;
 			
 			HandleBattery();
 		}
@@ -101,10 +101,10 @@ public class Player_Flash {
 					flash.Remove(lightRangeObject.transform);
 					Object.Destroy(lightRangeObject);
 				}
-				Item_FlashLight fl = playerInfo.playerFlashInventory.itemContainer[0].item as Item_FlashLight;
+				Item_FlashLight flashItem = playerInfo.playerFlashInventory.itemContainer[0].item as Item_FlashLight;
 				if(playerInfo.playerFlashInventory.itemContainer[0].count > 0)
 				{
-					playerInfo.playerFlashInventory.itemContainer[0].value = fl.maxBattery;
+					playerInfo.playerFlashInventory.itemContainer[0].value = flashItem.maxBattery;
 				}
 			}
 
