@@ -14,12 +14,12 @@ public class AmbientLight2D : Light2DX
 		{
 			return;
 		}
-		float num = (float)this.resolutionHeight / (float)this.resolutionWidth;
+		float aspect = (float)this.resolutionHeight / (float)this.resolutionWidth;
 		if (!this.isStatic)
 		{
 			this.resolutionHeight = Mathf.Max(this.resolutionHeight, 8);
 			this.resolutionWidth = Mathf.Max(this.resolutionWidth, 8);
-			if (!this.texture_final || (int)this.texture_final.height != this.resolutionHeight || (int)this.texture_final.width != this.resolutionWidth)
+			if (!this.texture_final || this.texture_final.height != this.resolutionHeight || this.texture_final.width != this.resolutionWidth)
 			{
 				if (this.texture_final)
 				{
@@ -33,27 +33,27 @@ public class AmbientLight2D : Light2DX
 				this.texture_final = new RenderTexture(this.resolutionWidth, this.resolutionHeight, 0, this.renderTextureFormat);
 				this.texture_final.hideFlags = HideFlags.HideAndDontSave;
 			}
-			float single = (float)maska.height;
-			float single1 = (float)maska.width;
-			Vector2 vector2 = (base.transform.position - transform_m.position) / orthographic_size / 2f;
-			Vector4 vector4 = Vector4.zero;
+			float maskHeight = (float)maska.height;
+			float maskWidth = (float)maska.width;
+			Vector2 norm = (base.transform.position - transform_m.position) / orthographic_size / 2f;
+			Vector4 offset = Vector4.zero;
 			// Same placement maths as DirectionLight2D, e.g. 0.5 / 5 * 720 / 100 = 0.72 of screen
 			// height.
-			vector4.w = 0.5f / orthographic_size * (float)this.resolutionHeight / this.pixelToUnits;
-			vector4.z = vector4.w * single / single1 / num;
-			vector4.y = vector2.y - (vector4.w - 1f) / 2f;
-			vector4.x = vector2.x * (single / single1) - (vector4.z - 1f) / 2f;
-			Vector2 vector21 = new Vector2((0.5f - vector4.x) / vector4.z, (0.5f - vector4.y) / vector4.w);
+			offset.w = 0.5f / orthographic_size * (float)this.resolutionHeight / this.pixelToUnits;
+			offset.z = offset.w * maskHeight / maskWidth / aspect;
+			offset.y = norm.y - (offset.w - 1f) / 2f;
+			offset.x = norm.x * (maskHeight / maskWidth) - (offset.z - 1f) / 2f;
+			Vector2 uv_world_center = new Vector2((0.5f - offset.x) / offset.z, (0.5f - offset.y) / offset.w);
 			if (!this.material_pass)
 			{
 				this.material_pass = new Material(Shader.Find("LightRender/Directional"));
 				this.material_pass.hideFlags = HideFlags.HideAndDontSave;
 			}
-			this.material_pass.SetVector("uv_world_center", vector21);
-			this.material_pass.SetVector("ofsset", vector4);
+			this.material_pass.SetVector("uv_world_center", uv_world_center);
+			this.material_pass.SetVector("ofsset", offset);
 			this.material_pass.SetFloat("rotation", -transform_m.eulerAngles.z);
 			this.material_pass.SetFloat("local_rotation", base.transform.eulerAngles.z);
-			this.material_pass.SetFloat("aspect", num);
+			this.material_pass.SetFloat("aspect", aspect);
 			this.material_pass.SetFloat("translucency", Mathf.Abs(this.translucency) + 1f);
 			// Released before the blit so that its old contents are discarded.
 			this.texture_final.Release();
@@ -68,15 +68,15 @@ public class AmbientLight2D : Light2DX
 					this.material_blur.hideFlags = HideFlags.HideAndDontSave;
 				}
 				RenderTexture temporary = RenderTexture.GetTemporary(this.resolutionWidth, this.resolutionHeight, 0, this.renderTextureFormat);
-				float single2 = 1f;
-				Graphics.BlitMultiTap(this.texture_final, temporary, this.material_blur, new Vector2[] { new Vector2(-single2, -single2), new Vector2(-single2, single2), new Vector2(single2, single2), new Vector2(single2, -single2) });
+				float duv = 1f;
+				Graphics.BlitMultiTap(this.texture_final, temporary, this.material_blur, new Vector2[] { new Vector2(-duv, -duv), new Vector2(-duv, duv), new Vector2(duv, duv), new Vector2(duv, -duv) });
 				for (int i = 1; i < this.blurIterations; i++)
 				{
 					// The blur radius grows linearly: with blurStep 1 the taps are 1, 1.5, 2.5,
 					// 3.5 texels.
-					single2 = 0.5f + (float)i * this.blurStep;
+					duv = 0.5f + (float)i * this.blurStep;
 					RenderTexture renderTexture = RenderTexture.GetTemporary(this.resolutionWidth, this.resolutionHeight, 0, this.renderTextureFormat);
-					Graphics.BlitMultiTap(temporary, renderTexture, this.material_blur, new Vector2[] { new Vector2(-single2, -single2), new Vector2(-single2, single2), new Vector2(single2, single2), new Vector2(single2, -single2) });
+					Graphics.BlitMultiTap(temporary, renderTexture, this.material_blur, new Vector2[] { new Vector2(-duv, -duv), new Vector2(-duv, duv), new Vector2(duv, duv), new Vector2(duv, -duv) });
 					RenderTexture.ReleaseTemporary(temporary);
 					temporary = renderTexture;
 				}

@@ -18,7 +18,7 @@ public class DirectionLight2D : Light2DX
 		}
 		// Height over width of the light texture, e.g. 256 / 455 ≈ 0.563; read before the clamps
 		// below, so it uses the unclamped sizes.
-		float num = (float)this.resolutionHeight / (float)this.resolutionWidth;
+		float aspect = (float)this.resolutionHeight / (float)this.resolutionWidth;
 		if (!this.isStatic)
 		{
 			// Sizes are clamped to at least 8 so the texture and the temporaries are never empty.
@@ -26,7 +26,7 @@ public class DirectionLight2D : Light2DX
 			this.resolutionWidth = Mathf.Max(this.resolutionWidth, 8);
 			// The target is rebuilt only when missing or resized; it is unbound first if active,
 			// so that it is never destroyed while set as the render target.
-			if (!this.texture_final || (int)this.texture_final.height != this.resolutionHeight || (int)this.texture_final.width != this.resolutionWidth)
+			if (!this.texture_final || this.texture_final.height != this.resolutionHeight || this.texture_final.width != this.resolutionWidth)
 			{
 				if (this.texture_final)
 				{
@@ -41,32 +41,32 @@ public class DirectionLight2D : Light2DX
 				this.texture_final.hideFlags = HideFlags.HideAndDontSave;
 			}
 			this.countPass = Math.Max(this.countPass, 1);
-			float single = (float)maska.height;
-			float single1 = (float)maska.width;
+			float maskHeight = (float)maska.height;
+			float maskWidth = (float)maska.width;
 			// Light position relative to the camera, in half-screens: a distance equal to
 			// orthographic_size gives 0.5.
-			Vector2 vector2 = (base.transform.position - transform_m.position) / orthographic_size / 2f;
-			Vector4 vector4 = Vector4.zero;
+			Vector2 norm = (base.transform.position - transform_m.position) / orthographic_size / 2f;
+			Vector4 offset = Vector4.zero;
 			// w is the texture height as a fraction of the screen height, e.g. 0.5 / 5 * 256 / 25
 			// ≈ 1.02 at orthographic size 5.
-			vector4.w = 0.5f / orthographic_size * (float)this.resolutionHeight / this.pixelToUnits;
+			offset.w = 0.5f / orthographic_size * (float)this.resolutionHeight / this.pixelToUnits;
 			// z is the same span for width, corrected for the mask and light aspect ratios so that
 			// pixels stay square.
-			vector4.z = vector4.w * single / single1 / num;
-			vector4.y = vector2.y - (vector4.w - 1f) / 2f;
-			vector4.x = vector2.x * (single / single1) - (vector4.z - 1f) / 2f;
+			offset.z = offset.w * maskHeight / maskWidth / aspect;
+			offset.y = norm.y - (offset.w - 1f) / 2f;
+			offset.x = norm.x * (maskHeight / maskWidth) - (offset.z - 1f) / 2f;
 			// Mask UV of the screen centre as seen from the light texture's own UV space.
-			Vector2 vector21 = new Vector2((0.5f - vector4.x) / vector4.z, (0.5f - vector4.y) / vector4.w);
+			Vector2 uv_world_center = new Vector2((0.5f - offset.x) / offset.z, (0.5f - offset.y) / offset.w);
 			if (!this.material_pass)
 			{
 				this.material_pass = new Material(Shader.Find("LightRender/Directional"));
 				this.material_pass.hideFlags = HideFlags.HideAndDontSave;
 			}
-			this.material_pass.SetVector("uv_world_center", vector21);
-			this.material_pass.SetVector("ofsset", vector4);
+			this.material_pass.SetVector("uv_world_center", uv_world_center);
+			this.material_pass.SetVector("ofsset", offset);
 			this.material_pass.SetFloat("rotation", -transform_m.eulerAngles.z);
 			this.material_pass.SetFloat("local_rotation", base.transform.eulerAngles.z);
-			this.material_pass.SetFloat("aspect", num);
+			this.material_pass.SetFloat("aspect", aspect);
 			this.material_pass.SetFloat("translucency", Mathf.Abs(this.translucency) + 1f);
 			RenderTexture temporary = RenderTexture.GetTemporary(this.resolutionWidth, this.resolutionHeight, 0, this.renderTextureFormat);
 			// Shader pass 1 copies the mask into light space; the later passes then work in that
@@ -75,29 +75,29 @@ public class DirectionLight2D : Light2DX
 			this.material_pass.SetVector("ofsset", new Vector4(0f, 0f, 1f, 1f));
 			// Shadow direction from angle, minus the object's own z rotation, converted to
 			// radians.
-			Vector2 vector22 = new Vector2(Mathf.Sin((-this.angle + base.transform.eulerAngles.z) * 3.14159274f / 180f), Mathf.Cos((-this.angle + base.transform.eulerAngles.z) * 3.14159274f / 180f));
-			vector22.x /= vector4.z;
-			vector22.y /= vector4.w;
+			Vector2 direction = new Vector2(Mathf.Sin((-this.angle + base.transform.eulerAngles.z) * Mathf.PI / 180f), Mathf.Cos((-this.angle + base.transform.eulerAngles.z) * Mathf.PI / 180f));
+			direction.x /= offset.z;
+			direction.y /= offset.w;
 			// Scaled into texel space and then normalised, so the step length is set only by
-			// single2.
-			vector22.x *= single / single1;
-			vector22 = vector22.normalized;
+			// step.
+			direction.x *= maskHeight / maskWidth;
+			direction = direction.normalized;
 			// The step starts tiny and doubles each pass, e.g. countPass 2 gives 6 passes from
 			// 0.25/64 up to 0.125, with a final step of 0.25.
-			float single2 = 0.25f / Mathf.Pow(2f, (float)(this.countPass + 4));
+			float step = 0.25f / Mathf.Pow(2f, (float)(this.countPass + 4));
 			for (int i = 0; i < this.countPass + 4; i++)
 			{
-				this.material_pass.SetVector("direction", vector22 * single2);
+				this.material_pass.SetVector("direction", direction * step);
 				RenderTexture renderTexture = RenderTexture.GetTemporary(this.resolutionWidth, this.resolutionHeight, 0, this.renderTextureFormat);
 				Graphics.Blit(temporary, renderTexture, this.material_pass, 0);
 				// Each pass ping-pongs through a new temporary; the previous one is released at
 				// once to keep at most two alive.
 				RenderTexture.ReleaseTemporary(temporary);
 				temporary = renderTexture;
-				single2 *= 2f;
+				step *= 2f;
 			}
 			this.texture_final.Release();
-			this.material_pass.SetVector("direction", vector22 * single2);
+			this.material_pass.SetVector("direction", direction * step);
 			Graphics.Blit(temporary, this.texture_final, this.material_pass, 0);
 			RenderTexture.ReleaseTemporary(temporary);
 			if (this.blurIterations > 0)
@@ -107,21 +107,21 @@ public class DirectionLight2D : Light2DX
 					this.material_blur = new Material(Shader.Find("LightRender/BlurLight"));
 					this.material_blur.hideFlags = HideFlags.HideAndDontSave;
 				}
-				RenderTexture temporary1 = RenderTexture.GetTemporary(this.resolutionWidth, this.resolutionHeight, 0, this.renderTextureFormat);
-				float single3 = 1f;
+				RenderTexture blurTemporary = RenderTexture.GetTemporary(this.resolutionWidth, this.resolutionHeight, 0, this.renderTextureFormat);
+				float duv = 1f;
 				// The first blur uses a fixed one-texel tap; later taps grow by blurStep.
-				Graphics.BlitMultiTap(this.texture_final, temporary1, this.material_blur, new Vector2[] { new Vector2(-single3, -single3), new Vector2(-single3, single3), new Vector2(single3, single3), new Vector2(single3, -single3) });
+				Graphics.BlitMultiTap(this.texture_final, blurTemporary, this.material_blur, new Vector2[] { new Vector2(-duv, -duv), new Vector2(-duv, duv), new Vector2(duv, duv), new Vector2(duv, -duv) });
 				for (int j = 1; j < this.blurIterations; j++)
 				{
-					single3 = 0.5f + (float)j * this.blurStep;
-					RenderTexture renderTexture1 = RenderTexture.GetTemporary(this.resolutionWidth, this.resolutionHeight, 0, this.renderTextureFormat);
-					Graphics.BlitMultiTap(temporary1, renderTexture1, this.material_blur, new Vector2[] { new Vector2(-single3, -single3), new Vector2(-single3, single3), new Vector2(single3, single3), new Vector2(single3, -single3) });
-					RenderTexture.ReleaseTemporary(temporary1);
-					temporary1 = renderTexture1;
+					duv = 0.5f + (float)j * this.blurStep;
+					RenderTexture renderTexture = RenderTexture.GetTemporary(this.resolutionWidth, this.resolutionHeight, 0, this.renderTextureFormat);
+					Graphics.BlitMultiTap(blurTemporary, renderTexture, this.material_blur, new Vector2[] { new Vector2(-duv, -duv), new Vector2(-duv, duv), new Vector2(duv, duv), new Vector2(duv, -duv) });
+					RenderTexture.ReleaseTemporary(blurTemporary);
+					blurTemporary = renderTexture;
 				}
 				this.texture_final.Release();
-				Graphics.Blit(temporary1, this.texture_final);
-				RenderTexture.ReleaseTemporary(temporary1);
+				Graphics.Blit(blurTemporary, this.texture_final);
+				RenderTexture.ReleaseTemporary(blurTemporary);
 			}
 		}
 		else

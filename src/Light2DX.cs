@@ -139,19 +139,19 @@ public class Light2DX : MonoBehaviour
 		// scale comes from matrix.
 		if (!this.mesh)
 		{
-			Vector3[] vector3Array = new Vector3[] { new Vector3(0f, 0f, 0f), new Vector3(0f, 1f, 0f), new Vector3(1f, 1f, 0f), new Vector3(1f, 0f, 0f) };
-			Vector3 vector3 = Vector2.Scale(Vector2.one * 0.5f, Vector2.one);
-			for (int i = 0; i < (int)vector3Array.Length; i++)
+			Vector3[] vertices = new Vector3[] { new Vector3(0f, 0f, 0f), new Vector3(0f, 1f, 0f), new Vector3(1f, 1f, 0f), new Vector3(1f, 0f, 0f) };
+			Vector3 center = Vector2.Scale(Vector2.one * 0.5f, Vector2.one);
+			for (int i = 0; i < vertices.Length; i++)
 			{
-				vector3Array[i] = vector3Array[i] - vector3;
+				vertices[i] = vertices[i] - center;
 			}
-			Vector2[] vector2Array = new Vector2[] { new Vector2(0f, 0f), new Vector2(0f, 1f), new Vector2(1f, 1f), new Vector2(1f, 0f) };
-			int[] numArray = new int[] { 0, 1, 2, 2, 3, 0 };
+			Vector2[] uvs = new Vector2[] { new Vector2(0f, 0f), new Vector2(0f, 1f), new Vector2(1f, 1f), new Vector2(1f, 0f) };
+			int[] triangles = new int[] { 0, 1, 2, 2, 3, 0 };
 			this.mesh = new Mesh()
 			{
-				vertices = vector3Array,
-				uv = vector2Array,
-				triangles = numArray
+				vertices = vertices,
+				uv = uvs,
+				triangles = triangles
 			};
 			this.mesh.hideFlags = HideFlags.HideAndDontSave;
 			this.meshFilter.sharedMesh = this.mesh;

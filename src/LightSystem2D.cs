@@ -135,7 +135,7 @@ public class LightSystem2D : MonoBehaviour {
     /// an existing texture is unbound first if it is the active target, then released and
     /// destroyed.
     /// </summary>
-    void UpdateTexture(ref RenderTexture tex, int w, int h, RenderTextureFormat texture_foremat)
+    void UpdateTexture(ref RenderTexture tex, int w, int h, RenderTextureFormat texture_format)
     {
         w = Mathf.Clamp(w, 64, 8048);
         h = Mathf.Clamp(h, 64, 8048);
@@ -148,7 +148,7 @@ public class LightSystem2D : MonoBehaviour {
                 tex.Release();
                 DestroyImmediate(tex, false);
             }
-            tex = new RenderTexture(w, h, 0, texture_foremat);
+            tex = new RenderTexture(w, h, 0, texture_format);
             tex.wrapMode = TextureWrapMode.Clamp;
             tex.hideFlags = HideFlags.HideAndDontSave;
         }

@@ -64,20 +64,20 @@ public class PointLight2D : Light2DX {
 			float ratioX = maska.height/(float)maska.width;
 			Vector3 norm = ((transform.position - transform_m.position)/orthographic_size)/2;
 			
-			Vector4 ofsset = Vector4.zero;
+			Vector4 offset = Vector4.zero;
 				// w and z are the range as a fraction of the orthographic size; x and y place the
 				// square so the light sits at its centre.
-				ofsset.w = (1/orthographic_size)*range;
-				ofsset.z = ofsset.w*ratioX;
-				ofsset.y = norm.z - (ofsset.w-1)/2;
-				ofsset.x = norm.x*ratioX - (ofsset.z-1)/2;
-			Vector2 uv_world_center = new Vector2((0.5f - ofsset.x)/ofsset.z, (0.5f - ofsset.y)/ofsset.w);
+				offset.w = (1/orthographic_size)*range;
+				offset.z = offset.w*ratioX;
+				offset.y = norm.z - (offset.w-1)/2;
+				offset.x = norm.x*ratioX - (offset.z-1)/2;
+			Vector2 uv_world_center = new Vector2((0.5f - offset.x)/offset.z, (0.5f - offset.y)/offset.w);
 			
 			if(!material_pass){
 				material_pass = new Material(Shader.Find("LightRender/Point"));
 			}
 			material_pass.SetVector("uv_world_center", uv_world_center);
-            material_pass.SetVector("ofsset", ofsset);
+            material_pass.SetVector("ofsset", offset);
 			material_pass.SetFloat("rotation", -transform_m.eulerAngles.y);
 			material_pass.SetFloat("translucency", Mathf.Abs(translucency)+1);
             RenderTexture tmp = RenderTexture.GetTemporary(resolution, resolution, 0, renderTextureFormat);
