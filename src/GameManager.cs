@@ -230,9 +230,9 @@ public class GameManager : MonoBehaviour {
 		
 		GameObject saveGameHeader = new GameObject ("SaveGameHeader");
 		
-		SaveGameHeader x = saveGameHeader.AddComponent<SaveGameHeader>();
+		SaveGameHeader header = saveGameHeader.AddComponent<SaveGameHeader>();
 		saveGameHeader.AddComponent<StoreInformation>();
-		x.Copy (currentHeader);
+		header.Copy (currentHeader);
 		
 		LevelSerializer.SaveObjectTreeToFile (currentHeader.partialHeaderPath + "Header.dat", saveGameHeader);
 		Destroy (saveGameHeader);
@@ -311,7 +311,7 @@ public class GameManager : MonoBehaviour {
 		return false;
 	}
 	
-	public void Calculatet_currentLevelLightColor()
+	public void Calculate_currentLevelLightColor()
 	{
 		currentLevelLightColor  = new Color (
 			Mathf.Lerp (1.0f, maxColdLightColor.r, currentTemperatureLevel),

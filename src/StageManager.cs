@@ -80,7 +80,7 @@ public class StageManager : MonoBehaviour
         //--------------------
         //Light color
         //--------------------
-        GM.Calculatet_currentLevelLightColor();
+        GM.Calculate_currentLevelLightColor();
         
 
         // Graphs come from a per-scene file in StreamingAssets, e.g. scene "Forest" reads
@@ -387,7 +387,7 @@ public class StageManager : MonoBehaviour
     /// </summary>
     public int GetEntryPoints()
     {
-        _exitPoints = FindObjectsOfType<ExitPoint>() as ExitPoint[];
+        _exitPoints = FindObjectsOfType<ExitPoint>();
 
         for (int a = 0; a < _exitPoints.Length; a++)
         {
@@ -493,7 +493,7 @@ public class StageManager : MonoBehaviour
 
     void Update()
     {
-        GM.Calculatet_currentLevelLightColor();
+        GM.Calculate_currentLevelLightColor();
 
         // While a notice is open, its buttons take all input and gameplay does not advance.
         if (NoticeCtrl.IsNotice())
