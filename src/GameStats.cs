@@ -141,11 +141,10 @@ public class GameStats : MonoBehaviour
         thirst = Mathf.Clamp(thirst, 0, thirst_max);
         hunger = Mathf.Clamp(hunger, 0, hunger_max);
 
-        // Each term maps a ratio of 1/3..1 onto 0..weight; the product from thirst is named
-        // hungerEffect and vice versa. Both full gives 0.5 + 0.4 = 0.9, so the rate is 3 - 0 = 3;
-        // both at or below a third gives 3 - 1 = 2.
-        float hungerEffect = ((Mathf.Clamp(thirst / thirst_max, 0.3333f, 1) - 0.3333f) / 0.6667f) * 0.5f;
-        float thirstEffect = ((Mathf.Clamp(hunger/hunger_max, 0.3333f, 1) - 0.3333f) / 0.6667f) * 0.4f;
+        // Each term maps a ratio of 1/3..1 onto 0..weight. Both full gives 0.5 + 0.4 = 0.9, so
+        // the rate is 3 - 0 = 3; both at or below a third gives 3 - 1 = 2.
+        float thirstEffect = ((Mathf.Clamp(thirst / thirst_max, 0.3333f, 1) - 0.3333f) / 0.6667f) * 0.5f;
+        float hungerEffect = ((Mathf.Clamp(hunger/hunger_max, 0.3333f, 1) - 0.3333f) / 0.6667f) * 0.4f;
         staminaIncreaseRate = 3f - (((1 - (hungerEffect + thirstEffect) - 0.1f) / 0.9f));
     }
     public void Handle_Thirst_Decrease(float Amount)
