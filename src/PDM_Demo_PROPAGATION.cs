@@ -1426,15 +1426,15 @@ private bool Settings_mounted = true;
 							label = "Particles hidden";
 							// Reads the renderer through the legacy particleSystem accessor. This
 							// throws if the emitter's object carries no ParticleSystem.
-							if(  ((ParticleSystem)SKINNED.gameObject.particleSystem).renderer.enabled ) {
+							if(  SKINNED.gameObject.particleSystem.renderer.enabled ) {
 								label = "Particles shown";
 							}
 							if (GUI.Button(new Rect( 2 * buttonWidth + ParticleX, buttonHeight + 240 + 80, 150, 17),label))
 							{
-								if( ((ParticleSystem)SKINNED.gameObject.particleSystem).renderer.enabled ) { 
-									((ParticleSystem)SKINNED.gameObject.particleSystem).renderer.enabled = false; 
+								if( SKINNED.gameObject.particleSystem.renderer.enabled ) { 
+									SKINNED.gameObject.particleSystem.renderer.enabled = false; 
 								} else { 
-									((ParticleSystem)SKINNED.gameObject.particleSystem).renderer.enabled = true; 
+									SKINNED.gameObject.particleSystem.renderer.enabled = true; 
 								} 
 							}
 
@@ -1645,15 +1645,15 @@ private bool Settings_mounted = true;
 								}
 								
 								label = "Particles hidden";
-								if(  ((ParticleSystem)Gameobject_SCATTER.gameObject.particleSystem).renderer.enabled ) {
+								if(  Gameobject_SCATTER.gameObject.particleSystem.renderer.enabled ) {
 									label = "Particles shown";
 								}
 								if (GUI.Button(new Rect( 2 * buttonWidth + ParticleX, buttonHeight + 380, 150, 17),label))
 								{
-									if( ((ParticleSystem)Gameobject_SCATTER.gameObject.particleSystem).renderer.enabled ) { 
-										((ParticleSystem)Gameobject_SCATTER.gameObject.particleSystem).renderer.enabled = false; 
+									if( Gameobject_SCATTER.gameObject.particleSystem.renderer.enabled ) { 
+										Gameobject_SCATTER.gameObject.particleSystem.renderer.enabled = false; 
 									} else { 
-										((ParticleSystem)Gameobject_SCATTER.gameObject.particleSystem).renderer.enabled = true; 
+										Gameobject_SCATTER.gameObject.particleSystem.renderer.enabled = true; 
 									} 
 								}
 								
@@ -1884,15 +1884,15 @@ private bool Settings_mounted = true;
 								}
 
 								label = "Particles hidden";
-								if(  ((ParticleSystem)Gameobject_SCATTER.gameObject.particleSystem).renderer.enabled ) {
+								if(  Gameobject_SCATTER.gameObject.particleSystem.renderer.enabled ) {
 									label = "Particles shown";
 								}
 								if (GUI.Button(new Rect( 2 * buttonWidth + ParticleX, buttonHeight + 380, 150, 17),label))
 								{
-									if( ((ParticleSystem)Gameobject_SCATTER.gameObject.particleSystem).renderer.enabled ) { 
-										((ParticleSystem)Gameobject_SCATTER.gameObject.particleSystem).renderer.enabled = false; 
+									if( Gameobject_SCATTER.gameObject.particleSystem.renderer.enabled ) { 
+										Gameobject_SCATTER.gameObject.particleSystem.renderer.enabled = false; 
 									} else { 
-										((ParticleSystem)Gameobject_SCATTER.gameObject.particleSystem).renderer.enabled = true; 
+										Gameobject_SCATTER.gameObject.particleSystem.renderer.enabled = true; 
 									} 
 								}
 								//Turbulance
