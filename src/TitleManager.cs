@@ -30,9 +30,9 @@ public class TitleManager : MonoBehaviour
     /// Takes a command like "Slot2" and sets currentSlot to 2. Input other than "Slot" followed by
     /// digits makes Convert throw.
     /// </summary>
-    public void HandleSlotClick(string HandleCommand)
+    public void HandleSlotClick(string slotCommand)
     {
-        currentSlot = Convert.ToInt32(HandleCommand.Replace("Slot", string.Empty));
+        currentSlot = Convert.ToInt32(slotCommand.Replace("Slot", string.Empty));
 
         SetPathName();
 

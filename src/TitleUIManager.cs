@@ -134,12 +134,12 @@ public class TitleUIManager : MonoBehaviour
             GM.SM.gameObject.SetActive(false);
         }
 
-        dfTweenFloat tweenGroup = mainMenu_Container.GetComponent<dfTweenFloat>();
-        tweenGroup.Stop();
-        tweenGroup.Play();
+        dfTweenFloat tween = mainMenu_Container.GetComponent<dfTweenFloat>();
+        tween.Stop();
+        tween.Play();
 
         yield return new WaitForEndOfFrame();
-        while (tweenGroup.IsPlaying)
+        while (tween.IsPlaying)
         {
             yield return new WaitForEndOfFrame();
         }
@@ -199,11 +199,11 @@ public class TitleUIManager : MonoBehaviour
             Application.platform == RuntimePlatform.WindowsPlayer)
         {
             releaseNoteBase.gameObject.SetActive(true);
-            string data = Application.dataPath + "/../Release Note.txt";
-            Debug.Log(data);
-            if (File.Exists(data))
+            string releaseNotePath = Application.dataPath + "/../Release Note.txt";
+            Debug.Log(releaseNotePath);
+            if (File.Exists(releaseNotePath))
             {
-                releaseNoteContent.text = File.ReadAllText(data);
+                releaseNoteContent.text = File.ReadAllText(releaseNotePath);
             }
             else
             {
