@@ -17,9 +17,9 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
 			GameObject       player = GameObject.FindGameObjectsWithTag("Player")[0];
 			NavMeshAgent player_NavMeshAgent = player.GetComponent<NavMeshAgent>();
 			
-			Transform	t = GetSubject("speaker", null);
+			Transform	speaker = GetSubject("speaker", null);
 			// Warp moves the agent without pathing, to the speaker's position.
-			player_NavMeshAgent.Warp (t.position);
+			player_NavMeshAgent.Warp (speaker.position);
 			
 			Stop();
 		}
